@@ -33,6 +33,7 @@ namespace Infragistics.UltraChart.Core
 		private IChartData m_Data = null;
 		private ChartLayer m_ChartLayer = null;
 		private ChartType m_ChartLayerType;
+		private ChartType m_ChartType;
 		private TitleLayer m_TitleLayer = null;
 		private BorderLayer m_BorderLayer = null;
 		private AdornmentLayer m_AdornmentLayer = null;
@@ -42,6 +43,7 @@ namespace Infragistics.UltraChart.Core
 		public ChartCore(IChartComponent component)
 		{
 			m_Component = component;
+			m_ChartType = component.ChartType;
 			m_Grid["X"] = new NumericAxis(component, this, AxisNumber.X_Axis, LinearAxisType.GroupBy);
 			m_Grid["Y"] = new NumericAxis(component, this, AxisNumber.Y_Axis, LinearAxisType.NumericData);
 			m_Grid["X2"] = new NumericAxis(component, this, AxisNumber.X2_Axis, LinearAxisType.GroupBy);
@@ -49,10 +51,10 @@ namespace Infragistics.UltraChart.Core
 		}
 
 		public IChartComponent ChartComponent { get { return m_Component; } }
-		public ChartType ChartType { get { return m_Component.ChartType; } }
+		public ChartType ChartType { get { return m_ChartType; } set { m_ChartType = value; m_Dirty = true; } }
 		public Hashtable Environment { get { return m_Environment; } }
 		/// <summary>The user layers by name (UltraChart.Layer).</summary>
-		public Hashtable LayerHash { get { return m_LayerHash; } }
+		public Hashtable LayerHash { get { return m_LayerHash; } set { m_LayerHash = value != null ? value : new Hashtable(); m_Dirty = true; } }
 		/// <summary>The order the user layers are drawn in; null: any order.</summary>
 		public string[] UserLayerIndex { get { return m_UserLayerIndex; } set { m_UserLayerIndex = value; } }
 		public Hashtable LabelHash { get { return m_LabelHash; } set { m_LabelHash = value; } }

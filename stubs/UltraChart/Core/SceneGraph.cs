@@ -6,7 +6,7 @@ using Infragistics.UltraChart.Core.Primitives;
 namespace Infragistics.UltraChart.Core
 {
 	/// <summary>The primitives of one chart, in drawing order.</summary>
-	public class SceneGraph : PrimitiveCollection
+	public class SceneGraph : PrimitiveCollection, IProvidePrimitives
 	{
 		public SceneGraph()
 		{

@@ -28,6 +28,7 @@ namespace Infragistics.UltraChart.Data
 	public interface IChartDataFilter
 	{
 		void IncludeColumn(int column, bool include);
+		bool GetZeroAlignment();
 	}
 
 	/// <summary>
@@ -41,6 +42,7 @@ namespace Infragistics.UltraChart.Data
 		private bool m_Swap;
 		private Hashtable m_Included = new Hashtable();
 		private int[] m_Columns;
+		private bool m_ZeroAligned = false;
 
 		public DataTableChartData(DataTable table, int labelColumn, bool swapRowsAndColumns)
 		{
@@ -54,6 +56,16 @@ namespace Infragistics.UltraChart.Data
 		{
 			m_Included[column] = include;
 			Refresh();
+		}
+
+		public void SetZeroAlignment(bool zeroAligned)
+		{
+			m_ZeroAligned = zeroAligned;
+		}
+
+		public bool GetZeroAlignment()
+		{
+			return m_ZeroAligned;
 		}
 
 		private void Refresh()
@@ -168,6 +180,17 @@ namespace Infragistics.UltraChart.Data
 		public bool IsColumnDateTime(int column)
 		{
 			return !m_Swap && m_Table.Columns[m_Columns[column]].DataType == typeof(DateTime);
+		}
+	}
+}
+
+namespace Infragistics.UltraChart.Data
+{
+	/// <summary>Made once by UltraChart's constructor; the chart shows no data until it is bound.</summary>
+	public class ChartDemoData
+	{
+		public ChartDemoData()
+		{
 		}
 	}
 }

@@ -66,7 +66,7 @@ namespace Infragistics.UltraChart.Render
 			RenderSceneGraph(scene, g);
 		}
 
-		public Image GetImage()
+		public Bitmap GetImage()
 		{
 			return chartImage;
 		}
@@ -147,6 +147,8 @@ namespace Infragistics.UltraChart.Render
 
 		private void DrawPrimitive(Graphics g, Primitive p)
 		{
+			if (p is Polyline && ((Polyline)p).NoLines)
+				return;
 			if (p is Box)
 			{
 				Box b = (Box)p;
@@ -188,7 +190,7 @@ namespace Infragistics.UltraChart.Render
 			else if (p is Ellipse)
 			{
 				Ellipse e = (Ellipse)p;
-				Rectangle r = new Rectangle(e.center.X - e.radius, e.center.Y - e.radius, 2 * e.radius, 2 * e.radius);
+				Rectangle r = new Rectangle(e.p1.X, e.p1.Y, e.p2.X, e.p2.Y);
 				using (GraphicsPath path = new GraphicsPath())
 				{
 					path.AddEllipse(r);
@@ -196,6 +198,14 @@ namespace Infragistics.UltraChart.Render
 				}
 				using (Pen pen = StrokePen(e))
 					g.DrawEllipse(pen, r);
+			}
+			else if (p is GraphicsContext)
+			{
+				GraphicsPath clip = ((GraphicsContext)p).ClipPath;
+				if (clip != null)
+					g.SetClip(clip);
+				else
+					g.ResetClip();
 			}
 			else if (p is Text)
 			{

@@ -31,7 +31,12 @@ namespace Infragistics.UltraChart.Resources
 		void DataValidity(bool validity, string invalidMessage);
 		void OnInterpolateValues(InterpolateValuesEventArgs e);
 		Hashtable LabelHash { get; set; }
+		void OnUpdated();
+		void DataValidity(bool validity, ChartDataInvalidEventArgs invalidArgs);
 	}
+
+	/// <summary>Reads the chart type (of the chart, before its core exists; of the core after).</summary>
+	public delegate ChartType ChartTypeAccessor();
 
 	/// <summary>Which appearance object IChartComponent.GetChartAppearance returns.</summary>
 	public enum ChartAppearanceTypes
@@ -79,8 +84,8 @@ namespace Infragistics.UltraChart.Resources
 		public const bool DefEnableLabelFlipping = false;
 		public const bool DefFillArea = false;
 		public const bool DefFreeStandingAxis = false;
-		public const double DefLabelFlippingEndAngle = 270;
-		public const double DefLabelFlippingStartAngle = 90;
+		public const int DefLabelFlippingEndAngle = 270;
+		public const int DefLabelFlippingStartAngle = 90;
 	}
 
 	/// <summary>Messages of the chart by key; the key itself where none is known.</summary>

@@ -115,9 +115,33 @@ namespace Infragistics.UltraChart.Shared.Events
 		public Graphics Graphics { get { return m_Graphics; } }
 	}
 
+	public class ChartBackColorChangedEventArgs : EventArgs
+	{
+		private Color m_Color;
+
+		public ChartBackColorChangedEventArgs(Color color)
+		{
+			m_Color = color;
+		}
+
+		public Color Color { get { return m_Color; } }
+	}
+
+	public class ChartBackgroundImageChangedEventArgs : EventArgs
+	{
+		private Image m_Image;
+
+		public ChartBackgroundImageChangedEventArgs(Image image)
+		{
+			m_Image = image;
+		}
+
+		public Image Image { get { return m_Image; } }
+	}
+
 	public delegate void ChartDataClickedEventHandler(object sender, ChartDataEventArgs e);
 	public delegate void ChartDataInvalidEventHandler(object sender, ChartDataInvalidEventArgs e);
-	public delegate void InvalidDataEventHandler(object sender, ChartDataInvalidEventArgs e);
+	public delegate void InvalidDataEventHandler(object sender, string info);
 	public delegate void ChartScrollScaleEventHandler(object sender, ChartScrollScaleEventArgs e);
 	public delegate void DrillDownEventHandler(object sender, ChartDataEventArgs e);
 	public delegate void DataItemOverEventHandler(object sender, ChartDataEventArgs e);

@@ -15,12 +15,27 @@ namespace Infragistics.UltraChart.Shared.Styles
 		StackColumnChart = 16, StackAreaChart = 17, ProbabilityChart = 18, RadarChart = 19, DoughnutChart = 20,
 		SplineChart = 21, SplineAreaChart = 22, ColumnLineChart = 23, ScatterLineChart = 24,
 		Stack3DBarChart = 25, Stack3DColumnChart = 26, GanttChart = 27, PolarChart = 28, ParetoChart = 29,
-		StepAreaChart = 30, StepLineChart = 31, StackSplineChart = 32, StackSplineAreaChart = 33
+		StepAreaChart = 30, StepLineChart = 31, SteppedArea = StepAreaChart, StepLine = StepLineChart, StackSplineChart = 32, StackSplineAreaChart = 33
 	}
 
 	public enum NullHandling { Zero, DontPlot, InterpolateSimple, InterpolateCustom, Interpolate = InterpolateSimple }
 	public enum StackStyle { Normal, Stacked = Normal, Complete, Normalized = Complete, Overlay }
 	public enum SymbolIcon { None, Circle, Diamond, Square, Triangle, X, Character, Custom, Random }
+	/// <summary>Where a label is drawn (environment key LABEL_RENDER_LOCATION).</summary>
+	public enum LabelRenderLocation { Axis, Chart, Legend, Tooltip }
+
+	/// <summary>The symbol icons under the name the step line layer compares them with.</summary>
+	public sealed class IconStyle
+	{
+		public const SymbolIcon None = SymbolIcon.None;
+		public const SymbolIcon Character = SymbolIcon.Character;
+		public const SymbolIcon Custom = SymbolIcon.Custom;
+
+		private IconStyle()
+		{
+		}
+	}
+
 	/// <summary>The symbol icons under the name the column layer compares them with.</summary>
 	public sealed class PointIcon
 	{
@@ -89,9 +104,21 @@ namespace Infragistics.UltraChart.Shared.Styles
 		public LineDrawStyle DrawStyle { get { return m_DrawStyle; } set { m_DrawStyle = value; } }
 		public bool MidPointAnchors { get { return m_MidPointAnchors; } set { m_MidPointAnchors = value; } }
 
-		public object Clone()
+		public LineStyle Clone()
 		{
-			return this.MemberwiseClone();
+			return (LineStyle)this.MemberwiseClone();
+		}
+
+		object ICloneable.Clone()
+		{
+			return this.Clone();
+		}
+
+		/// <summary>True when it differs from a new line style.</summary>
+		public bool ShouldSerialize()
+		{
+			return m_StartStyle != LineCapStyle.NoAnchor || m_EndStyle != LineCapStyle.NoAnchor
+				|| m_DrawStyle != LineDrawStyle.Solid || m_MidPointAnchors;
 		}
 	}
 
@@ -99,6 +126,9 @@ namespace Infragistics.UltraChart.Shared.Styles
 	[TypeConverter(typeof(ExpandableObjectConverter))]
 	public class LabelStyle : ICloneable
 	{
+		public object component = null;
+		private object m_Parent = null;
+		private string m_PropertyName = null;
 		private Font m_Font = new Font("Microsoft Sans Serif", 7.8f);
 		private Color m_FontColor = Color.Black;
 		private StringAlignment m_HorizontalAlign = StringAlignment.Center;
@@ -124,6 +154,16 @@ namespace Infragistics.UltraChart.Shared.Styles
 		public bool WrapText { get { return m_WrapText; } set { m_WrapText = value; } }
 		public bool ClipText { get { return m_ClipText; } set { m_ClipText = value; } }
 		public bool Trimming { get { return m_Trimming; } set { m_Trimming = value; } }
+
+		public void SetParentAppearance(object parent)
+		{
+			m_Parent = parent;
+		}
+
+		public void SetParentProperty(string propertyName)
+		{
+			m_PropertyName = propertyName;
+		}
 
 		public LabelStyle Clone()
 		{

@@ -324,7 +324,7 @@ namespace Infragistics.UltraChart.Core.Layers
 			// calculate the diff in alpha
 			int rows = data.GetRowCount();
 			// Fill alpha is capped at 150 so stacked translucent areas stay see-through.
-			int startAlpha = Math.Min( ChartColorModel.getFillColor( 0, 0, 0 ).A, 150 );
+			int startAlpha = Math.Min( (int)ChartColorModel.getFillColor( 0, 0, 0 ).A, 150 );
 			// Requires at least one row, since it divides by the row count. Example: source alpha
 			// 255 gives start 150; with 4 rows, diff = 150 - (140 / 4) = 115, so the opacity used
 			// is 150 - 115 = 35.
@@ -675,7 +675,7 @@ namespace Infragistics.UltraChart.Core.Layers
 		/// <param name="scene">The scene to render to.</param>
 		/// <param name="lineThickness">The line thickness.</param>
 		/// <param name="lineStyle">The line style.</param>
-		internal static void FillSceneGraphStacked(AreaLayer layer, StackStyle style, NullHandling nullHandling, IAdvanceAxis yAxis, IAdvanceAxis xAxis, float splineTension, SceneGraph scene, int lineThickness, LineStyle lineStyle )
+		internal static void FillSceneGraphStacked(ChartLayer layer, StackStyle style, NullHandling nullHandling, IAdvanceAxis yAxis, IAdvanceAxis xAxis, float splineTension, SceneGraph scene, int lineThickness, LineStyle lineStyle )
 		{
 			// get the cache of datapoints
 			DataPoint[][] points = LineLayer.GetCachedStackedDataPoints( layer, yAxis, xAxis, null );

@@ -1,6 +1,7 @@
 #region Using Directives
 
 using Infragistics.UltraChart.Core;
+using Infragistics.UltraChart.Resources;
 
 #endregion
 

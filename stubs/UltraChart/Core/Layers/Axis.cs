@@ -22,8 +22,16 @@ namespace Infragistics.UltraChart.Core.Layers
 		object WindowMaximum { get; set; }
 	}
 
+	/// <summary>Maps values of the shown window to pixels.</summary>
+	public interface IMapWindow
+	{
+		double Map(object value);
+		object MapInverse(double pixel);
+		bool ItemVisible(object value);
+	}
+
 	/// <summary>What a layer maps its values with.</summary>
-	public interface IAdvanceAxis : IScrollScaleWindow
+	public interface IAdvanceAxis : IScrollScaleWindow, IMapWindow
 	{
 		double MapMinimum { get; set; }
 		double MapMaximum { get; set; }
@@ -35,9 +43,6 @@ namespace Infragistics.UltraChart.Core.Layers
 		object RangeMin { get; set; }
 		object RangeMax { get; set; }
 		string Path { get; set; }
-		double Map(object value);
-		object MapInverse(double pixel);
-		bool ItemVisible(object value);
 	}
 
 	[Flags]

@@ -11,6 +11,7 @@ using Infragistics.UltraChart.Resources.Appearance;
 using Infragistics.UltraChart.Core.Primitives;
 using Infragistics.UltraChart.Core.Util;
 using Infragistics.UltraChart.Data;
+using Infragistics.UltraChart.Core.Layers;
 
 namespace Infragistics.UltraChart.Core.Layers
 {
@@ -170,6 +171,59 @@ namespace Infragistics.UltraChart.Core.Layers
 				result.Add(p);
 			}
 			return result;
+		}
+
+		/// <summary>As above, for primitives carrying arrayWidth values each.</summary>
+		protected PrimitiveCollection InterpolatePrimitives(PrimitiveCollection primitives, Type type, int arrayWidth)
+		{
+			if (arrayWidth <= 1)
+				return InterpolatePrimitives(primitives, type);
+			InterpolateValuesEventArgs args = InterpolateValues(primitives, type, arrayWidth);
+			if (NullHandling == NullHandling.InterpolateCustom && component != null)
+				component.OnInterpolateValues(args);
+			return primitives;
+		}
+
+		/// <summary>
+		/// The points of the rows stacked on each other: point j of row i lies at the sum of the
+		/// values of rows 0..i in column j.
+		/// </summary>
+		internal static DataPoint[][] GetCachedStackedDataPoints(ChartLayer layer, IAdvanceAxis yAxis, IAdvanceAxis xAxis, object unused)
+		{
+			IChartData data = layer.data;
+			int rows = data.GetRowCount();
+			int cols = data.GetColumnCount();
+			DataPoint[][] result = new DataPoint[rows][];
+			double[] sum = new double[cols];
+			for (int i = 0; i < rows; i++)
+			{
+				result[i] = new DataPoint[cols];
+				for (int j = 0; j < cols; j++)
+				{
+					object o = data.GetObjectValue(i, j);
+					sum[j] += data.GetValue(i, j);
+					DataPoint dp = new DataPoint((int)xAxis.Map(j), (int)yAxis.Map(sum[j]));
+					dp.Row = i;
+					dp.Column = j;
+					dp.Value = o == null ? null : (object)sum[j];
+					dp.Empty = o == null;
+					dp.Layer = layer;
+					dp.Chart = layer.chartCore != null ? layer.chartCore.ChartType : ChartType.AreaChart;
+					Color c = layer.ChartColorModel.getFillColor(i, j, sum[j]);
+					dp.PE.Fill = c;
+					dp.PE.Stroke = layer.ChartColorModel.getOutlineColor(i, j, sum[j]);
+					result[i][j] = dp;
+				}
+			}
+			return result;
+		}
+
+		/// <summary>Keeps the points (no smoothing); marks where each lay.</summary>
+		internal static void GetSplinedPoints(DataPoint[] points, float splineTension)
+		{
+			foreach (DataPoint dp in points)
+				if (dp != null)
+					dp.TransposedPoint = dp.point;
 		}
 
 		/// <summary>The values of the primitives, with the indices of the empty ones.</summary>

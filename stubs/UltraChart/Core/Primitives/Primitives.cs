@@ -24,6 +24,12 @@ namespace Infragistics.UltraChart.Core.Primitives
 		public double AccumulatedElementsValue = 0;
 		private PaintElement m_PE = new PaintElement();
 
+		/// <summary>The primitives this one is made of (itself).</summary>
+		public virtual IList GetPrimitives()
+		{
+			return new Primitive[] { this };
+		}
+
 		public PaintElement PE
 		{
 			get { return m_PE; }
@@ -49,9 +55,11 @@ namespace Infragistics.UltraChart.Core.Primitives
 	}
 
 	/// <summary>One point of a line or area, with the data cell it stands for.</summary>
-	public class DataPoint : Primitive
+	public class DataPoint : Primitive, ICloneable
 	{
 		public Point point;
+		/// <summary>The point before a spline moved it; empty when it was not moved.</summary>
+		public Point TransposedPoint = Point.Empty;
 		public bool HighLightLine = false;
 
 		public DataPoint()
@@ -67,12 +75,20 @@ namespace Infragistics.UltraChart.Core.Primitives
 		{
 			this.point = new Point(x, y);
 		}
+
+		public object Clone()
+		{
+			return this.MemberwiseClone();
+		}
 	}
 
 	/// <summary>An open line through points.</summary>
-	public class Polyline : Primitive
+	public class Polyline : Primitive, IPlottable
 	{
 		public DataPoint[] points;
+		public bool NoLines = false;
+
+		public DataPoint[] Points { get { return points; } }
 		public float splineTension = 0f;
 		public bool HighLightLine = false;
 
@@ -89,9 +105,15 @@ namespace Infragistics.UltraChart.Core.Primitives
 	}
 
 	/// <summary>A closed, filled shape through points.</summary>
-	public class Polygon : Primitive
+	public class Polygon : Primitive, IPlottable
 	{
 		public DataPoint[] points;
+		public bool NoLines = false;
+		public bool flatBottom = false;
+		public float splineTension = 0f;
+
+		public DataPoint[] Points { get { return points; } }
+		public DataPoint[] DataPoints { get { return points; } }
 
 		public Polygon(DataPoint[] points)
 		{
@@ -115,13 +137,15 @@ namespace Infragistics.UltraChart.Core.Primitives
 	/// <summary>A circle around a centre.</summary>
 	public class Ellipse : Primitive
 	{
-		public Point center;
-		public int radius;
+		/// <summary>Top left corner.</summary>
+		public Point p1;
+		/// <summary>Width and height.</summary>
+		public Point p2;
 
 		public Ellipse(Point center, int radius)
 		{
-			this.center = center;
-			this.radius = radius;
+			this.p1 = new Point(center.X - radius, center.Y - radius);
+			this.p2 = new Point(2 * radius, 2 * radius);
 		}
 	}
 
@@ -180,6 +204,46 @@ namespace Infragistics.UltraChart.Core.Primitives
 		}
 	}
 
+	/// <summary>A shape made of points.</summary>
+	public interface IPlottable
+	{
+		DataPoint[] Points { get; }
+	}
+
+	/// <summary>Sets or resets the clip of the primitives drawn after it.</summary>
+	public class GraphicsContext : Primitive
+	{
+		public System.Drawing.Drawing2D.GraphicsPath ClipPath = null;
+
+		public GraphicsContext()
+		{
+		}
+
+		public void ResetClip()
+		{
+			ClipPath = null;
+		}
+	}
+
+	/// <summary>Orders primitives by their value.</summary>
+	public class PrimitiveComparer : IComparer
+	{
+		public int Compare(object a, object b)
+		{
+			double va = ValueOf(a as Primitive);
+			double vb = ValueOf(b as Primitive);
+			return va.CompareTo(vb);
+		}
+
+		private static double ValueOf(Primitive p)
+		{
+			if (p == null || p.Value == null)
+				return 0;
+			try { return Convert.ToDouble(p.Value); }
+			catch (InvalidCastException) { return 0; }
+		}
+	}
+
 	/// <summary>A list of primitives.</summary>
 	public class PrimitiveCollection : ArrayList
 	{
@@ -187,10 +251,86 @@ namespace Infragistics.UltraChart.Core.Primitives
 		{
 		}
 
+		/// <summary>Sorts ascending, or descending when ascending is false.</summary>
+		public void Sort(IComparer comparer, bool ascending)
+		{
+			base.Sort(comparer);
+			if (!ascending)
+				base.Reverse();
+		}
+
 		public new Primitive this[int index]
 		{
 			get { return (Primitive)base[index]; }
 			set { base[index] = value; }
+		}
+	}
+}
+
+namespace Infragistics.UltraChart.Core.Primitives
+{
+	/// <summary>What UltraChart.Primitives gives: the primitives of the drawn chart.</summary>
+	public interface IProvidePrimitives : IEnumerable
+	{
+		int Count { get; }
+	}
+
+	/// <summary>A 3D shape; 3D is not drawn, so none is ever made.</summary>
+	public abstract class PrimitiveShape : Primitive
+	{
+	}
+
+	/// <summary>A face of a 3D shape.</summary>
+	public class Face
+	{
+		public Color color;
+	}
+
+	/// <summary>A 3D shape made of faces.</summary>
+	public interface IFGOFF
+	{
+		Face[] face { get; }
+	}
+
+	/// <summary>The corner points and the primitive found for a data cell.</summary>
+	public class ReverseHitTest
+	{
+		private Point[] m_Points;
+		private Primitive m_Primitive;
+
+		public ReverseHitTest(Point[] points, Primitive primitive)
+		{
+			m_Points = points;
+			m_Primitive = primitive;
+		}
+
+		public Point[] Points { get { return m_Points; } }
+		public Primitive Primitive { get { return m_Primitive; } }
+	}
+}
+
+namespace Infragistics.UltraChart.Core.Primitives
+{
+	/// <summary>A piece of a circle (pie); UltraChart hit-tests it.</summary>
+	public class Wedge : Primitive
+	{
+		public Point Center;
+		public int Radius;
+		public int RadiusInner = 0;
+		public float startAngle;
+		public float angleSweep;
+
+		public Wedge(Point center, int radius, float startAngle, float angleSweep)
+		{
+			Center = center;
+			Radius = radius;
+			this.startAngle = startAngle;
+			this.angleSweep = angleSweep;
+		}
+
+		public static double DegToRadians(int degrees)
+		{
+			return degrees * Math.PI / 180.0;
 		}
 	}
 }

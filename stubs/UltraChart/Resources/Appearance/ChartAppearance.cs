@@ -59,6 +59,12 @@ namespace Infragistics.UltraChart.Resources.Appearance
 				throw new ArgumentOutOfRangeException(propertyName, value, "Allowed: " + min + " to " + max + ".");
 		}
 
+		protected void ValidatePropertyDouble(string propertyName, double value, double min, double max)
+		{
+			if (value < min || value > max)
+				throw new ArgumentOutOfRangeException(propertyName, value, "Allowed: " + min + " to " + max + ".");
+		}
+
 		public virtual bool ShouldSerialize()
 		{
 			return false;
@@ -98,6 +104,16 @@ namespace Infragistics.UltraChart.Resources.Appearance
 			this.propertyName = propertyName;
 		}
 
+		public void SetParentAppearance(ChartAppearance parent)
+		{
+			this.parent = parent;
+		}
+
+		public void SetParentProperty(string propertyName)
+		{
+			this.propertyName = propertyName;
+		}
+
 		protected void UpdateParentProperty()
 		{
 			if (parent != null)
@@ -109,6 +125,8 @@ namespace Infragistics.UltraChart.Resources.Appearance
 	[TypeConverter(typeof(ExpandableObjectConverter))]
 	public class PaintElement : ICloneable
 	{
+		public IChartComponent component = null;
+		private bool m_NoUpdate = false;
 		private object m_Parent;
 		private string m_PropertyName;
 		private PaintElementType m_ElementType = PaintElementType.SolidFill;
@@ -159,9 +177,35 @@ namespace Infragistics.UltraChart.Resources.Appearance
 				&& pe.m_FillGradientStyle == m_FillGradientStyle && pe.m_FillImage == m_FillImage;
 		}
 
-		public object Clone()
+		public PaintElement Clone()
 		{
-			return this.MemberwiseClone();
+			return (PaintElement)this.MemberwiseClone();
+		}
+
+		object ICloneable.Clone()
+		{
+			return this.Clone();
+		}
+
+		public void SetParentAppearance(object parent)
+		{
+			m_Parent = parent;
+		}
+
+		public void SetParentProperty(string propertyName)
+		{
+			m_PropertyName = propertyName;
+		}
+
+		public void SetNoUpdate(bool noUpdate)
+		{
+			m_NoUpdate = noUpdate;
+		}
+
+		/// <summary>True when it differs from a new paint element.</summary>
+		public bool ShouldSerialize()
+		{
+			return !Match(new PaintElement());
 		}
 	}
 
