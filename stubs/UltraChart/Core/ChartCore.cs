@@ -206,6 +206,8 @@ namespace Infragistics.UltraChart.Core
 			layer.ChartData = data;
 			layer.Grid = m_Grid;
 			layer.SetBounds(area);
+			if (data != null)
+				layer.SetupDataFilter();
 			if (data == null || !layer.ValidateData())
 			{
 				m_Component.DataValidity(false, data == null ? m_DataBindNotCalledMessage : layer.GetDataInvalidMessage());
@@ -214,15 +216,36 @@ namespace Infragistics.UltraChart.Core
 			}
 			m_Component.DataValidity(true, "");
 
-			NumericAxis x = (NumericAxis)m_Grid["X"];
-			NumericAxis y = (NumericAxis)m_Grid["Y"];
 			SetupAxes(data, area);
+			// a step line chart runs over dates: its horizontal axis is a date axis whose range the layer sets
+			if (layer is StepLineLayer)
+			{
+				TimeAxis time = new TimeAxis(m_Component, this, AxisNumber.X_Axis);
+				time.SetBounds(area);
+				time.Path = "Border.Title.Grid.X";
+				m_Grid["X"] = time;
+			}
+			Axis x = (Axis)m_Grid["X"];
+			Axis y = (Axis)m_Grid["Y"];
 			m_ColorModel.ByColumn = layer is ColumnLayer || layer is BarLayer;
 
+			int layerStart = scene.Count;
 			layer.FillSceneGraph(scene);
-			NameItems(data, layer, x);
-			x.FillSceneGraph(scene);
-			y.FillSceneGraph(scene);
+			// the grid lines go under the chart, the axis lines, ticks and labels over it
+			SceneGraph axes = new SceneGraph();
+			if (x is NumericAxis)
+			{
+				NameItems(data, layer, (NumericAxis)x);
+				x.FillSceneGraph(axes);
+			}
+			y.FillSceneGraph(axes);
+			foreach (Primitive p in axes)
+			{
+				if (p.Path != null && p.Path.EndsWith(".GridLines"))
+					scene.Insert(layerStart++, p);
+				else
+					scene.Add(p);
+			}
 
 			FillUserLayers(scene, area);
 			m_Dirty = false;
@@ -243,6 +266,8 @@ namespace Infragistics.UltraChart.Core
 				max = min + 1;
 			foreach (string key in new string[] { "X", "Y", "X2", "Y2" })
 			{
+				if (!(m_Grid[key] is NumericAxis))
+					m_Grid[key] = new NumericAxis(m_Component, this, key == "X" ? AxisNumber.X_Axis : AxisNumber.X2_Axis, LinearAxisType.GroupBy);
 				NumericAxis axis = (NumericAxis)m_Grid[key];
 				axis.SetData(data);
 				axis.SetBounds(area);

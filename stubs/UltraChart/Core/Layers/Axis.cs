@@ -220,7 +220,7 @@ namespace Infragistics.UltraChart.Core.Layers
 					Line grid = new Line(new Point(span_1, m), new Point(span_2, m));
 					grid.lineStyle = majorGridLineStyle;
 					grid.PE.Stroke = majorGridLineColor;
-					grid.Path = Path;
+					grid.Path = Path + ".GridLines";
 					scene.Add(grid);
 				}
 				if ((drawingStyle & AxisStyle.MajorTickVisible) > 0)

@@ -35,8 +35,21 @@ namespace Infragistics.UltraChart.Core.Position
 			return value;
 		}
 
-		public object Minimum { get { return FromDouble(m_Minimum); } set { m_Minimum = ToDouble(value); } }
-		public object Maximum { get { return FromDouble(m_Maximum); } set { m_Maximum = ToDouble(value); } }
+		/// <summary>False while no range is set (a date axis before its layer sets one).</summary>
+		protected bool m_MinSet = true;
+		protected bool m_MaxSet = true;
+
+		public object Minimum
+		{
+			get { return m_MinSet ? FromDouble(m_Minimum) : null; }
+			set { m_MinSet = value != null; m_Minimum = ToDouble(value); }
+		}
+
+		public object Maximum
+		{
+			get { return m_MaxSet ? FromDouble(m_Maximum) : null; }
+			set { m_MaxSet = value != null; m_Maximum = ToDouble(value); }
+		}
 		public double MapMinimum { get { return m_MapMinimum; } set { m_MapMinimum = value; } }
 		public double MapMaximum { get { return m_MapMaximum; } set { m_MapMaximum = value; } }
 		public double MapRange { get { return m_MapMaximum - m_MapMinimum; } }
@@ -93,8 +106,8 @@ namespace Infragistics.UltraChart.Core.Position
 	{
 		public TimeRuler()
 		{
-			Minimum = DateTime.Today;
-			Maximum = DateTime.Today.AddDays(1);
+			m_MinSet = false;
+			m_MaxSet = false;
 		}
 
 		protected override object FromDouble(double value)
