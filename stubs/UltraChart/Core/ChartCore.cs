@@ -228,6 +228,9 @@ namespace Infragistics.UltraChart.Core
 			Axis x = (Axis)m_Grid["X"];
 			Axis y = (Axis)m_Grid["Y"];
 			m_ColorModel.ByColumn = layer is ColumnLayer || layer is BarLayer;
+			ColorAppearance colors = m_Component.GetChartAppearance(ChartAppearanceTypes.Color) as ColorAppearance;
+			if (colors != null && colors.CustomPalette != null && colors.CustomPalette.Length > 0)
+				m_ColorModel.Palette = colors.CustomPalette;
 
 			int layerStart = scene.Count;
 			layer.FillSceneGraph(scene);

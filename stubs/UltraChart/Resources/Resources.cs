@@ -38,6 +38,12 @@ namespace Infragistics.UltraChart.Resources
 	/// <summary>Reads the chart type (of the chart, before its core exists; of the core after).</summary>
 	public delegate ChartType ChartTypeAccessor();
 
+	/// <summary>Makes the text of an axis label from the label environment (UltraChart.LabelHash).</summary>
+	public interface IRenderLabel
+	{
+		string ToString(Hashtable context);
+	}
+
 	/// <summary>Which appearance object IChartComponent.GetChartAppearance returns.</summary>
 	public enum ChartAppearanceTypes
 	{

@@ -68,6 +68,7 @@ namespace Infragistics.UltraChart.Shared.Styles
 	public enum TooltipDisplay { Never, None = Never, MouseMove, MouseClick }
 	public enum TooltipStyle { DataValue, CustomDisplay }
 	public enum TooltipOverflow { None, ClientArea, ChartArea, FlipOnBounds, Hidden }
+	public enum ColorModels { LinearRange, CustomLinear, CustomSkinLinear, CustomRandom, PureRandom, Grayscale }
 	public enum CacheLevel { ImageLevelCache, SceneGraphLevelCache, LayerLevelCache, AdornmentLayerCache }
 
 	/// <summary>Which parts a primitive takes part in (drawn outline, hit tests, tooltips, ...).</summary>

@@ -573,6 +573,17 @@ namespace Infragistics.UltraChart.Resources.Appearance
 	public class ColorAppearance : ChartAppearance
 	{
 		private ChartAppearance m_Skin = null;
+		private byte m_AlphaLevel = 255;
+		private Color m_ColorBegin = Color.SteelBlue;
+		private Color m_ColorEnd = Color.DarkOrange;
+		private Color[] m_CustomPalette = null;
+		private ColorModels m_ModelStyle = ColorModels.CustomLinear;
+
+		public byte AlphaLevel { get { return m_AlphaLevel; } set { m_AlphaLevel = value; UpdateAll(false, true); } }
+		public Color ColorBegin { get { return m_ColorBegin; } set { m_ColorBegin = value; UpdateAll(false, true); } }
+		public Color ColorEnd { get { return m_ColorEnd; } set { m_ColorEnd = value; UpdateAll(false, true); } }
+		public Color[] CustomPalette { get { return m_CustomPalette; } set { m_CustomPalette = value; UpdateAll(false, true); } }
+		public ColorModels ModelStyle { get { return m_ModelStyle; } set { m_ModelStyle = value; UpdateAll(false, true); } }
 
 		public ColorAppearance()
 		{
