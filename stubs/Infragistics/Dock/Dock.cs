@@ -41,6 +41,13 @@ namespace Infragistics.Win.UltraWinDock
 		public DockablePaneSettings Settings { get { return m_Settings; } }
 		public DockablePaneSettings DefaultPaneSettings { get { return m_DefaultPaneSettings; } }
 		public UltraDockManager Manager { get { return m_Manager; } }
+
+		public virtual bool Maximized { get { return false; } set { } }
+		public virtual void Activate() { }
+		public virtual void Dock(bool activate) { }
+		public virtual void Pin() { Dock(false); }
+		public virtual void Close() { }
+		public virtual void Show() { Dock(false); }
 	}
 
 	/// <summary>A pane that shows one control.</summary>
@@ -75,7 +82,7 @@ namespace Infragistics.Win.UltraWinDock
 		public bool IsVisible { get { return !m_Closed && Window != null && Window.Visible; } }
 
 		/// <summary>Shows only this pane in its dock area; false shows all panes of the area again.</summary>
-		public bool Maximized
+		public override bool Maximized
 		{
 			get { return m_Maximized; }
 			set
@@ -92,7 +99,7 @@ namespace Infragistics.Win.UltraWinDock
 			}
 		}
 
-		public void Activate()
+		public override void Activate()
 		{
 			if (m_Closed)
 				Show();
@@ -103,7 +110,7 @@ namespace Infragistics.Win.UltraWinDock
 		}
 
 		/// <summary>Docks the pane back into its area (it is shown).</summary>
-		public void Dock(bool activate)
+		public override void Dock(bool activate)
 		{
 			m_Closed = false;
 			if (m_Area != null)
@@ -112,13 +119,7 @@ namespace Infragistics.Win.UltraWinDock
 				Activate();
 		}
 
-		/// <summary>Panes of the stand-in are always pinned; shows the pane.</summary>
-		public void Pin()
-		{
-			Dock(false);
-		}
-
-		public void Close()
+		public override void Close()
 		{
 			m_Closed = true;
 			m_Maximized = false;
@@ -126,10 +127,6 @@ namespace Infragistics.Win.UltraWinDock
 				m_Area.Layout();
 		}
 
-		public void Show()
-		{
-			Dock(false);
-		}
 	}
 
 	public class DockablePanesCollection : KeyedSubObjectsCollectionBase<DockablePaneBase>
@@ -174,6 +171,19 @@ namespace Infragistics.Win.UltraWinDock
 		}
 
 		public DockedLocation DockedLocation { get { return m_Location; } }
+
+		/// <summary>Shows all panes of the area.</summary>
+		public override void Dock(bool activate)
+		{
+			foreach (DockablePaneBase p in m_Panes)
+				p.Dock(false);
+		}
+
+		public override void Close()
+		{
+			foreach (DockablePaneBase p in m_Panes)
+				p.Close();
+		}
 		public DockablePanesCollection Panes { get { return m_Panes; } }
 
 		/// <summary>Lays out the windows of the panes: a maximized pane fills the area alone; otherwise

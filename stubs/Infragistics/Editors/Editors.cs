@@ -18,6 +18,30 @@ namespace Infragistics.Win.UltraWinEditors
 	/// <summary>Text editor: a text box.</summary>
 	public class UltraTextEditor : TextBox
 	{
+		private Appearance m_Appearance;
+
+		public UltraTextEditor()
+		{
+			Appearance = new Appearance();
+		}
+
+		public Appearance Appearance
+		{
+			get { return m_Appearance; }
+			set
+			{
+				if (m_Appearance != null)
+					m_Appearance.Changed -= new EventHandler(AppearanceChanged);
+				m_Appearance = value == null ? new Appearance() : value;
+				m_Appearance.Changed += new EventHandler(AppearanceChanged);
+				AppearanceChanged(this, EventArgs.Empty);
+			}
+		}
+
+		private void AppearanceChanged(object sender, EventArgs e)
+		{
+			AppearanceHelper.Apply(m_Appearance, this, null);
+		}
 	}
 
 	/// <summary>Arguments of UltraNumericEditor.ValidationError.</summary>

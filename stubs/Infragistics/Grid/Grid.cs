@@ -117,6 +117,19 @@ namespace Infragistics.Win.UltraWinGrid
 		public bool Hidden;
 	}
 
+	/// <summary>A scrolling region of rows; a grid of the stand-in has exactly one.</summary>
+	public class RowScrollRegion
+	{
+	}
+
+	public class RowScrollRegionsCollection
+	{
+		private RowScrollRegion m_Region = new RowScrollRegion();
+
+		public int Count { get { return 1; } }
+		public RowScrollRegion this[int index] { get { if (index != 0) throw new ArgumentOutOfRangeException("index"); return m_Region; } }
+	}
+
 	/// <summary>The value lists of a layout, reached by key.</summary>
 	public class ValueListsCollection : KeyedSubObjectsCollectionBase<ValueList>
 	{
@@ -187,10 +200,19 @@ namespace Infragistics.Win.UltraWinGrid
 		internal Type m_DataType = typeof(object);
 		public bool LockedWidth;
 
+		public DefaultableBoolean CellMultiLine = DefaultableBoolean.Default;
+
 		public UltraGridColumn(string key)
 		{
 			Key = key;
 			m_Header = new ColumnHeader(this);
+		}
+
+		public UltraGridColumn(string key, int index, ValueList valueList, int sortedIndex, SortIndicator sortIndicator, bool hidden) : this(key)
+		{
+			m_ValueList = valueList;
+			m_SortIndicator = sortIndicator;
+			m_Hidden = hidden;
 		}
 
 		internal void Changed()
@@ -443,6 +465,7 @@ namespace Infragistics.Win.UltraWinGrid
 		private AutoFitStyle m_AutoFitStyle = AutoFitStyle.None;
 		private DataView m_View;
 		private int m_Suspend;
+		private RowScrollRegionsCollection m_RowScrollRegions = new RowScrollRegionsCollection();
 
 		public Appearance Appearance;
 		public UIElementBorderStyle BorderStyle = UIElementBorderStyle.Default;
@@ -467,6 +490,7 @@ namespace Infragistics.Win.UltraWinGrid
 		public UltraGridOverride Override { get { return m_Override; } }
 		public GroupByBox GroupByBox { get { return m_GroupByBox; } }
 		public ValueListsCollection ValueLists { get { return m_ValueLists; } }
+		public RowScrollRegionsCollection RowScrollRegions { get { return m_RowScrollRegions; } }
 		internal DataView View { get { return m_View; } }
 
 		public AutoFitStyle AutoFitStyle
@@ -564,6 +588,9 @@ namespace Infragistics.Win.UltraWinGrid
 				if (m_Bands.Count == 0)
 					m_Bands.AddItem(band);
 				band.m_Layout = this;
+				foreach (UltraGridColumn c in ordered)
+					if ((c.SortIndicator == SortIndicator.Ascending || c.SortIndicator == SortIndicator.Descending) && !band.SortedColumns.Contains(c))
+						band.SortedColumns.AddInternal(c);
 				foreach (UltraGridColumn c in new List<UltraGridColumn>(band.SortedColumns.Count > 0 ? ToList(band.SortedColumns) : new List<UltraGridColumn>()))
 					if (!band.Columns.Contains(c))
 						band.SortedColumns.RemoveInternal(c);

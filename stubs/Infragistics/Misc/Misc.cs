@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.Misc
 {
-	public enum GroupBoxBorderStyle { Default, Rectangular3D, RectangularInset, Rounded, RectangularSolid, Header, None }
+	public enum GroupBoxBorderStyle { Default, Rectangular3D, RectangularInset, Rounded, Rounded2, RectangularSolid, Header, None }
 
 	/// <summary>A label showing an appearance (colours, alignment, image by index of ImageList).</summary>
 	public class UltraLabel : Label

@@ -8,7 +8,7 @@ using Infragistics.Shared;
 namespace Infragistics.Win.UltraWinStatusBar
 {
 	public enum PanelSizingMode { Default, Fixed, Automatic, Spring, Adjustable }
-	public enum PanelStyle { Default, Text, AutoStatusText, Button, StateButton, Control, ControlContainer, Date, Time, KeyState, Progress, ProgressBar, MarqueeProgressBar, Indeterminate, CursorPosition }
+	public enum PanelStyle { Default, Standard, Text, AutoStatusText, Button, StateButton, Control, ControlContainer, Date, Time, KeyState, Progress, ProgressBar, MarqueeProgressBar, Indeterminate, CursorPosition }
 	public enum ViewStyle { Standard, Office2000, Office2003, Office2007, VisualStudio2005, XP, Office }
 
 	/// <summary>Margins of the status bar.</summary>
@@ -44,6 +44,13 @@ namespace Infragistics.Win.UltraWinStatusBar
 		}
 	}
 
+	/// <summary>Scrolling of a marquee panel's text (kept; the text does not scroll).</summary>
+	public class MarqueeInfo
+	{
+		public int Delay;
+		public int MarqueeScrollAmount;
+	}
+
 	/// <summary>A panel: a status label, a progress bar or a hosted control, depending on Style.</summary>
 	public class UltraStatusPanel : KeyedSubObjectBase
 	{
@@ -57,6 +64,8 @@ namespace Infragistics.Win.UltraWinStatusBar
 		private Appearance m_Appearance;
 		private ProgressBarInfo m_ProgressBarInfo;
 		private ToolStripItem m_Item;
+		private string m_ToolTipText = "";
+		private MarqueeInfo m_MarqueeInfo = new MarqueeInfo();
 
 		public UltraStatusPanel()
 		{
@@ -71,6 +80,8 @@ namespace Infragistics.Win.UltraWinStatusBar
 		public PanelStyle Style { get { return m_Style; } set { m_Style = value; Rebuild(); } }
 		public Control Control { get { return m_Control; } set { m_Control = value; Rebuild(); } }
 		public ProgressBarInfo ProgressBarInfo { get { return m_ProgressBarInfo; } }
+		public MarqueeInfo MarqueeInfo { get { return m_MarqueeInfo; } }
+		public string ToolTipText { get { return m_ToolTipText; } set { m_ToolTipText = value == null ? "" : value; Refresh(); } }
 
 		public Appearance Appearance
 		{
@@ -135,6 +146,7 @@ namespace Infragistics.Win.UltraWinStatusBar
 				return;
 			m_Item.Visible = m_Visible;
 			m_Item.Width = m_Width;
+			m_Item.ToolTipText = m_ToolTipText;
 			ToolStripStatusLabel l = m_Item as ToolStripStatusLabel;
 			if (l != null)
 			{
@@ -212,6 +224,12 @@ namespace Infragistics.Win.UltraWinStatusBar
 		}
 
 		public StatusPanelsCollection Panels { get { return m_Panels; } }
+
+		public DefaultableBoolean SizeGripVisible
+		{
+			get { return SizingGrip ? DefaultableBoolean.True : DefaultableBoolean.False; }
+			set { SizingGrip = value == DefaultableBoolean.True; }
+		}
 
 		public new ImageList ImageList { get { return m_ImageList; } set { m_ImageList = value; } }
 

@@ -264,6 +264,15 @@ namespace Infragistics.Win.UltraWinToolbars
 				root.m_DropDown.Show(Cursor.Position);
 		}
 
+		public bool IsOpen
+		{
+			get
+			{
+				PopupControlContainerToolBase root = (PopupControlContainerToolBase)Root;
+				return root.m_DropDown != null && root.m_DropDown.Visible;
+			}
+		}
+
 		public void ClosePopup()
 		{
 			PopupControlContainerToolBase root = (PopupControlContainerToolBase)Root;
