@@ -387,6 +387,13 @@ namespace Infragistics.Win.UltraWinGrid
 				AfterSelectChange(this, EventArgs.Empty);
 		}
 
+		/// <summary>The columns exist only now (the DataGridView makes them when it binds).</summary>
+		protected override void OnDataBindingComplete(DataGridViewBindingCompleteEventArgs e)
+		{
+			base.OnDataBindingComplete(e);
+			ApplyLayout();
+		}
+
 		protected override void OnDataError(bool displayErrorDialogIfNoHandler, DataGridViewDataErrorEventArgs e)
 		{
 			e.ThrowException = false;

@@ -145,14 +145,15 @@ namespace Infragistics.Win.UltraWinStatusBar
 			if (m_Item == null)
 				return;
 			m_Item.Visible = m_Visible;
-			m_Item.Width = m_Width;
+			m_Item.AutoSize = m_SizingMode == PanelSizingMode.Automatic || m_SizingMode == PanelSizingMode.Default;
+			if (!m_Item.AutoSize)
+				m_Item.Size = new Size(m_Width, 17);
 			m_Item.ToolTipText = m_ToolTipText;
 			ToolStripStatusLabel l = m_Item as ToolStripStatusLabel;
 			if (l != null)
 			{
 				l.Text = m_Text;
 				l.Spring = m_SizingMode == PanelSizingMode.Spring;
-				l.AutoSize = m_SizingMode == PanelSizingMode.Automatic;
 				l.TextAlign = ContentAlignment.MiddleLeft;
 				l.Image = m_Appearance.GetImage(m_Bar == null ? null : m_Bar.ImageList);
 				if (!m_Appearance.ForeColor.IsEmpty)
