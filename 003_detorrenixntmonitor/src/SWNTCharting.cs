@@ -12,7 +12,6 @@ using Infragistics.UltraChart.Shared.Styles;
 using Infragistics.UltraChart.Shared.Events;
 using Infragistics.Win.UltraWinChart;
 
-using SWNTMonitorRessources;
 
 #endregion
 
@@ -118,7 +117,7 @@ namespace de.torrenix.ntmonitor
 		{
 			InitializeComponent();
 			
-			SWNTMonitorRessources.SWNTMonitorRessources r = SWNTMonitorRessources.SWNTMonitorRessources.GetInstance();
+			SWNTMonitorRessources r = SWNTMonitorRessources.GetInstance();
 
 			//
 			// Configure chart

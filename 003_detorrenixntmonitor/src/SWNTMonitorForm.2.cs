@@ -26,7 +26,6 @@ using Infragistics.UltraChart.Shared.Styles;
 using de.torrenix.ntmonitor.core;
 using de.torrenix.ntmonitor.database;
 
-using SWNTMonitorRessources = de.torrenix.ntmonitor.ressources.SWNTMonitorRessources;
 using SWNTINTERVAL = de.torrenix.ntmonitor.core.SWNTMonitorSettings.SWNTINTERVAL;
 
 

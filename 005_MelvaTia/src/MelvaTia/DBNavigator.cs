@@ -233,7 +233,7 @@ namespace MelvaTia
 			// Lade lokalisierte Resourcen
 			if (!DesignMode)
 			{
-				de.torrenix.ntmonitor.LORROTIAMonitorRessources lResources = de.torrenix.ntmonitor.LORROTIAMonitorRessources.GetInstance();
+				de.torrenix.ntmonitor.SWNTMonitorRessources lResources = de.torrenix.ntmonitor.SWNTMonitorRessources.GetInstance();
 				this.ulText.Text = lResources["Database.Navigator.Record"];
 	            this.recordCountText = lResources["Database.Navigator.RecordCount"];
 			}

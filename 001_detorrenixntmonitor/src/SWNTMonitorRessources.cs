@@ -5,9 +5,9 @@ using System.Drawing;
 
 namespace de.torrenix.ntmonitor
 {
-    public class CylaTia
+    public class SWNTMonitorRessources
     {
-        private static CylaTia m_Instance = null;
+        private static SWNTMonitorRessources m_Instance = null;
 
         private CultureInfo     m_CurrentCulture;
         private ResourceManager m_RM;
@@ -18,7 +18,7 @@ namespace de.torrenix.ntmonitor
             m_CurrentCulture = CultureInfo.CreateSpecificCulture(culture);
         }
 
-        private CylaTia()
+        private SWNTMonitorRessources()
         {
             m_CurrentCulture = new CultureInfo("de-DE");
             m_RM             = null;
@@ -37,18 +37,18 @@ namespace de.torrenix.ntmonitor
         private void init()
         {
             disposeRM();
-            m_RM = new ResourceManager(typeof(CylaTia));
+            m_RM = new ResourceManager(typeof(SWNTMonitorRessources));
         }
 
         /// <summary>
         /// Lazy creation without locking; two threads calling first at once can each build an
         /// instance.
         /// </summary>
-        public static CylaTia GetInstance()
+        public static SWNTMonitorRessources GetInstance()
         {
             if (m_Instance == null)
             {
-                m_Instance = new CylaTia();
+                m_Instance = new SWNTMonitorRessources();
             }
             return m_Instance;
         }
