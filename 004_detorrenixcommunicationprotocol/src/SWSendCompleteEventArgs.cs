@@ -4,4 +4,17 @@ namespace de.torrenix.communication.protocol
 	/// Handler type for events fired when sending is complete.
 	/// </summary>
 	public delegate void SendCompleteHandler(object sender, SWSendCompleteEventArgs e);
+
+	/// <summary>
+	/// Eventargument fuer ein beendetes Kommando
+	/// </summary>
+	public class SWSendCompleteEventArgs : System.EventArgs
+	{
+		public SWCommand Command;
+
+		public SWSendCompleteEventArgs(SWCommand theCommand)
+		{
+			Command = theCommand;
+		}
+	}
 }

@@ -232,6 +232,7 @@ namespace de.torrenix.communication.protocol
 							}
 						}
 					}
+					Thread.Sleep(1);
 				}
 				while(bStop == false);
 			}
