@@ -189,10 +189,12 @@ namespace NTMonitor.Tests
 					SWNTCommand cmd = new SWNTCommand(SWCommand.COMMANDS.GET_OLV, 42, 1, comm);
 					cmd.RepeatCount = 3;
 					bool repeat;
+					int sends = 0;
 					// as SWNTWorkerThread.doJob
 					do
 					{
 						repeat = false;
+						Assert.True(++sends <= 3, "more sends than RepeatCount");
 						Assert.False(comm.IsError);
 						Assert.True(comm.Send(cmd, 100));
 						bool done = comm.WaitOnEndSend();
