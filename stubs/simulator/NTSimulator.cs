@@ -277,6 +277,8 @@ namespace NTSimulator
 		{
 			if (m_Verbose) Console.Error.WriteLine("AT> " + line);
 			if (line.Length == 0) return;
+			// like a Hayes modem: everything before the attention "AT" is dropped
+			if (line.IndexOf("AT") > 0) line = line.Substring(line.IndexOf("AT"));
 			if (!line.StartsWith("AT")) sendText("\r\nERROR\r\n");
 			else if (line.StartsWith("ATD")) { m_Mode = Mode.Dialing; m_DialAt = now.AddMilliseconds(m_ConnectDelay); }
 			else if (line.StartsWith("ATH"))
