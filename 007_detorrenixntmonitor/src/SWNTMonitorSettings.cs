@@ -3,7 +3,6 @@ using System.IO;
 using System.Xml.Serialization;
 using System.Collections;
 using System.Threading;
-using de.torrenix.commlib.modem;
 using System.Diagnostics;
 
 namespace de.torrenix.ntmonitor

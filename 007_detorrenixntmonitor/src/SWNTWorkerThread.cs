@@ -10,7 +10,6 @@ using System.Diagnostics;
 using de.torrenix;
 using de.torrenix.communication.protocol;
 using de.torrenix.communication.protocol.nt;
-using de.torrenix.SWCommon;
 
 using de.torrenix.ntmonitor.database;
  
@@ -648,14 +647,14 @@ namespace de.torrenix.ntmonitor
 										// The reply is evaluated when the send completed or the
 										// command timed out; otherwise it is treated as a timeout
 										// below.
-										if(bSendDone || (status == SWCommand.STATUS.ERROR_TIMEOUT))
+										if(bSendDone || (status == SWCommand.STATUS.TIMEOUT))
 										{
 											// A timeout is repeated only while SendCount is below
 											// RepeatCount and no other error than a timeout is
 											// pending. Example: RepeatCount 3 allows the send
 											// counts 1 and 2 to be repeated, ending after the
 											// third.
-											if((status == SWCommand.STATUS.ERROR_TIMEOUT)
+											if((status == SWCommand.STATUS.TIMEOUT)
 												&& (command.SendCount < command.RepeatCount)
 												&& ((Error == SWNT_ERROR.ERROR_NONE) || (Error == SWNT_ERROR.ERROR_TIMEOUT)))
 											{
@@ -674,7 +673,7 @@ namespace de.torrenix.ntmonitor
 												}
 												bRepeat = true;
 											}
-											else if(status != SWCommand.STATUS.ERROR_NOERROR)
+											else if(status != SWCommand.STATUS.COMPLETE)
 											{
 												bool bTolerated = false;
 												switch(command.Command)
@@ -682,14 +681,14 @@ namespace de.torrenix.ntmonitor
 													// For these commands failures are tolerated up to
 													// COMMAND_FAILED_LIMIT in a row and the loop moves
 													// on to the next command.
-													case SWCommand.COMMANDS.T:
-													case SWCommand.COMMANDS.U:
-													case SWCommand.COMMANDS.q:
-													case SWCommand.COMMANDS.r:
-													case SWCommand.COMMANDS.Syn:
-													case SWCommand.COMMANDS.Awake:
-													case SWCommand.COMMANDS.SetIP485ID:
-													case SWCommand.COMMANDS.Dis:
+													case SWCommand.COMMANDS.GET_MINS_B1:
+													case SWCommand.COMMANDS.GET_MINS_B2:
+													case SWCommand.COMMANDS.GET_MINS_10K_L1_B1:
+													case SWCommand.COMMANDS.GET_MINS_10K_L1_B2:
+													case SWCommand.COMMANDS.GET_MINS_10K_L2_B1:
+													case SWCommand.COMMANDS.GET_MINS_10K_L2_B2:
+													case SWCommand.COMMANDS.GET_MINS_10K_L3_B1:
+													case SWCommand.COMMANDS.GET_MINS_10K_L3_B2:
 														// a few failures are tolerated
 														bTolerated = job.NextCommandFailed();
 														break;
@@ -712,14 +711,14 @@ namespace de.torrenix.ntmonitor
 											{
 												switch(command.Command)
 												{
-													case SWCommand.COMMANDS.T:
-													case SWCommand.COMMANDS.U:
-													case SWCommand.COMMANDS.q:
-													case SWCommand.COMMANDS.r:
-													case SWCommand.COMMANDS.Syn:
-													case SWCommand.COMMANDS.Awake:
-													case SWCommand.COMMANDS.SetIP485ID:
-													case SWCommand.COMMANDS.Dis:
+													case SWCommand.COMMANDS.GET_MINS_B1:
+													case SWCommand.COMMANDS.GET_MINS_B2:
+													case SWCommand.COMMANDS.GET_MINS_10K_L1_B1:
+													case SWCommand.COMMANDS.GET_MINS_10K_L1_B2:
+													case SWCommand.COMMANDS.GET_MINS_10K_L2_B1:
+													case SWCommand.COMMANDS.GET_MINS_10K_L2_B2:
+													case SWCommand.COMMANDS.GET_MINS_10K_L3_B1:
+													case SWCommand.COMMANDS.GET_MINS_10K_L3_B2:
 														// stop when the last fetched record is reached
 														if(command.GetReply()[0] == (byte)job.JobInverter.LastFifteenMinFetched.Day
 															&& command.GetReply()[1] == (byte)job.JobInverter.LastFifteenMinFetched.Hour
@@ -1508,31 +1507,25 @@ namespace de.torrenix.ntmonitor
 			SWNT_ERROR er = SWNT_ERROR.ERROR_NONE;
 			switch(status)
 			{
-				case SWCommand.STATUS.ERROR_TIMEOUT:
+				case SWCommand.STATUS.TIMEOUT:
 				{
 					er = SWNT_ERROR.ERROR_TIMEOUT;
 				}
 					break;
 
-				case SWCommand.STATUS.ERROR_COM:
+				case SWCommand.STATUS.ERROR:
 				{
 					er = SWNT_ERROR.ERROR_COMMAND_EXECUTION_FAILED;
 				}
 					break;
 				
-				case SWCommand.STATUS.ERROR_PARAM:
-				{
-					er = SWNT_ERROR.ERROR_INTERNAL;
-				}
-					break;
-
 				case SWCommand.STATUS.UNKNOWN:
 				{
 					er = SWNT_ERROR.ERROR_INTERNAL;
 				}
 					break;
 
-				case SWCommand.STATUS.ERROR_NOERROR:
+				case SWCommand.STATUS.COMPLETE:
 				{
 
 				}
