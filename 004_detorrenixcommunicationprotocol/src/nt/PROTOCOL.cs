@@ -7,6 +7,5 @@ namespace de.torrenix.communication.protocol.nt
         V10 = 10,
         V11 = 11,
         V12 = 12,
-        UNKNOWN = 0,
     }
 }
