@@ -6,6 +6,12 @@ namespace de.torrenix.ntmonitor
 {
 	public partial class SWNTMonitorSettings
 	{
+		/// <summary>
+		/// true while LoadFromXML deserializes: the setters of Epoch and Interval then restore the stored
+		/// values without deriving the interval and the selected data from them
+		/// </summary>
+		private static bool m_bLoading = false;
+
 		#region private Methods
 		/// <summary>
 		/// Setzt m_dtStart/m_dtEnd fuer den gewaehlten Zeitraum (Tagesanfang bis Tagesende, die Woche

@@ -409,6 +409,7 @@ namespace de.torrenix.ntmonitor
 			
 			try
 			{
+				m_bLoading = true;
 				return (SWNTMonitorSettings) ser.Deserialize( s );
 			}
 			catch(Exception sex)
@@ -416,6 +417,7 @@ namespace de.torrenix.ntmonitor
 				Trace.WriteLine( sex.Message );
 				return null;
 			}
+			finally { m_bLoading = false; }
 		}
 		#endregion
 		
@@ -429,7 +431,7 @@ namespace de.torrenix.ntmonitor
 			set
 			{
 				m_interval = value;
-				updateSelDataForInterval();
+				if (!m_bLoading) updateSelDataForInterval();
 			}
 			get
 			{
@@ -449,7 +451,7 @@ namespace de.torrenix.ntmonitor
 			set
 			{
 				m_epoch = value;
-				updateIntervalForEpoch();
+				if (!m_bLoading) updateIntervalForEpoch();
 			}
 		}
 		
