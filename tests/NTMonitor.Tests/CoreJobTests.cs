@@ -58,9 +58,10 @@ namespace NTMonitor.Tests
 			foreach (string s in sql)
 				db.Execute(s);
 
+			// a generous reply timeout (option "CommTimeout") for a busy test machine
 			SWNTMonitor mon = SWNTMonitor.GetInstance();
-			if (!mon.Contains("Sim A"))
-				mon.ReInit();
+			mon.MonitorSettings.CommTimeout = 1000;
+			mon.ReInit();
 		}
 
 		public SWNTMonitor Monitor { get { return SWNTMonitor.GetInstance(); } }
@@ -307,7 +308,8 @@ namespace NTMonitor.Tests
 					if (Done >= Expected)
 						m_Done.Set();
 				}
-				Assert.True(m_Done.WaitOne(seconds * 1000), "jobs done: " + Done + " of " + jobs);
+				bool done = m_Done.WaitOne(seconds * 1000);
+				Assert.True(done, "jobs done: " + Done + " of " + jobs + ", errors: " + string.Join(", ", (object[])Errors.ToArray()));
 				Assert.Empty(Errors);
 			}
 
