@@ -115,7 +115,7 @@ namespace de.torrenix.ntmonitor
                     case SWNTINTERVAL.DAY:
                         EntriesNames.Add("Data.tbwDayVal.dblPower");
                         break;
-                    case SWNTINTERVAL.D15MIN:
+                    case SWNTINTERVAL.FIFTEEN_MINS:
                         EntriesNames.Add("Data.tbwFifteenMin.dblIDC");
                         EntriesNames.Add("Data.tbwFifteenMin.dblUDC");
                         EntriesNames.Add("Data.tbwFifteenMin.dblIAC");
@@ -127,12 +127,10 @@ namespace de.torrenix.ntmonitor
                     case SWNTINTERVAL.MONTH:
                         EntriesNames.Add("Data.tbwMonthVal.dblPower");
                         break;
-                    case SWNTINTERVAL.WEEK:
-                        break;
                     case SWNTINTERVAL.YEAR:
                         EntriesNames.Add("Data.tbwMonthVal.dblPower");
                         break;
-                    case SWNTINTERVAL.ONLINE:
+                    case SWNTINTERVAL.OLV:
                         EntriesNames.Add("Data.tbwOnline.dblIDC");
                         EntriesNames.Add("Data.tbwOnline.dblUDC");
                         EntriesNames.Add("Data.tbwOnline.dblIAC");
@@ -142,8 +140,6 @@ namespace de.torrenix.ntmonitor
                         EntriesNames.Add("Data.tbwOnline.dblPowerDay");
                         EntriesNames.Add("Data.tbwOnline.dblPowerSUM");
                         EntriesNames.Add("Data.tbwOnline.dblPAC");
-                        break;
-                    case SWNTINTERVAL.PERIOD:
                         break;
                 }
 

@@ -5,7 +5,6 @@ using System.Data.SqlTypes;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinEditors;
-using de.torrenix.SWNTMonLib;
 
 namespace de.torrenix.ntmonitor
 {
@@ -27,6 +26,16 @@ namespace de.torrenix.ntmonitor
 		private Infragistics.Win.UltraWinGrid.UltraCombo ucbEpoch;
 		private Infragistics.Win.Misc.UltraLabel ulbTop;
 		private System.Windows.Forms.Panel panelFill;
+
+		public SWNTEpochControl()
+		{
+			InitializeComponent();
+			initControl();
+			// hooked after initControl, so filling the editors from the settings writes nothing back
+			this.udtEditorStart.ValueChanged += new System.EventHandler(this.udtEditorStart_ValueChanged);
+			this.udtEditorEnd.ValueChanged += new System.EventHandler(this.udtEditorEnd_ValueChanged);
+			this.ucbEpoch.ValueChanged += new System.EventHandler(this.ucbEpoch_ValueChanged);
+		}
 
 		public string Title
 		{

@@ -192,11 +192,11 @@ namespace de.torrenix.ntmonitor
 				TreeNode systemNode = 
 					new TreeNode(systemName.Trim(), 
 										(int)((currSystem.ConnectionType 
-											== CONNECTION_TYPE.VIA_SYSTEMWORLD) 
+											== CONNECTION_TYPE.MODEM) 
 												? NORMAL_ICONS.SystemWorld 
 												:  NORMAL_ICONS.SystemDirect ), 
 										(int)((currSystem.ConnectionType 
-											== CONNECTION_TYPE.VIA_SYSTEMWORLD) 
+											== CONNECTION_TYPE.MODEM) 
 											? NORMAL_ICONS.SystemWorld 
 											: NORMAL_ICONS.SystemDirect ));
 

@@ -12,7 +12,7 @@ namespace de.torrenix.ntmonitor
 	/// <summary>
 	/// Summary description for LORROTIAMultiCheckControl.
 	/// </summary>
-	public class LORROTIAMultiCheckControl : System.Windows.Forms.UserControl
+	public class SWNTMultiCheckControl : System.Windows.Forms.UserControl
 	{		
 		#region designer generated
 		
@@ -228,7 +228,7 @@ namespace de.torrenix.ntmonitor
 		
 		private System.Collections.ArrayList lastValue = new ArrayList();
 
-		public LORROTIAMultiCheckControl()
+		public SWNTMultiCheckControl()
 		{
 			InitializeComponent();
 
