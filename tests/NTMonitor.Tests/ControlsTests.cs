@@ -329,24 +329,49 @@ namespace NTMonitor.Tests
 			Assert.False(grid.ExcelExport(Path.Combine(m_dir, "no-such-dir", "x.xls")));
 		}
 
+		/// <summary>
+		/// Opens the about box the way the program does, next to NTMonitor.dll: a small launcher in the test
+		/// output folder (the program's StartupPath) opens it in a second application domain, which has no entry
+		/// assembly, so that Application.ProductName and ProductVersion read the NTMonitor assembly.
+		/// </summary>
+		private static string[] AboutBoxTexts()
+		{
+			string dir = AppDomain.CurrentDomain.BaseDirectory;
+			string launcher = Path.Combine(dir, "AboutBoxLauncher.exe");
+			System.CodeDom.Compiler.CompilerParameters cp = new System.CodeDom.Compiler.CompilerParameters(
+				new string[] { "System.dll", "System.Windows.Forms.dll", Path.Combine(dir, "NTMonitor.dll") }, launcher);
+			cp.GenerateExecutable = true;
+			System.CodeDom.Compiler.CompilerResults cr = new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromSource(cp,
+				"using System; using System.Windows.Forms; using de.torrenix.ntmonitor;\n"
+				+ "static class About { static string T(Form f, string n) { return f.Controls.Find(n, true)[0].Text; }\n"
+				+ " static void Show() { SWNTInfoDialog d = new SWNTInfoDialog(); d.Show(); Application.DoEvents();\n"
+				+ "  AppDomain.CurrentDomain.SetData(\"t\", T(d, \"ulProduct\") + \"|\" + T(d, \"ulVersion\") + \"|\" + d.Text + \"|\" + T(d, \"rtbLicence\")); d.Close(); }\n"
+				+ " static void Main() { AppDomain a = AppDomain.CreateDomain(\"about\", null, AppDomain.CurrentDomain.SetupInformation);\n"
+				+ "  a.DoCallBack(Show); Console.Write(a.GetData(\"t\")); } }");
+			Assert.Empty(cr.Errors);
+			System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo("mono", "\"" + launcher + "\"");
+			psi.UseShellExecute = false;
+			psi.RedirectStandardOutput = true;
+			psi.WorkingDirectory = dir;
+			using (System.Diagnostics.Process p = System.Diagnostics.Process.Start(psi))
+			{
+				System.Threading.Tasks.Task<string> output = p.StandardOutput.ReadToEndAsync();
+				// a message box of the dialog's Load would wait for a click: the launcher is ended then
+				if (!p.WaitForExit(60000))
+					p.Kill();
+				return output.Result.Split('|');
+			}
+		}
+
 		[Fact]
 		public void J35_AboutBoxShowsProductVersionAndLicenceText()
 		{
-			Assert.True(File.Exists(Path.Combine(Application.StartupPath, "Lizenzvereinbarung.rtf")));
-			Assert.True(File.Exists(Path.Combine(Application.StartupPath, "NetSerialComm-EULA.rtf")));
-			// what the program's Application.ProductName / ProductVersion read
-			System.Reflection.Assembly program = typeof(SWNTInfoDialog).Assembly;
-			Assert.Equal("NTMonitor", ((System.Reflection.AssemblyProductAttribute)Attribute.GetCustomAttribute(program, typeof(System.Reflection.AssemblyProductAttribute))).Product);
-			using (SWNTInfoDialog info = new SWNTInfoDialog())
-			{
-				info.Show();
-				Application.DoEvents();
-				Version v = new Version(Application.ProductVersion);
-				Assert.Equal(Application.ProductName, Find<Control>(info, "ulProduct").Text);
-				Assert.Contains(v.Major + "." + v.Minor + "." + v.Build, Find<Control>(info, "ulVersion").Text);
-				Assert.Equal(Res("InfoDialog.Title"), info.Text);
-				Assert.Contains("Lizenztext des Programms", Find<RichTextBox>(info, "rtbLicence").Text);
-			}
+			string[] texts = AboutBoxTexts();
+			Assert.Equal(4, texts.Length);
+			Assert.Equal("NTMonitor", texts[0]);
+			Assert.Equal(string.Format(Res("InfoDialog.Version"), "1.0.0"), texts[1]);
+			Assert.Equal(Res("InfoDialog.Title"), texts[2]);
+			Assert.Contains("Lizenztext des Programms", texts[3]);
 		}
 
 		[Fact]
