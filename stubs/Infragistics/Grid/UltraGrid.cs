@@ -437,6 +437,10 @@ namespace Infragistics.Win.UltraWinGrid
 		private string m_DataMember = "";
 		private UltraComboStyle m_DropDownStyle = UltraComboStyle.DropDown;
 		private bool m_Initializing;
+		// set while the list itself moves the selection (binding, rows of the source changing): the
+		// Infragistics combo keeps its Value then and raises no ValueChanged
+		private bool m_Binding;
+		private DataView m_View;
 		public bool LimitToList;
 		public CharacterCasing CharacterCasing = CharacterCasing.Normal;
 
@@ -478,13 +482,41 @@ namespace Infragistics.Win.UltraWinGrid
 		public void DataBind()
 		{
 			string display = DisplayMember, value = ValueMember;
-			m_Layout.Bind(m_DataSource, m_DataMember);
-			base.DataSource = m_Layout.View;
-			if (m_Layout.View != null)
+			if (m_View != null)
 			{
-				if (display.Length > 0) DisplayMember = display;
-				if (value.Length > 0) ValueMember = value;
+				m_View.ListChanged -= new ListChangedEventHandler(ListChanging);
+				m_View.ListChanged -= new ListChangedEventHandler(ListChangedDone);
 			}
+			m_Layout.Bind(m_DataSource, m_DataMember);
+			m_View = m_Layout.View;
+			m_Binding = true;
+			try
+			{
+				if (m_View != null)
+					m_View.ListChanged += new ListChangedEventHandler(ListChanging);
+				base.DataSource = m_View;
+				if (m_View != null)
+				{
+					if (display.Length > 0) DisplayMember = display;
+					if (value.Length > 0) ValueMember = value;
+					m_View.ListChanged += new ListChangedEventHandler(ListChangedDone);
+				}
+			}
+			finally
+			{
+				m_Binding = false;
+			}
+		}
+
+		// hooked before and after the list's own handlers
+		private void ListChanging(object sender, ListChangedEventArgs e)
+		{
+			m_Binding = true;
+		}
+
+		private void ListChangedDone(object sender, ListChangedEventArgs e)
+		{
+			m_Binding = false;
 		}
 
 		/// <summary>The ValueMember of the selected row; setting it selects the row with that value.</summary>
@@ -533,7 +565,7 @@ namespace Infragistics.Win.UltraWinGrid
 			base.OnSelectedIndexChanged(e);
 			if (RowSelected != null)
 				RowSelected(this, new RowSelectedEventArgs(SelectedRow));
-			if (ValueChanged != null)
+			if (ValueChanged != null && !m_Binding)
 				ValueChanged(this, EventArgs.Empty);
 		}
 
