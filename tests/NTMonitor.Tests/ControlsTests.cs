@@ -16,42 +16,25 @@ namespace NTMonitor.Tests
 	/// <summary>
 	/// The jobs of the main window's controls and small dialogs (J4-J8, J12, J35, input dialog), tried from
 	/// behind the main window: each control is built on a plain Form as SWNTMonitorForm's InitializeComponent
-	/// builds it, over a copy of the built database holding two systems with inverters and day values.
+	/// builds it, over the monitor and database of CoreFixture (systems "Sim A", "Sim T" direct, "Sim M" modem).
 	/// </summary>
 	[Collection("SWNTDBAccess")]
-	public class ControlsTests : IDisposable
+	public class ControlsTests : IClassFixture<CoreFixture>, IDisposable
 	{
-		private const string Jet = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=";
 		private static readonly DateTime Day1 = new DateTime(2005, 6, 1);
 		private const int Days = 3;
+		private static readonly int[] DayInverters = { CoreFixture.Inv1800, CoreFixture.Inv10K, CoreFixture.Inv850 };
 		private readonly string m_dir;
 		private readonly Form m_form;
 		private readonly Button m_other;
 
-		public ControlsTests()
+		public ControlsTests(CoreFixture fx)
 		{
 			m_dir = Path.Combine(Path.GetTempPath(), "ntmctl-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(m_dir);
-			string file = Path.Combine(m_dir, "NTMonitor.MDB");
-			File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "NTMonitor.MDB"), file);
-			SWNTDBAccess.GetInstance().Dispose();
-			SWNTDBAccess db = SWNTDBAccess.GetInstance().InitInstance(Jet + file);
-			// two systems on the serial line, "Dach" with WR 1 and WR 2, "Scheune" with WR 3
-			db.Execute("INSERT INTO tbcSerConf (strName) VALUES ('COM1')");
-			db.Execute("INSERT INTO tbcLocation (strName, strCity, idCountry) VALUES ('Hof', 'Ulm', 81)");
-			db.Execute("INSERT INTO tbcSystem (strName, idLocation, idConnType, idSerConf) VALUES ('Dach', 1, 1, 1)");
-			db.Execute("INSERT INTO tbcSystem (strName, idLocation, idConnType, idSerConf) VALUES ('Scheune', 1, 1, 1)");
-			db.Execute("INSERT INTO tbcInverter (idSystem, idInverterType, strName, byteAddress) VALUES (1, 4, 'WR 1', 1)");
-			db.Execute("INSERT INTO tbcInverter (idSystem, idInverterType, strName, byteAddress) VALUES (1, 4, 'WR 2', 2)");
-			db.Execute("INSERT INTO tbcInverter (idSystem, idInverterType, strName, byteAddress) VALUES (2, 4, 'WR 3', 1)");
-			for (int d = 0; d < Days; d++)
-				for (int inv = 1; inv <= 3; inv++)
-					db.Execute("INSERT INTO tbwDayVal (idInverter, dtmDate, dblPower) VALUES (" + inv + ", "
-						+ SWNTDBAccess.DateToDBString(Day1.AddDays(d)) + ", " + (inv * 1000 + d * 10 + 0.5).ToString(CultureInfo.InvariantCulture) + ")");
 			SWNTMonitorRessources.GetInstance().SetCulture("de");
-			SWNTMonitor.GetInstance().ReInit();
-			SWNTMonitor.GetInstance().MonitorSettings.ClearSelectedInv();
-			SWNTMonitor.GetInstance().MonitorSettings.Epoch = SWNTEPOCH.THIS_MONTH;
+			Settings.ClearSelectedInv();
+			Settings.Epoch = SWNTEPOCH.THIS_MONTH;
 
 			m_form = new Form();
 			m_form.ClientSize = new System.Drawing.Size(640, 480);
@@ -63,7 +46,6 @@ namespace NTMonitor.Tests
 		public void Dispose()
 		{
 			m_form.Dispose();
-			SWNTDBAccess.GetInstance().Dispose();
 			Directory.Delete(m_dir, true);
 		}
 
@@ -124,25 +106,48 @@ namespace NTMonitor.Tests
 			TreeView view = (TreeView)tree.Controls[0];
 			TreeNode root = view.Nodes[0];
 			Assert.Equal(Res("TreeView.RootNode.Caption"), root.Text);
-			Assert.Equal(new string[] { "Dach", "Scheune" }, new string[] { root.Nodes[0].Text, root.Nodes[1].Text });
-			Assert.Equal(new string[] { "WR 1", "WR 2" }, new string[] { root.Nodes[0].Nodes[0].Text, root.Nodes[0].Nodes[1].Text });
-			Assert.Equal("WR 3", root.Nodes[1].Nodes[0].Text);
+			Assert.Equal(3, root.Nodes.Count);
+			TreeNode simA = Node(root, "Sim A"), simT = Node(root, "Sim T"), simM = Node(root, "Sim M");
+			Assert.Equal(new string[] { "WR1800", "WR10K" }, new string[] { simA.Nodes[0].Text, simA.Nodes[1].Text });
+			Assert.Equal(new string[] { "WR10K_1", "WR10K_2", "WR10K_3" }, new string[] { simA.Nodes[1].Nodes[0].Text, simA.Nodes[1].Nodes[1].Text, simA.Nodes[1].Nodes[2].Text });
+			Assert.Equal("WR850", simT.Nodes[0].Text);
+			Assert.Equal("WRModem", simM.Nodes[0].Text);
+			// the modem system shows the "SystemWorld" icon, the direct ones "SystemDirect"
+			Assert.Equal(new int[] { 3, 4 }, new int[] { simM.ImageIndex, simA.ImageIndex });
 			Assert.Same(root.Tag, selected);
 
-			// checking the system "Dach" checks its two inverters, one OnNodeChecked for the whole cascade
-			root.Nodes[0].Checked = true;
+			// checking "Sim A" checks its two inverters (not the sub-inverters), one OnNodeChecked for the cascade
+			simA.Checked = true;
 			Assert.Equal(1, checkedEvents);
-			Assert.True(root.Nodes[0].Nodes[1].Checked);
+			Assert.True(simA.Nodes[0].Checked && simA.Nodes[1].Checked);
+			Assert.False(simA.Nodes[1].Nodes[0].Checked || root.Checked);
+			Assert.Equal(new int[] { CoreFixture.Inv1800, CoreFixture.Inv10K }, Sorted(Settings.GetSelectedInverters()));
+			// then the two other inverters alone: their systems and the root follow
+			simM.Nodes[0].Checked = true;
+			Assert.True(simM.Checked);
 			Assert.False(root.Checked);
-			Assert.Equal(new int[] { 1, 2 }, Settings.GetSelectedInverters());
-			// then WR 3 alone: its system and the root follow, all three selected
-			root.Nodes[1].Nodes[0].Checked = true;
-			Assert.True(root.Nodes[1].Checked && root.Checked);
-			Assert.Equal(new int[] { 1, 2, 3 }, Settings.GetSelectedInverters());
+			simT.Nodes[0].Checked = true;
+			Assert.True(simT.Checked && root.Checked);
+			Assert.Equal(3, checkedEvents);
+			Assert.Equal(new int[] { CoreFixture.Inv1800, CoreFixture.Inv10K, CoreFixture.Inv850, CoreFixture.InvModem }, Sorted(Settings.GetSelectedInverters()));
 
-			view.SelectedNode = root.Nodes[1].Nodes[0];
-			Assert.Equal(3, selected.Inverter.InverterID);
+			view.SelectedNode = simT.Nodes[0];
+			Assert.Equal(CoreFixture.Inv850, selected.Inverter.InverterID);
 			Assert.Same(selected, tree.GetSelectedNode());
+		}
+
+		private static TreeNode Node(TreeNode parent, string text)
+		{
+			foreach (TreeNode n in parent.Nodes)
+				if (n.Text == text)
+					return n;
+			throw new Xunit.Sdk.XunitException("no node " + text);
+		}
+
+		private static int[] Sorted(int[] ids)
+		{
+			Array.Sort(ids);
+			return ids;
 		}
 
 		[Fact]
@@ -259,12 +264,18 @@ namespace NTMonitor.Tests
 		/// <summary>The day values as SWNTMonitorForm.initDataModel loads them (SQL of getCurrentDataSQL, DAY).</summary>
 		private DataSet LoadDayValues(out string dateCol)
 		{
-			Settings.AddRangeSelectedInv(new int[] { 1, 2, 3 });
+			SWNTDBAccess db = SWNTDBAccess.GetInstance();
+			db.Execute("DELETE FROM tbwDayVal");
+			for (int d = 0; d < Days; d++)
+				foreach (int inv in DayInverters)
+					db.Execute("INSERT INTO tbwDayVal (idInverter, dtmDate, dblPower) VALUES (" + inv + ", "
+						+ SWNTDBAccess.DateToDBString(Day1.AddDays(d)) + ", " + (inv * 100 + d + 0.5).ToString(CultureInfo.InvariantCulture) + ")");
+			Settings.AddRangeSelectedInv(DayInverters);
 			Settings.EpochStart = Day1;
 			Settings.EpochEnd = Day1.AddDays(Days - 1).AddHours(23);
 			Settings.Interval = SWNTINTERVAL.DAY;
 			dateCol = Res("Data.tbwDayVal.dtmDate");
-			string wherekomponente = "d.idInverter in (1, 2, 3) AND d.dtmDate between "
+			string wherekomponente = "d.idInverter in (41, 42, 46) AND d.dtmDate between "
 				+ SWNTDBAccess.DateToDBString(Settings.EpochStart) + " AND " + SWNTDBAccess.DateToDBString(Settings.EpochEnd);
 			string sql = "SELECT d.dtmDate as [" + dateCol + "], i.strName as [" + Res("Data.tbcInverter.strName") + "], i.byteAddress as ["
 				+ Res("Data.tbcInverter.byteAddress") + "], d.dblPower as [" + Res("Data.tbwDayVal.dblPower") + "] FROM tbwDayVal d, tbcInverter i WHERE d.idInverter = i.idInverter AND "
@@ -281,8 +292,8 @@ namespace NTMonitor.Tests
 			// the chart's table: one row per day, one column per inverter
 			TransformDataset tds = new TransformDataset(ds, ds.Tables[0].TableName, dateCol, invCol, new ArrayList(Settings.GetSelectedData()));
 			Assert.Equal(Days, tds.TransformedTable.Rows.Count);
-			Assert.Equal(new string[] { "WR 1\n" + powerCol, "WR 2\n" + powerCol, "WR 3\n" + powerCol }, tds.GetMatchingColNames(powerCol));
-			Assert.Equal(2010.5, (double)tds.TransformedTable.Rows[1]["WR 2\n" + powerCol]);
+			Assert.Equal(new string[] { "WR1800\n" + powerCol, "WR10K\n" + powerCol, "WR850\n" + powerCol }, tds.GetMatchingColNames(powerCol));
+			Assert.Equal(4201.5, (double)tds.TransformedTable.Rows[1]["WR10K\n" + powerCol]);
 
 			SWNTGrid grid = new SWNTGrid();
 			grid.AutoFitStyle = AutoFitStyle.None;
