@@ -22,7 +22,7 @@ namespace NTMonitor.Tests
 	public class ChartLayerTests
 	{
 		/// <summary>The chart side a layer talks to, holding the appearances as UltraChart does.</summary>
-		private class TestChart : IChartComponent
+		internal class TestChart : IChartComponent
 		{
 			public ChartType Type = ChartType.ColumnChart;
 			public Hashtable Appearances = new Hashtable();

@@ -277,6 +277,10 @@ namespace Infragistics.UltraChart.Core
 				axis.Path = "Border.Title.Grid." + key;
 				axis.WindowMinimum = null;
 				axis.WindowMaximum = null;
+				AxisAppearance aa = m_Component.GetChartAppearance(key == "X" ? ChartAppearanceTypes.AxisX : key == "Y" ? ChartAppearanceTypes.AxisY
+					: key == "X2" ? ChartAppearanceTypes.AxisX2 : ChartAppearanceTypes.AxisY2) as AxisAppearance;
+				if (aa != null)
+					axis.SetScrollScale(aa.ScrollScale.Scroll, aa.ScrollScale.Scale);
 				if (key.StartsWith("X"))
 				{
 					axis.Minimum = 0;

@@ -212,6 +212,9 @@ namespace Infragistics.UltraChart.Core.Layers
 
 			for (int i = 0; i < values.Count; i++)
 			{
+				// items scrolled or zoomed out of the window get no tick and no label
+				if (!ItemVisible(values[i]))
+					continue;
 				int m = (int)Math.Round(Map(values[i]));
 				Point tick1 = horizontal ? new Point(m, axisLineStart.Y) : new Point(axisLineStart.X - 4, m);
 				Point tick2 = horizontal ? new Point(m, axisLineStart.Y + 4) : new Point(axisLineStart.X, m);
@@ -309,5 +312,12 @@ namespace Infragistics.UltraChart.Core.Layers
 		public override object MapInverse(double m_i) { return ruler.MapInverse(m_i); }
 		public override bool ItemVisible(object d_i) { return ruler.ItemVisible(d_i); }
 		public override NumericAxisType RulerType { get { return ruler.RulerType; } set { ruler.RulerType = value; } }
+
+		/// <summary>Shows the part of the range that the axis' scroll bar and zoom select.</summary>
+		public void SetScrollScale(double scroll, double scale)
+		{
+			ruler.Scroll = scroll;
+			ruler.ScrollScale = scale;
+		}
 	}
 }

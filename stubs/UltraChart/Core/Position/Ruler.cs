@@ -53,8 +53,36 @@ namespace Infragistics.UltraChart.Core.Position
 		public double MapMinimum { get { return m_MapMinimum; } set { m_MapMinimum = value; } }
 		public double MapMaximum { get { return m_MapMaximum; } set { m_MapMaximum = value; } }
 		public double MapRange { get { return m_MapMaximum - m_MapMinimum; } }
-		public object WindowMinimum { get { return m_WindowMinimum != null ? m_WindowMinimum : Minimum; } set { m_WindowMinimum = value; } }
-		public object WindowMaximum { get { return m_WindowMaximum != null ? m_WindowMaximum : Maximum; } set { m_WindowMaximum = value; } }
+		/// <summary>Scroll position (0..1) and shown part (scale, 0..1) of the range (the axis' ScrollScale).</summary>
+		public double Scroll = 0;
+		public double ScrollScale = 1;
+
+		/// <summary>The shown window: set explicitly, or the part of the range given by scroll and scale.</summary>
+		public object WindowMinimum
+		{
+			get
+			{
+				if (m_WindowMinimum != null)
+					return m_WindowMinimum;
+				if (ScrollScale >= 1 || ScrollScale <= 0 || !m_MinSet || !m_MaxSet)
+					return Minimum;
+				return FromDouble(m_Minimum + Scroll * (1 - ScrollScale) * (m_Maximum - m_Minimum));
+			}
+			set { m_WindowMinimum = value; }
+		}
+
+		public object WindowMaximum
+		{
+			get
+			{
+				if (m_WindowMaximum != null)
+					return m_WindowMaximum;
+				if (ScrollScale >= 1 || ScrollScale <= 0 || !m_MinSet || !m_MaxSet)
+					return Maximum;
+				return FromDouble(ToDouble(WindowMinimum) + ScrollScale * (m_Maximum - m_Minimum));
+			}
+			set { m_WindowMaximum = value; }
+		}
 		public object WindowRange { get { return FromRange(ToDouble(WindowMaximum) - ToDouble(WindowMinimum)); } }
 		public object TotalRange { get { return FromRange(m_Maximum - m_Minimum); } }
 		public NumericAxisType RulerType { get { return m_RulerType; } set { m_RulerType = value; } }
