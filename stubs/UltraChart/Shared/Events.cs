@@ -4,6 +4,7 @@ using System;
 using System.Drawing;
 using Infragistics.UltraChart.Core.Primitives;
 using Infragistics.UltraChart.Core.Util;
+using Infragistics.UltraChart.Shared.Styles;
 
 namespace Infragistics.UltraChart.Shared.Events
 {
@@ -49,6 +50,9 @@ namespace Infragistics.UltraChart.Shared.Events
 		}
 
 		public string Text { get { return m_Text; } set { m_Text = value; } }
+		/// <summary>How the message is written (font, colour).</summary>
+		public LabelStyle LabelStyle { get { return m_LabelStyle; } set { m_LabelStyle = value; } }
+		private LabelStyle m_LabelStyle = new LabelStyle();
 	}
 
 	/// <summary>A scroll or scale change of an axis; a handler may cancel it.</summary>

@@ -772,6 +772,22 @@ namespace Infragistics.UltraChart.Resources.Appearance
 			get { return m_UseControl; }
 			set { m_UseControl = value; UpdateAll(false, true); }
 		}
+
+		private Font m_Font = new Font("Microsoft Sans Serif", 7.8f);
+		private PaintElement m_PE = new PaintElement();
+
+		public Font Font
+		{
+			get { return m_Font; }
+			set { m_Font = value; UpdateAll(false, true); }
+		}
+
+		/// <summary>Fill and outline of the tooltip box.</summary>
+		public PaintElement PE
+		{
+			get { return m_PE; }
+			set { m_PE = value; UpdateAll(false, true); }
+		}
 	}
 
 }
