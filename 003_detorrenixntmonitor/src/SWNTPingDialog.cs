@@ -448,14 +448,14 @@ namespace de.torrenix.ntmonitor
 					for ( byte i = 1;i<100;i++ )
 					{
 						usbStatus.Panels["StatusText"].Text = res["InverterSearchDialog.Status.SearchRunningAddressInfo"] + " " + i.ToString() + "...";
-						SWNTCommand cmd = new SWNTCommand(SWCommand.COMMANDS.NT_IDENT,i,0xff,m_comm);
+						SWNTCommand cmd = new SWNTCommand(SWCommand.COMMANDS.GET_OLV,i,0xff,m_comm);
                         
                         // Clear before each probe, so an error left by a silent address does not
                         // carry into the next one.
                         m_comm.ClearError();  
 						m_comm.Send(cmd,m_comm.DefaultTimeout);
 						m_comm.WaitOnEndSend();
-						if ( cmd.GetStatus() == SWCommand.STATUS.OK )
+						if ( cmd.GetStatus() == SWCommand.STATUS.COMPLETE )
 						{
 							UltraDataRow row = null;
 							row = udsAddress.Rows[rows];
@@ -463,7 +463,7 @@ namespace de.torrenix.ntmonitor
 							string str;
 							// Byte 11 of the ident reply holds the series code. A shorter reply
 							// throws, which ends the whole scan through the outer catch.
-							int seriesID = SWNTHRData.GetInstance().DecodeWR(reply[11],out str);
+							int seriesID = (int)SWNTHRData.GetInstance().DecodeWR(reply[11],out str);
 
 							row["Address"] = i;
 							row["Series"] = str;
@@ -545,7 +545,7 @@ namespace de.torrenix.ntmonitor
 					m_comm.Send(cmd,m_comm.DefaultTimeout);
 					m_comm.WaitOnEndSend();
 
-					if ( cmd.GetStatus() == SWCommand.STATUS.OK )
+					if ( cmd.GetStatus() == SWCommand.STATUS.COMPLETE )
 					{
 						SWNTHRFWProtVer fw = SWNTHRData.GetInstance().DecodeFWProtVer(cmd);
 						if ( fw != null )
@@ -573,7 +573,7 @@ namespace de.torrenix.ntmonitor
 														ds.Tables[0].Rows[0]["strUIName"].ToString() + ", " +
 														res["InverterSearchDialog.StatusBar.Address"] + ": " + address.ToString();
 
-							usbStatus.Panels["Statusseries"].Text = ds.Tables[0].Rows[0]["strName"].ToString();
+							usbStatus.Panels["StatusSeries"].Text = ds.Tables[0].Rows[0]["strName"].ToString();
 						}
 					}
 
@@ -584,7 +584,7 @@ namespace de.torrenix.ntmonitor
                     
                     m_comm.Send(cmd,m_comm.DefaultTimeout);
 					m_comm.WaitOnEndSend();
-					if ( cmd.GetStatus() == SWCommand.STATUS.OK )
+					if ( cmd.GetStatus() == SWCommand.STATUS.COMPLETE )
 					{
 						SWNTHRTime datetime  = SWNTHRData.GetInstance().DecodeTime(cmd);
 						if ( datetime != null )
@@ -646,7 +646,7 @@ namespace de.torrenix.ntmonitor
 								// After the first comm error, each remaining command throws and is
 								// caught, so the rest of the list is skipped without sending.
 								if ( m_comm.IsError )
-									throw new SWNTException(SWNT_ERROR.SERIAL_STREAM_INVALID,"");
+									throw new SWNTException(SWNT_ERROR.ERROR_RX_EXCEPTION,"");
 							
 								// Address-change commands get DefaultTimeout times
 								// AddressChangeFactor, followed by CommandPause between commands.
@@ -664,7 +664,7 @@ namespace de.torrenix.ntmonitor
 						{
 							// vars comm query
 							//
-							SWNTCommand cmd = new SWNTCommand(SWCommand.COMMANDS.NT_IDENT,addrNew,0xff,m_comm);
+							SWNTCommand cmd = new SWNTCommand(SWCommand.COMMANDS.GET_OLV,addrNew,0xff,m_comm);
 							System.Threading.Thread.Sleep(monitor.MonitorSettings.CommandPause);
 
 							// Wait only if the send was accepted.
@@ -673,7 +673,7 @@ namespace de.torrenix.ntmonitor
 							{
 								m_comm.WaitOnEndSend();
 							}
-							if ( cmd.GetStatus() == SWCommand.STATUS.OK )
+							if ( cmd.GetStatus() == SWCommand.STATUS.COMPLETE )
 							{
 								UltraGridRow row = ucbAddress.SelectedRow;
 								if ( row != null )

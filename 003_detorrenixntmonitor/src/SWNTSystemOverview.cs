@@ -350,10 +350,10 @@ namespace de.torrenix.ntmonitor
 				// 10 are pending, so the queue cannot grow without bound.
 				if (system.WorkerThread.CountLeft < 10) {
 					foreach (SWNTInverter inv in system.Inverters) {
-						if (inv.SeriesID == SWNTInverterData.SERIES.COMBI_SERIES) {
+						if (inv.SeriesID == (int)SERIES.NT10K) {
 							if (slInverters.ContainsKey(inv.InverterID)) {
 								byte bAll = 0xff;
-								ArrayList readCommands = SWNTCommandList.GetForReadCommandArray(SWCommand.COMMANDS.INTER_ANSWER, 1, inv.Protocol, inv.Address, bAll, system.SerialConnector);
+								ArrayList readCommands = SWNTCommandList.GetForReadCommandArray(SWCommand.COMMANDS.GET_OLV, 1, inv.Protocol, inv.Address, bAll, system.SerialConnector);
 								SWNTWorkerThread.SWNTJob job = new SWNTWorkerThread.SWNTJob(inv, readCommands, inv.SerialConnector.DefaultTimeout, monitor.MonitorSettings.CommandPause);
 								job.DoResultsToDB = false;
 								system.WorkerThread.Enqueue(job);
@@ -364,7 +364,7 @@ namespace de.torrenix.ntmonitor
 								SWNTInverter sinv = inv.SubInverters[bInvNr];
 								if (slInverters.ContainsKey(sinv.InverterID)) {
 									byte bSubInvNr = sinv.SubInverterNr;
-									ArrayList readSubCommands = SWNTCommandList.GetForReadCommandArray(SWCommand.COMMANDS.INTER_ANSWER, 1, sinv.Protocol, sinv.Address, bSubInvNr, system.SerialConnector);
+									ArrayList readSubCommands = SWNTCommandList.GetForReadCommandArray(SWCommand.COMMANDS.GET_OLV, 1, sinv.Protocol, sinv.Address, bSubInvNr, system.SerialConnector);
 									SWNTWorkerThread.SWNTJob job = new SWNTWorkerThread.SWNTJob(sinv, readSubCommands, sinv.SerialConnector.DefaultTimeout, monitor.MonitorSettings.CommandPause);
 									job.DoResultsToDB = false;
 									system.WorkerThread.Enqueue(job);
@@ -373,7 +373,7 @@ namespace de.torrenix.ntmonitor
 						} else {
 							if (slInverters.ContainsKey(inv.InverterID)) {
 								byte bInverter = (byte)1;
-								ArrayList readCommands = SWNTCommandList.GetForReadCommandArray(SWCommand.COMMANDS.INTER_ANSWER, 1, inv.Protocol, inv.Address, bInverter, system.SerialConnector);
+								ArrayList readCommands = SWNTCommandList.GetForReadCommandArray(SWCommand.COMMANDS.GET_OLV, 1, inv.Protocol, inv.Address, bInverter, system.SerialConnector);
 								SWNTWorkerThread.SWNTJob job = new SWNTWorkerThread.SWNTJob(inv, readCommands, inv.SerialConnector.DefaultTimeout, monitor.MonitorSettings.CommandPause);
 								job.DoResultsToDB = false;
 								system.WorkerThread.Enqueue(job);
@@ -390,7 +390,7 @@ namespace de.torrenix.ntmonitor
 
 			// Any error other than SUCCESS also switches DoOnlineData off, even one with no case
 			// below, which yields an empty text. SUCCESS yields an empty text with no side effect.
-			if (err != SWNT_ERROR.SUCCESS) {
+			if (err != SWNT_ERROR.ERROR_NONE) {
 				SWNTMonitor monitor = SWNTMonitor.GetInstance();
 				monitor.MonitorSettings.DoOnlineData = false;
 
@@ -1030,7 +1030,7 @@ namespace de.torrenix.ntmonitor
 
 				// On error, a row that already exists keeps its last values and only its status
 				// text changes. A new row gets only id, status and name.
-				if (err != SWNT_ERROR.SUCCESS) {
+				if (err != SWNT_ERROR.ERROR_NONE) {
 					if (dataRows == null || dataRows.Length < 1) {
 						dataRows = new DataRow[1];
 						dataRows[0] = dataSetOLV.tbwOnline.NewRow();
@@ -1059,8 +1059,8 @@ namespace de.torrenix.ntmonitor
 						bNew = true;
 					}
 
-					SWNTHRBaseResult result = hrdata[0];
-					if (result.ResultType == HR_RESULT_TYPE.HR_OLVSUM_RESULT) {
+					SWNTHRBaseResult result = (SWNTHRBaseResult)hrdata[0];
+					if (result.ResultType == HR_RESULT_TYPE.ONLINE_VALUES_SUM) {
 						SWNTHROLVSUMData olvsum = result as SWNTHROLVSUMData;
 						dataRows[0]["idInverter"] = job.JobInverter.InverterID;
 						dataRows[0]["dtmDate"] = olvsum.Date;
@@ -1087,7 +1087,7 @@ namespace de.torrenix.ntmonitor
 						dataRows[0]["idStatus"] = olvsum.Status;
 						dataRows[0]["strUIStatus"] = olvsum.UIStatus;
 						dataRows[0]["strInverterName"] = job.JobInverter.InverterName;
-					} else if (result.ResultType == HR_RESULT_TYPE.HR_OLV_RESULT) {
+					} else if (result.ResultType == HR_RESULT_TYPE.ONLINE_VALUES) {
 						SWNTHROLVData olv = result as SWNTHROLVData;
 						dataRows[0]["idInverter"] = job.JobInverter.InverterID;
 						dataRows[0]["dtmDate"] = olv.Date;
