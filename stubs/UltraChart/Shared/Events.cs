@@ -42,6 +42,7 @@ namespace Infragistics.UltraChart.Shared.Events
 	public class ChartDataInvalidEventArgs : EventArgs
 	{
 		private string m_Text;
+		private Infragistics.UltraChart.Shared.Styles.LabelStyle m_LabelStyle = new Infragistics.UltraChart.Shared.Styles.LabelStyle();
 
 		public ChartDataInvalidEventArgs(string text)
 		{
@@ -49,6 +50,8 @@ namespace Infragistics.UltraChart.Shared.Events
 		}
 
 		public string Text { get { return m_Text; } set { m_Text = value; } }
+
+		public Infragistics.UltraChart.Shared.Styles.LabelStyle LabelStyle { get { return m_LabelStyle; } set { m_LabelStyle = value; } }
 	}
 
 	/// <summary>A scroll or scale change of an axis; a handler may cancel it.</summary>

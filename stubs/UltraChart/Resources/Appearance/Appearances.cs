@@ -710,6 +710,8 @@ namespace Infragistics.UltraChart.Resources.Appearance
 		private TooltipOverflow m_Overflow = TooltipOverflow.None;
 		private object m_TooltipControl = null;
 		private bool m_UseControl = true;
+		private Font m_Font = null;
+		private PaintElement m_PE = new PaintElement();
 
 		public WinTooltipAppearance()
 		{
@@ -771,6 +773,18 @@ namespace Infragistics.UltraChart.Resources.Appearance
 		{
 			get { return m_UseControl; }
 			set { m_UseControl = value; UpdateAll(false, true); }
+		}
+
+		public Font Font
+		{
+			get { return m_Font; }
+			set { m_Font = value; UpdateAll(false, true); }
+		}
+
+		public PaintElement PE
+		{
+			get { return m_PE; }
+			set { m_PE = value; UpdateAll(false, true); }
 		}
 	}
 
