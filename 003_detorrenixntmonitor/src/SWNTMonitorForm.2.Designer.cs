@@ -399,7 +399,8 @@ namespace de.torrenix.ntmonitor
             MENU_ADVANCED_SERVER_MODEM2,
             MENU_ADVANCED_IMPORT_MODEM2,
             MENU_ADVANCED_COMPACT_DB2,
-            TOOL_ONLINE_OVERVIEW3});
+            TOOL_ONLINE_OVERVIEW3,
+            new Infragistics.Win.UltraWinToolbars.ButtonTool("Advanced.showPingDialog")});
             MENU_WINDOWS3.SharedProps.Caption = "Fenster";
             MENU_WINDOWS3.SharedProps.Category = "Menues";
             MENU_WINDOWS3.Tools.AddRange(new Infragistics.Win.UltraWinToolbars.ToolBase[] {

@@ -23,10 +23,8 @@ using Infragistics.Win.Misc;
 using Infragistics.UltraChart.Data;
 using Infragistics.UltraChart.Shared.Styles;
 
-using de.torrenix.ntmonitor.core;
 using de.torrenix.ntmonitor.database;
 
-using SWNTINTERVAL = de.torrenix.ntmonitor.core.SWNTMonitorSettings.SWNTINTERVAL;
 
 
 
@@ -405,7 +403,7 @@ namespace de.torrenix.ntmonitor
 
             // There are three paths: live online data, online view without live polling, and
             // stored interval data read from the database.
-            if (settings.DoOnlineData && settings.Interval==SWNTINTERVAL.ONLINEDATA)
+            if (settings.DoOnlineData && settings.Interval==SWNTINTERVAL.OLV)
             {
                 if (m_tds == null)
                 {
@@ -457,7 +455,7 @@ namespace de.torrenix.ntmonitor
                     swntChartingMain.DataBind();
                 }
             }
-            else if (settings.Interval==SWNTINTERVAL.ONLINEDATA)
+            else if (settings.Interval==SWNTINTERVAL.OLV)
             {
                 DataSet sourceDT = null;
 
@@ -553,7 +551,7 @@ namespace de.torrenix.ntmonitor
                             dtFormat = "dd MMM yy HH:mm:ss";
                             invColName = localizedDataCaption("tbcInverter", "strName");
                             break;
-                        case SWNTINTERVAL.FIFTEEN_MINUTES:
+                        case SWNTINTERVAL.FIFTEEN_MINS:
                             swntChartingMain.ChartType = ChartType.LineChart;
                             swntChartingMain.XAxisItemLabel = "<DT_LABEL:dd MMM\nHH:mm:ss>";
                             dateColName = localizedDataCaption("tbwFifteenMin", "dtmDate");
@@ -605,7 +603,7 @@ namespace de.torrenix.ntmonitor
                         //set column headers
                         swntGridMain.SetColumnFormat(dateColName,CultureInfo.CurrentUICulture.DateTimeFormat,dtFormat);
                         // change header format for columns with decimal values suitable to the display interval
-                        if (SWNTMonitor.GetInstance().MonitorSettings.Interval == SWNTINTERVAL.FIFTEEN_MINUTES)
+                        if (SWNTMonitor.GetInstance().MonitorSettings.Interval == SWNTINTERVAL.FIFTEEN_MINS)
                         {
                             swntGridMain.SetColumnFormat(localizedDataCaption("tbwFifteenMin","dblIDC"),CultureInfo.CurrentUICulture.NumberFormat,"#######0.00");
                             swntGridMain.SetColumnFormat(localizedDataCaption("tbwFifteenMin","dblIAC"),CultureInfo.CurrentUICulture.NumberFormat,"#######0.00");

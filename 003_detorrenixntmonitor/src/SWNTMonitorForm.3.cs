@@ -8,10 +8,8 @@ using System.Data;
 using System.IO;
 using System.Resources;
 using System.Configuration;
-using Infragistics.Win.Chart;
 using Infragistics.Win.UltraWinStatusBar;
 using de.torrenix.ntmonitor.database;
-using de.torrenix.ntmonitor.dataaccess;
 using de.torrenix.communication.protocol;
 
 
@@ -41,7 +39,7 @@ namespace de.torrenix.ntmonitor
             string culture = "de-DE";
             switch (cfg.UILanguage)
             {
-                case UI_LANG.DEUTSCH:
+                case UI_LANG.GERMAN:
                     res.SetCulture("de");
                     culture = "de-DE";
                     break;
@@ -49,11 +47,11 @@ namespace de.torrenix.ntmonitor
                     res.SetCulture("en");
                     culture = "en-US";
                     break;
-                case UI_LANG.ESPANOL:
+                case UI_LANG.SPANISH:
                     res.SetCulture("es");
                     culture = "es-ES";
                     break;
-                case UI_LANG.ITALIANO:
+                case UI_LANG.ITALIAN:
                     res.SetCulture("it");
                     culture = "it-IT";
                     break;
@@ -92,6 +90,7 @@ namespace de.torrenix.ntmonitor
                 mainwin = new SWNTMonitorForm();
                 System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
                 m_monitor = SWNTMonitor.GetInstance();
+                Application.ThreadException += new ThreadExceptionEventHandler(new MainThreadExceptionHandler(swDBAccess, m_monitor).OnThreadException);
                 swDBAccess.Open();
                 // A failure while listing or storing serial ports only shows a message. Startup
                 // then continues and the main window still runs.
@@ -628,6 +627,8 @@ namespace de.torrenix.ntmonitor
 			        {
                         doModemImport();
 			        }
+                    else if (e.Tool.Key == "Advanced.showPingDialog")
+                        showPingDialog();
                     else if (e.Tool is Infragistics.Win.UltraWinToolbars.StateButtonTool)
 			        {
                         optionsetIntervalClicked();
@@ -639,7 +640,7 @@ namespace de.torrenix.ntmonitor
                 }
                 catch (Exception)
                 {
-                    doActionErrorHandling(SWNT_ERROR.UNKNOWN);
+                    doActionErrorHandling(SWNT_ERROR.ERROR_INTERNAL);
                 }
                 finally
                 {

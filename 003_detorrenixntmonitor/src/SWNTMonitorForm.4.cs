@@ -3,8 +3,6 @@ using System.Collections;
 using System.Windows.Forms;
 
 using Infragistics.Win.UltraWinGrid;
-using torrenix.common;
-using torrenix.common.messagehost;
 using de.torrenix.communication.protocol.nt;
 using de.torrenix.communication.protocol;
 
@@ -59,7 +57,7 @@ namespace de.torrenix.ntmonitor
                 this.dataSetOLV.AcceptChanges();
                 // In online mode the chart and grid are detached from the cleared dataset, so they
                 // do not keep showing the emptied table.
-                if (SWNTMonitor.GetInstance().MonitorSettings.Interval == SWNTINTERVAL.Online)
+                if (SWNTMonitor.GetInstance().MonitorSettings.Interval == SWNTINTERVAL.OLV)
                 {
                     // remove datasource
                     this.swntChartingMain.DataSource = null;
@@ -211,12 +209,12 @@ namespace de.torrenix.ntmonitor
                             // A Series_10000 parent is polled with sub-inverter number 255. Its
                             // three sub-inverters are then checked one by one, so a sub-inverter
                             // is polled even when its parent is not selected.
-                            if (inv.SeriesID == (int)SERIES.Series_10000) // if 10 kvt inverter (parent) then check selection
+                            if (inv.SeriesID == (int)SERIES.NT10K) // if 10 kvt inverter (parent) then check selection
                             {
                                 if ( used.Contains(inv.InverterID))
                                 {
                                     byte subInvNr = 255;
-                                    onlineReadCommands = SWNTCommandList.GetForReadCommandArray( SWCommand.COMMANDS.READ, 1, inv.Protocol, inv.Address,
+                                    onlineReadCommands = SWNTCommandList.GetForReadCommandArray( SWCommand.COMMANDS.GET_OLV, 1, inv.Protocol, inv.Address,
                                         subInvNr,  invSys.SerialConnector);
                                     job = new SWNTWorkerThread.SWNTOLVJob(dataSetOLV, inv, onlineReadCommands,
                                         invSys.SerialConnector.DefaultTimeout, monitr.MonitorSettings.CommandPause);
@@ -234,7 +232,7 @@ namespace de.torrenix.ntmonitor
                                     if (used.Contains( subInv.InverterID ))
                                     {
                                         byte subInvNr = subInv.SubInverterNr;
-                                        onlineReadCommands = SWNTCommandList.GetForReadCommandArray( SWCommand.COMMANDS.READ, 1, subInv.Protocol, subInv.Address,
+                                        onlineReadCommands = SWNTCommandList.GetForReadCommandArray( SWCommand.COMMANDS.GET_OLV, 1, subInv.Protocol, subInv.Address,
                                             subInvNr,  invSys.SerialConnector);
                                         job = new SWNTWorkerThread.SWNTOLVJob(dataSetOLV, subInv, onlineReadCommands,
                                             invSys.SerialConnector.DefaultTimeout, monitr.MonitorSettings.CommandPause);
@@ -253,7 +251,7 @@ namespace de.torrenix.ntmonitor
                                 {
                                     byte subInvNr = 1;
                                     job = null;
-                                    onlineReadCommands = SWNTCommandList.GetForReadCommandArray( SWCommand.COMMANDS.READ, 1, inv.Protocol, inv.Address,
+                                    onlineReadCommands = SWNTCommandList.GetForReadCommandArray( SWCommand.COMMANDS.GET_OLV, 1, inv.Protocol, inv.Address,
                                         subInvNr,  invSys.SerialConnector);
                                     job = new SWNTWorkerThread.SWNTOLVJob(dataSetOLV, inv, onlineReadCommands,
                                         invSys.SerialConnector.DefaultTimeout, monitr.MonitorSettings.CommandPause);
@@ -341,7 +339,7 @@ namespace de.torrenix.ntmonitor
                     if (jobInfo == null) 
                         this.initJobInfo();
                     // special treatment for 10 kWh
-                    if ( inv.SeriesID == (int)SERIES.Series_10000)
+                    if ( inv.SeriesID == (int)SERIES.NT10K)
                     {
                         // The last fetched quarter-hour position is refreshed before the command
                         // list is built, which suggests the commands depend on it.
@@ -409,7 +407,7 @@ namespace de.torrenix.ntmonitor
                     if (jobInfo == null) 
                         this.initJobInfo();
                     // special treatment for 10 kWh
-                    if ( inv.SeriesID == (int)SERIES.Series_10000)
+                    if ( inv.SeriesID == (int)SERIES.NT10K)
                     {
                         ArrayList cmdList = SWNTCommandList.GetForReadDayValues(
                             inv.Protocol, inv.Address, subInvNr, invSys.SerialConnector );
@@ -466,7 +464,7 @@ namespace de.torrenix.ntmonitor
                     if (jobInfo == null) 
                         this.initJobInfo();
                     // special treatment for 10 kWh
-                    if ( inv.SeriesID == (int)SERIES.Series_10000)
+                    if ( inv.SeriesID == (int)SERIES.NT10K)
                     {
                         ArrayList cmdList = SWNTCommandList.GetForReadMonthValues(
                             inv.Protocol, inv.Address, subInvNr, invSys.SerialConnector );
@@ -607,7 +605,7 @@ namespace de.torrenix.ntmonitor
                             tmpStr += ", " + invSys.SystemName;
                         // The current local time is sent with protocol NT2001 and address 255 to
                         // every system, whatever the protocol of its inverters.
-                        ArrayList cmdArr = SWNTCommandList.GetForWriteDateTime( PROTOCOL.NT2001, System.DateTime.Now, 255);
+                        ArrayList cmdArr = SWNTCommandList.GetForWriteDateTime( PROTOCOL.V10, System.DateTime.Now, 255);
                         foreach (SWNTCommand cmd in cmdArr)
                         {
                             bRet = invSys.SerialConnector.Send( cmd, invSys.SerialConnector.DefaultTimeout);
@@ -631,22 +629,19 @@ namespace de.torrenix.ntmonitor
         /// </summary>
         private SWNT_ERROR commandStatusError(SWCommand.STATUS status)
         {
-            SWNT_ERROR err = SWNT_ERROR.ERROR_OK;
+            SWNT_ERROR err = SWNT_ERROR.ERROR_NONE;
             switch (status )
             {
                 case SWCommand.STATUS.TIMEOUT:
                     err = SWNT_ERROR.ERROR_TIMEOUT;
                     break;
-                case SWCommand.STATUS.SEND_FAILED:
-                    err = SWNT_ERROR.ERROR_COMMAND_EXECUTION_FAILED;
-                    break;
                 case SWCommand.STATUS.ERROR:
                     err = SWNT_ERROR.ERROR_INTERNAL;
                     break;
-                case SWCommand.STATUS.NONE:
+                case SWCommand.STATUS.UNKNOWN:
                     err = SWNT_ERROR.ERROR_INTERNAL;
                     break;
-                case SWCommand.STATUS.OK:
+                case SWCommand.STATUS.COMPLETE:
                     break;
             }
             return err;
@@ -676,14 +671,14 @@ namespace de.torrenix.ntmonitor
                     if ( used.Contains(inv.InverterID) && ! inv.IsSubInverter )
                     {
                         byte subInvNr = 1; 
-                        SWNTCommand cmd = new SWNTCommand(SWCommand.COMMANDS.CHECK_DATE_TIME, inv.Address, subInvNr, invSys.SerialConnector);
+                        SWNTCommand cmd = new SWNTCommand(SWCommand.COMMANDS.GET_DATETIME, inv.Address, subInvNr, invSys.SerialConnector);
                         // The timeout is scaled by InverterSearchFactor, for example a default of
                         // 2000 times a factor of 3 gives 6000.
                         bRet = invSys.SerialConnector.Send(cmd, invSys.SerialConnector.DefaultTimeout * monitr.MonitorSettings.InverterSearchFactor);
                         if (bRet)
                         {
                             invSys.SerialConnector.WaitOnEndSend();
-                            if (cmd.GetStatus() == SWCommand.STATUS.OK)
+                            if (cmd.GetStatus() == SWCommand.STATUS.COMPLETE)
                             {
                                 SWNTHRTime invTime = SWNTHRData.GetInstance().DecodeTime(cmd);
                                 // A time that cannot be decoded skips this inverter without
@@ -805,7 +800,7 @@ namespace de.torrenix.ntmonitor
             if (this.isSelectedSysConflict(true)) return;
             // The parent selection rule applies only to interval modes, because the online jobs
             // poll selected sub-inverters directly.
-            if( monitr.MonitorSettings.Interval != SWNTINTERVAL.Online)
+            if( monitr.MonitorSettings.Interval != SWNTINTERVAL.OLV)
             {
                 if (!this.check10KSelection())
                 {
@@ -835,7 +830,7 @@ namespace de.torrenix.ntmonitor
                     bRet = this.checkSelectedInverterTime();
                 if (bRet)
                 {
-                    if( monitr.MonitorSettings.Interval != SWNTINTERVAL.Online)
+                    if( monitr.MonitorSettings.Interval != SWNTINTERVAL.OLV)
                     {
                         // Status, day, month and quarter-hour jobs are queued in this order on
                         // each system's worker.
@@ -861,7 +856,7 @@ namespace de.torrenix.ntmonitor
             SWNTMonitorRessources rsrc = SWNTMonitorRessources.GetInstance();
             string tmpStr = "";
             // ERROR_OK and codes without a case return an empty string.
-            if (err != SWNT_ERROR.ERROR_OK)
+            if (err != SWNT_ERROR.ERROR_NONE)
             {
                 // Any error other than OK also stops online fetching, as a side effect of getting
                 // the message text.
@@ -902,7 +897,7 @@ namespace de.torrenix.ntmonitor
         private void doActionErrorHandling( SWNT_ERROR err)
         {
             SWNTMonitorRessources rsrc = SWNTMonitorRessources.GetInstance();
-            if (err != SWNT_ERROR.ERROR_OK)
+            if (err != SWNT_ERROR.ERROR_NONE)
             {
                 // Online fetching is stopped before the message box appears, so polling does not
                 // go on while the error is shown.

@@ -18,13 +18,6 @@ using Infragistics.Excel;
 using Infragistics.Win.UltraWinGrid.ExcelExport;
 
 using de.torrenix.ntmonitor.database;
-using de.torrenix.ntmonitor.data;
-using de.torrenix.ntmonitor.exceptions;
-using de.torrenix.ntmonitor.remote;
-using de.torrenix.ntmonitor.utils;
-using de.torrenix.ntconfig.controls.Util;
-using SWCommLib;
-using de.torrenix.ntmonitor.reporting;
 #endregion
 
 namespace de.torrenix.ntmonitor {
@@ -44,7 +37,7 @@ namespace de.torrenix.ntmonitor {
 
       // A job with no commands produces no message and no side effects, whatever the error code
       // is.
-      if (job.CountCommands > 0 && err != SWNT_ERROR.ERROR_OK) {
+      if (job.CountCommands > 0 && err != SWNT_ERROR.ERROR_NONE) {
 
         SWNTInverter inv = job.JobInverter;
         SWNTInverterSystem system = null;
@@ -186,18 +179,18 @@ namespace de.torrenix.ntmonitor {
                 // During online logging the progress value does not show real progress. Each
                 // update steps it by 20 modulo 100, for example 80 becomes 0, just to keep the
                 // marquee moving.
-                percent = ((usbMain.Panels["Statusbar.Progress"].ProgressBarInfo.Value) + 20) % 100;
-                usbMain.Panels["Statusbar.Progress"].Style = PanelStyle.MarqueeProgressBar;
-                usbMain.Panels["Statusbar.Progress"].ProgressBarInfo.Value = percent;
+                percent = ((usbMain.Panels["StatusBar.Progress"].ProgressBarInfo.Value) + 20) % 100;
+                usbMain.Panels["StatusBar.Progress"].Style = PanelStyle.MarqueeProgressBar;
+                usbMain.Panels["StatusBar.Progress"].ProgressBarInfo.Value = percent;
 
               }
               else {
 
-                usbMain.Panels["Statusbar.Progress"].ProgressBarInfo.Value = percent;
-                usbMain.Panels["Statusbar.Progress"].Style = PanelStyle.MarqueeProgressBar;
+                usbMain.Panels["StatusBar.Progress"].ProgressBarInfo.Value = percent;
+                usbMain.Panels["StatusBar.Progress"].Style = PanelStyle.MarqueeProgressBar;
               
               }
-              usbMain.Panels["Statusbar.Progress"].Visible = true;
+              usbMain.Panels["StatusBar.Progress"].Visible = true;
 
             }
             catch (Exception) {}
@@ -206,8 +199,8 @@ namespace de.torrenix.ntmonitor {
 
             // With no job running, the T1 to T5 panels show details of the selected node instead
             // of the transfer progress.
-            usbMain.Panels["Statusbar.Progress"].Style = PanelStyle.Indeterminate;
-            usbMain.Panels["Statusbar.Progress"].Visible = true;
+            usbMain.Panels["StatusBar.Progress"].Style = PanelStyle.Indeterminate;
+            usbMain.Panels["StatusBar.Progress"].Visible = true;
             usbMain.Panels["StatusBar.Info"].Visible = false;
 
             usbMain.Panels["StatusBar.T1"].Visible = true;
@@ -388,10 +381,10 @@ namespace de.torrenix.ntmonitor {
 				// Saving or exporting online values only makes sense in the ONLINE interval after
 				// logging has stopped, because the data is still changing while it runs.
 				utbManager.Tools[MENU_FILE_EXPORT_OLV].SharedProps.Enabled   =  
-          (!SWNTMonitor.GetInstance().MonitorSettings.DoOnlineData)  && (SWNTMonitor.GetInstance().MonitorSettings.Interval == SWNTINTERVAL.ONLINE);
+          (!SWNTMonitor.GetInstance().MonitorSettings.DoOnlineData)  && (SWNTMonitor.GetInstance().MonitorSettings.Interval == SWNTINTERVAL.OLV);
 
 				utbManager.Tools[MENU_FILE_SAVE_OLV].SharedProps.Enabled   = 
-          (!SWNTMonitor.GetInstance().MonitorSettings.DoOnlineData )  && ( SWNTMonitor.GetInstance().MonitorSettings.Interval == SWNTINTERVAL.ONLINE);
+          (!SWNTMonitor.GetInstance().MonitorSettings.DoOnlineData )  && ( SWNTMonitor.GetInstance().MonitorSettings.Interval == SWNTINTERVAL.OLV);
 				utbManager.Tools[TOOL_EXCEL_EXPORT].SharedProps.Enabled    = (swntGridMain.Count > 0);
         
         if (ultraDockManagerMain.ActivePane != null)  {
@@ -590,13 +583,13 @@ namespace de.torrenix.ntmonitor {
 				settings.Interval = SWNTINTERVAL.YEAR;
 			}
 			else if (tool.Key == TOOL_STATE_MINUTEDATA) {
-				settings.Interval = SWNTINTERVAL.MINUTE;
+				settings.Interval = SWNTINTERVAL.FIFTEEN_MINS;
 			} 
 			else if (tool.Key == TOOL_STATE_ONLINEDATA) {
-				settings.Interval = SWNTINTERVAL.ONLINE;
+				settings.Interval = SWNTINTERVAL.OLV;
 			} 
 			else if (tool.Key == TOOL_STATE_STATUSDATA) {
-				settings.Interval = SWNTINTERVAL.STATUS;
+				settings.Interval = SWNTINTERVAL.STATUS_DATA;
 			} 
 
 			intervalChanged();
@@ -610,7 +603,7 @@ namespace de.torrenix.ntmonitor {
           updateDataSelectionPopups();
           updateChartTitle();
 
-          if (SWNTMonitor.GetInstance().MonitorSettings.Interval == SWNTINTERVAL.ONLINE) {
+          if (SWNTMonitor.GetInstance().MonitorSettings.Interval == SWNTINTERVAL.OLV) {
             m_runDoGetDataNextIdle = true;
           }
           else {
@@ -638,7 +631,7 @@ namespace de.torrenix.ntmonitor {
 					tool.Checked = true;
 					break;
 
-				case SWNTINTERVAL.MINUTE:
+				case SWNTINTERVAL.FIFTEEN_MINS:
 
 					tool = utbManager.Tools[TOOL_STATE_MINUTEDATA] as StateButtonTool;
 					tool.Checked = true;
@@ -650,13 +643,13 @@ namespace de.torrenix.ntmonitor {
 					tool.Checked = true;
 					break;
 
-				case SWNTINTERVAL.ONLINE:
+				case SWNTINTERVAL.OLV:
 
 					tool = utbManager.Tools[TOOL_STATE_ONLINEDATA] as StateButtonTool;
 					tool.Checked = true;
 					break;
 
-				case SWNTINTERVAL.STATUS:
+				case SWNTINTERVAL.STATUS_DATA:
 
 					tool = utbManager.Tools[TOOL_STATE_STATUSDATA] as StateButtonTool;
 					tool.Checked = true;
@@ -774,10 +767,10 @@ namespace de.torrenix.ntmonitor {
       // Any other language gets no suffix, so the help file is named after the executable alone.
       string lang = "";
       switch (SWNTMonitor.GetInstance().MonitorSettings.UILanguage) {
-        case UI_LANG.DE: lang = "_DE"; break;
-        case UI_LANG.EN: lang = "_EN"; break;
-        case UI_LANG.IT: lang = "_IT"; break;
-        case UI_LANG.ES: lang = "_ES"; break;
+        case UI_LANG.GERMAN: lang = "_DE"; break;
+        case UI_LANG.ENGLISH: lang = "_EN"; break;
+        case UI_LANG.ITALIAN: lang = "_IT"; break;
+        case UI_LANG.SPANISH: lang = "_ES"; break;
       }
 
       // The help file is looked up by the assembly's friendly name. For example, app.exe with

@@ -4,10 +4,7 @@ using System.Threading;
 using System.Timers;
 using System.Windows.Forms;
 
-using de.torrenix.MonitorXMLCommBase;
 using de.torrenix.ntmonitor.database;
-using de.torrenix.ntmonitor.database.csvexport;
-using de.torrenix.ntmonitor.database.update;
 using Infragistics.UltraChart.Shared.Events;
 using Infragistics.Win;
 using Infragistics.Win.Misc;

@@ -17,21 +17,12 @@ using Infragistics.Win.UltraWinDock;
 using Infragistics.Excel;
 using Infragistics.Shared;
 
-using de.torrenix.swcommlib.commands;
-using de.torrenix.swcommlib.util;
-using de.torrenix.swcommlib.debug;
-using de.torrenix.swcommlib.data;
-using de.torrenix.swcommlib.crypt;
-using de.torrenix.ntmonitor.render;
 using de.torrenix.ntmonitor.database;
-using de.torrenix.ntmonitor.dataload;
 
 
 
 
 using MelvaTia;
-using de.torrenix.ntinterfaces;
-using de.torrenix.ntinterfaces.extraWebpage;
 
 
 namespace de.torrenix.ntmonitor {
@@ -71,7 +62,7 @@ namespace de.torrenix.ntmonitor {
             if (selectedInverters.Length > 0) {
 
                 switch(settings.Interval){
-                    case SWNTINTERVAL.Announcements: {
+                    case SWNTINTERVAL.STATUS_DATA: {
                         wherekomponente = wherekomponente.Replace("d.dtmDate", "d.dtmStartDate");
                         sqlData = "SELECT i.strName as [" +
 localizedDataCaption("tbcInverter", "strName") + "], i.byteAddress as [" +
@@ -80,7 +71,7 @@ localizedDataCaption("tbwStatusData", "dtmStartDate") + "], s.strStatus as [" + 
 ((int)(settings.UILanguage)).ToString() + " AND " + wherekomponente + " ORDER BY i.idSystem ASC, i.byteAddress ASC, d.dtmStartDate ASC";
                         break;
                     }
-                    case SWNTINTERVAL.Day: {
+                    case SWNTINTERVAL.DAY: {
                         sqlData = "SELECT d.dtmDate as [" +
 localizedDataCaption("tbwDayVal", "dtmDate")  +"], i.strName as [" + localizedDataCaption("tbcInverter", "strName") +"], i.byteAddress as [" + 
 localizedDataCaption("tbcInverter", "byteAddress") +"], d.dblPower as [" + 
@@ -88,7 +79,7 @@ localizedDataCaption("tbwDayVal", "dblPower") +"] FROM tbwDayVal d, tbcInverter 
  wherekomponente + " ORDER BY d.dtmDate ASC, i.idSystem ASC, i.byteAddress ASC";
                         break;
                     }
-                    case SWNTINTERVAL.Month: {
+                    case SWNTINTERVAL.MONTH: {
                         sqlData = "SELECT d.dtmDate as [" +
 localizedDataCaption("tbwMonthVal", "dtmDate") + "], i.strName as [" + localizedDataCaption("tbcInverter", "strName") +"], i.byteAddress as [" + 
 localizedDataCaption("tbcInverter", "byteAddress") + "], d.dblPower/1000 as [" + 
@@ -96,7 +87,7 @@ localizedDataCaption("tbwMonthVal", "dblPower") + "] FROM tbwMonthVal d, tbcInve
  wherekomponente + " ORDER BY d.dtmDate ASC, i.idSystem ASC, i.byteAddress ASC";
                         break;
                     }
-                    case SWNTINTERVAL.Year: {
+                    case SWNTINTERVAL.YEAR: {
                         sqlData = "SELECT year(d.dtmDate) as [" +
 localizedDataCaption("tbwMonthVal", "dtmDate") + "], i.strName as [" + localizedDataCaption("tbcInverter", "strName") +"], i.byteAddress as [" + 
 localizedDataCaption("tbcInverter", "byteAddress") + "], SUM(d.dblPower/1000) as [" + 
@@ -104,7 +95,7 @@ localizedDataCaption("tbwMonthVal", "dblPower") + "] FROM tbwMonthVal d, tbcInve
  wherekomponente + " GROUP BY year(d.dtmDate), i.strName, i.idSystem, i.byteAddress ORDER BY year(d.dtmDate) ASC, i.idSystem ASC, i.byteAddress ASC";
                         break;
                     }
-                    case SWNTINTERVAL.QuarterHour: {
+                    case SWNTINTERVAL.FIFTEEN_MINS: {
                         sqlData = "SELECT d.dtmDate as [" +
 localizedDataCaption("tbwFifteenMin", "dtmDate") + "], i.strName as [" + localizedDataCaption("tbcInverter", "strName") +"], i.byteAddress as [" +
 localizedDataCaption("tbcInverter", "byteAddress") + "], d.dblUDC as [" + 

@@ -24,11 +24,7 @@ using Infragistics.Win.UltraWinStatusBar;
 using System.Xml.Serialization;
 
 using de.torrenix.communication.protocol;
-using de.torrenix.configuration;
 using de.torrenix.ntmonitor.database;
-using de.torrenix.ntmonitor.chart;
-using de.torrenix.ntmonitor.data;
-using de.torrenix.xmlbase;
 
 namespace de.torrenix.ntmonitor
 {
@@ -100,7 +96,6 @@ namespace de.torrenix.ntmonitor
 
 		private Infragistics.Win.UltraWinToolbars.UltraToolbarsManager utbManager;
 		
-		private System.ComponentModel.IContainer components;
 		private DataSetOLV dataSetOLV;
 
 		private Infragistics.Win.UltraWinDock.WindowDockingArea windowDockingArea1;
@@ -576,7 +571,7 @@ namespace de.torrenix.ntmonitor
 				// Stops at the first command that did not finish OK. The totals then cover only
 				// the commands that succeeded. started is still taken from the first command, even
 				// if that command failed.
-				if(command.GetStatus()!=SWCommand.STATUS.COMM_FINISHED_OK)
+				if(command.GetStatus()!=SWCommand.STATUS.COMPLETE)
 					break; //break if not SWComm_FINISHED_OK -> job not done!
 				//else we go on and update statistics ..
 
@@ -628,7 +623,6 @@ namespace de.torrenix.ntmonitor
 			this.m_sbNeedUpdate = true;
 		}
 
-		private delegate void OnSingleCommandSentDelegate(object sender, SWNTWorkerThread.SWNTCommandSentEventArgs e);
 		private void OnSingleCommandSent(object sender, SWNTWorkerThread.SWNTCommandSentEventArgs e)
 		{
 			if (this.swntTreePanelMain.InvokeRequired)
@@ -661,7 +655,7 @@ namespace de.torrenix.ntmonitor
 			// Any interval value not listed here leaves all interval buttons unchecked.
 			switch(SWNTMonitor.GetInstance().MonitorSettings.Interval)
 			{
-				case SWNTINTERVAL.MINUTE:
+				case SWNTINTERVAL.FIFTEEN_MINS:
 					((StateButtonTool)utbManager.Tools[TOOL_STATE_MINUTEDATA]).Checked = true;
 					break;
 				case SWNTINTERVAL.DAY:
@@ -673,10 +667,10 @@ namespace de.torrenix.ntmonitor
 				case SWNTINTERVAL.YEAR:
 					((StateButtonTool)utbManager.Tools[TOOL_STATE_YEARDATA]).Checked = true;
 					break;
-				case SWNTINTERVAL.ONLINE:
+				case SWNTINTERVAL.OLV:
 					((StateButtonTool)utbManager.Tools[TOOL_STATE_ONLINEDATA]).Checked = true;
 					break;
-				case SWNTINTERVAL.STATE:
+				case SWNTINTERVAL.STATUS_DATA:
 					((StateButtonTool)utbManager.Tools[TOOL_STATE_STATUSDATA]).Checked = true;
 					break;
 			}
