@@ -22,6 +22,8 @@ namespace de.torrenix.ntmonitor
 		private static string m_strStatus = "";
 		private static int m_intPercent = 0;
 		private static bool m_bCloseRequested = false;
+		// gesetzt, sobald das Fenster sichtbar und gezeichnet ist
+		private static ManualResetEvent m_Shown = new ManualResetEvent(false);
 
 		private System.Windows.Forms.Label lblTitle;
 		private System.Windows.Forms.Label lblStatus;
@@ -79,6 +81,7 @@ namespace de.torrenix.ntmonitor
 			this.Name = "SWNTSplash";
 			this.Text = "NTMonitor";
 			this.Load += new System.EventHandler(this.SWNTSplash_Load);
+			this.Shown += new System.EventHandler(this.SWNTSplash_Shown);
 			this.ResumeLayout(false);
 		}
 		#endregion
@@ -97,12 +100,17 @@ namespace de.torrenix.ntmonitor
 					return;
 				}
 				m_bCloseRequested = false;
+				m_Shown.Reset();
 				m_Thread = new Thread(new ThreadStart(SWNTSplash.runSplash));
 				m_Thread.IsBackground = true;
 				m_Thread.Name = "SWNTSplash";
 				m_Thread.SetApartmentState(ApartmentState.STA);
 				m_Thread.Start();
 			}
+			// GDI+ is not safe against two threads drawing text at once: the caller goes on only
+			// when the window has been painted, and later paints happen inside Invoke (SetStatus),
+			// while the caller waits.
+			m_Shown.WaitOne(5000, false);
 		}
 
 		/// <summary>
@@ -186,6 +194,7 @@ namespace de.torrenix.ntmonitor
 				{
 					m_Instance = null;
 				}
+				m_Shown.Set();
 				splash.Dispose();
 			}
 		}
@@ -205,11 +214,30 @@ namespace de.torrenix.ntmonitor
 			}
 		}
 
+		private void SWNTSplash_Shown(object sender, EventArgs e)
+		{
+			paintNow();
+			m_Shown.Set();
+		}
+
 		private void applyStatus(string text, int percent)
 		{
 			lblStatus.Text = text;
 			pbProgress.Value = percent;
-			this.Refresh();
+			paintNow();
+		}
+
+		/// <summary>
+		/// Zeichnet Fenster und Controls sofort, nicht erst beim naechsten Leerlauf des Threads.
+		/// </summary>
+		private void paintNow()
+		{
+			this.Invalidate(true);
+			this.Update();
+			foreach(Control c in this.Controls)
+			{
+				c.Update();
+			}
 		}
 		#endregion
 	}
