@@ -209,7 +209,7 @@ namespace de.torrenix.ntmonitor
 			System.Data.OleDb.OleDbDataAdapter daS = new System.Data.OleDb.OleDbDataAdapter("SELECT * from tbcSystem where not bHidden", swDB.Connection);
 			System.Data.OleDb.OleDbDataAdapter daCT = new System.Data.OleDb.OleDbDataAdapter("SELECT * FROM tbsConnType", swDB.Connection);
 			System.Data.OleDb.OleDbDataAdapter daMT = new System.Data.OleDb.OleDbDataAdapter(
-				"SELECT * FROM tbcModemType where idModemCategory = " + ((int)SWNT_MODEM_CATEGORY.MODEM_CATEGORY_NORMAL).ToString(),
+				"SELECT * FROM tbcModemType where idModemCategory = " + ((int)MODEM_CATEGORY.CLIENT).ToString(),
 				swDB.Connection);
 			System.Data.OleDb.OleDbDataAdapter daSC = new System.Data.OleDb.OleDbDataAdapter("SELECT * FROM tbcSerConf", swDB.Connection);
 			System.Data.OleDb.OleDbDataAdapter daIT = new System.Data.OleDb.OleDbDataAdapter("SELECT * FROM tbsInverterType", swDB.Connection);
@@ -270,7 +270,7 @@ namespace de.torrenix.ntmonitor
 		{
 			// Collects every inverter type of the WR10000 series. Only masters of these types
 			// (idParent null) get sub-inverters.
-			DatasetSystemConf.tbsInverterTypeRow[] rows = (DatasetSystemConf.tbsInverterTypeRow[])objDatasetSystemConf.tbsInverterType.Select("idSeries = " + ((int)SERIES.WR10000).ToString());
+			DatasetSystemConf.tbsInverterTypeRow[] rows = (DatasetSystemConf.tbsInverterTypeRow[])objDatasetSystemConf.tbsInverterType.Select("idSeries = " + ((int)SERIES.NT10K).ToString());
 
 			ArrayList al = new ArrayList();
 
@@ -2246,7 +2246,7 @@ namespace de.torrenix.ntmonitor
 				this.ugInverter.DisplayLayout.Bands[0].Columns["idInverterType"].ValueList = 
 					this.ugInverter.DisplayLayout.ValueLists["idInverterType"];
 
-				this.ugInverter.DisplayLayout.Bands[0].Columns["idInverterType"].Style = ColumnStyle.DropDownList;
+				this.ugInverter.DisplayLayout.Bands[0].Columns["idInverterType"].Style = Infragistics.Win.UltraWinGrid.ColumnStyle.DropDownList;
 			} else 
 			{
 				this.ugInverter.DataSource = null;
@@ -2651,7 +2651,7 @@ namespace de.torrenix.ntmonitor
 
 			// Any error other than ERROR_ERR00 also switches off online data collection. Codes
 			// without a case give an empty message.
-			if( err != SWNT_ERROR.ERROR_ERR00 )
+			if( err != SWNT_ERROR.ERROR_NONE )
 			{
 				// disable online Data 
 				SWNTMonitor.GetInstance().MonitorSettings.DoOnlineData = false;
@@ -2803,7 +2803,7 @@ namespace de.torrenix.ntmonitor
 					{
 						byte i = 1;
 						SWNTCommand slr = new SWNTCommand(
-							SWNTCommand.COMMANDS.SWC_READ_OLV,
+							SWNTCommand.COMMANDS.GET_OLV,
 							newAdr,
 							i,
 							comm);
@@ -2820,7 +2820,7 @@ namespace de.torrenix.ntmonitor
 							comm.WaitOnEndSend();
 						}
 
-						if( slr.GetStatus() != SWNTCommand.STATUS.SWCOMM_REPLY_STATUS_FINAL )
+						if( slr.GetStatus() != SWNTCommand.STATUS.COMPLETE )
 						{
 							rc = false;
 						}
@@ -2902,7 +2902,7 @@ namespace de.torrenix.ntmonitor
 				object o = SWNTDBAccess.GetInstance().ExecuteScalar(q);
 				// Inverter types with no protocol stored fall back to the NT2600 protocol for the
 				// address command.
-				PROTOCOL prot = PROTOCOL.PROTOCOL_NT2600;
+				PROTOCOL prot = PROTOCOL.V10;
 				if( o != null && o != System.DBNull.Value )
 				{
 					prot = (PROTOCOL)Convert.ToInt32(o);
@@ -3324,13 +3324,13 @@ namespace de.torrenix.ntmonitor
 				SWNTMonitor Mon = SWNTMonitor.GetInstance();
 				bool ok = false;
 				int repeat = 0;
-				SERIES rc = SERIES.SERIES_INVALID;
+				SERIES rc = SERIES.UNKNOWN;
 
 				do
 				{
 					byte command = 1;
 					SWNTCommand sr = new SWNTCommand(
-						SWNTCommand.COMMANDS.SWC_READ_OLV,
+						SWNTCommand.COMMANDS.GET_OLV,
 						address,
 						command,
 						m_comm);
@@ -3345,7 +3345,7 @@ namespace de.torrenix.ntmonitor
 					ok = m_comm.Send(sr, m_comm.DefaultTimeout * Mon.MonitorSettings.InverterSearchFactor);
 					m_comm.WaitOnEndSend();
 
-					if( ok && (sr.GetStatus() == SWNTCommand.STATUS.SWCOMM_REPLY_STATUS_FINAL) )
+					if( ok && (sr.GetStatus() == SWNTCommand.STATUS.COMPLETE) )
 					{
 						Byte[] rd = sr.GetReply();
 						string olv;
@@ -3378,7 +3378,7 @@ namespace de.torrenix.ntmonitor
 			private bool doFWPROT(byte address, out string strFW, out PROTOCOL prot)
 			{
 				strFW = "";
-				prot = PROTOCOL.PROTOCOL_NT2600;
+				prot = PROTOCOL.V10;
 				bool bOK = false;
 				bool ok = false;
 				int repeat = 0;
@@ -3388,7 +3388,7 @@ namespace de.torrenix.ntmonitor
 				do
 				{
 					SWNTCommand sr = new SWNTCommand(
-						SWNTCommand.COMMANDS.SWC_READ_FWPROT,
+						SWNTCommand.COMMANDS.GET_FW_PROT_VER,
 						address,
 						(byte)1,
 						m_comm);
@@ -3403,7 +3403,7 @@ namespace de.torrenix.ntmonitor
 					ok = m_comm.Send(sr, m_comm.DefaultTimeout * Mon.MonitorSettings.InverterSearchFactor);
 					m_comm.WaitOnEndSend();
 
-					if( ok && (sr.GetStatus() == SWNTCommand.STATUS.SWCOMM_REPLY_STATUS_FINAL) )
+					if( ok && (sr.GetStatus() == SWNTCommand.STATUS.COMPLETE) )
 					{
 						SWNTHRFWProtVer fv = SWNTHRData.GetInstance().DecodeFWProtVer(sr);
 						
@@ -3443,7 +3443,7 @@ namespace de.torrenix.ntmonitor
 				// The serial number is always read with the NT10K command set, whatever protocol
 				// the inverter reported. The list's commands are sent in order and all of them
 				// must succeed before DecodeSerNr runs.
-				System.Collections.ArrayList al = SWNTCommandList.GetForReadSerNr(PROTOCOL.PROTOCOL_NT10K, address, m_comm);
+				System.Collections.ArrayList al = SWNTCommandList.GetForReadSerNr(PROTOCOL.V12, address, m_comm);
 
 				bool bLoopOK = false;
 
@@ -3465,7 +3465,7 @@ namespace de.torrenix.ntmonitor
 						ok = m_comm.Send(sr, m_comm.DefaultTimeout * Mon.MonitorSettings.InverterSearchFactor);
 						m_comm.WaitOnEndSend();
 
-						if( ok && (sr.GetStatus() == SWNTCommand.STATUS.SWCOMM_REPLY_STATUS_FINAL) )
+						if( ok && (sr.GetStatus() == SWNTCommand.STATUS.COMPLETE) )
 						{
 							// success
 							break;
@@ -3484,7 +3484,7 @@ namespace de.torrenix.ntmonitor
 							// The reply and status are cleared before resending, so a stale
 							// partial reply is not taken for a final one.
 							sr.ResetReply();
-							sr.SetStatus(SWNTCommand.STATUS.SWCOMM_REPLY_STATUS_INVALID);
+							sr.SetStatus(SWNTCommand.STATUS.UNKNOWN);
 							System.Threading.Thread.Sleep(Mon.MonitorSettings.RepeatPause);
 						}
 					}
@@ -3535,7 +3535,7 @@ namespace de.torrenix.ntmonitor
 							SERIES ser = this.doOLV(i);
 
 							// no OLV? no Inverter
-							if( ser != SERIES.SERIES_INVALID )
+							if( ser != SERIES.UNKNOWN )
 							{
 								int nSer = (int)ser;
 
@@ -3544,7 +3544,7 @@ namespace de.torrenix.ntmonitor
 								bool haveSnr = false;
 
 								// Inverter gefunden
-								PROTOCOL prot = PROTOCOL.PROTOCOL_NT2600;
+								PROTOCOL prot = PROTOCOL.V10;
 								DatasetSystemConf.tbcInverterRow tir = m_dtI.NewRow() as DatasetSystemConf.tbcInverterRow;
 
 								// set defaults
@@ -3563,8 +3563,8 @@ namespace de.torrenix.ntmonitor
 									// 10K, NT6000-750V 11+, which have FWVersion
 									switch (prot)
 									{
-										case PROTOCOL.PROTOCOL_NT10K:
-										case PROTOCOL.PROTOCOL_NT6000_750V_11:
+										case PROTOCOL.V12:
+										case PROTOCOL.V11:
 
 											// set FW & PROT
 											tir.strFWVersion = s;
@@ -3594,17 +3594,17 @@ namespace de.torrenix.ntmonitor
 								// default type 4 set above.
 								switch (nSer)
 								{
-									case (int)SERIES.NT:
+									case (int)SERIES.NT1800:
 									
 										tir.idInverterType = (int) 2;	// NT1800
 										break;
 
-									case (int)SERIES.NT26:
+									case (int)SERIES.NT850V:
 
 										tir.idInverterType = (int) 7;
 
 										// NT-Series-Names
-										if( (prot == PROTOCOL.PROTOCOL_NT10K) && haveSnr )
+										if( (prot == PROTOCOL.V12) && haveSnr )
 										{
 											// The model code sits at characters 5 and 6 of the
 											// serial number. Only "26", "40", "50" and "60" are
@@ -3633,7 +3633,7 @@ namespace de.torrenix.ntmonitor
 								
 										break;
 
-									case (int)SERIES.WR1000:
+									case (int)SERIES.NT750V:
 
 										// must check for SerNr, nt6k9 or nt6k11
 										tir.idInverterType = IT_NT6000_750V_10;	// default ist 6000 10
@@ -3641,7 +3641,7 @@ namespace de.torrenix.ntmonitor
 										// The 750V variants are told apart by protocol:
 										// PROTOCOL_NT10K selects the type 12 family, and any other
 										// protocol stays at type 4.
-										if( prot == PROTOCOL.PROTOCOL_NT10K )
+										if( prot == PROTOCOL.V12 )
 										{
 											tir.idInverterType = IT_NT6000_750V_11;
 
@@ -3663,7 +3663,7 @@ namespace de.torrenix.ntmonitor
 										}
 										break;
 
-									case (int) SERIES.WR10000:
+									case (int) SERIES.NT10K:
 
 										tir.idInverterType = IT_NT10K;
 										break;

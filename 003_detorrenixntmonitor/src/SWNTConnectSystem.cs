@@ -2,14 +2,11 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using SW_HTMLHelp;
 using System.Threading;
 using Infragistics.Win.Misc;
 using Infragistics.Shared;
 using de.torrenix.ntmonitor;
 using de.torrenix.ntmonitor.database;
-using de.torrenix.ntmonitor.db.logic;
-using de.torrenix.ntmonitor.asl;
 using de.torrenix.communication.protocol;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
@@ -35,7 +32,7 @@ namespace de.torrenix.ntmonitor
         private Infragistics.Win.UltraWinStatusBar.UltraStatusBar usbMain;
 		private SWNTInverterSystem m_System=null;
 		private Thread m_thread=null;
-		private SWNT_ERROR m_Opened = SWNT_ERROR.NT_OK;
+		private SWNT_ERROR m_Opened = SWNT_ERROR.ERROR_NONE;
         private bool m_rlsd = false;
 
 		public SWNTConnectSystem(SWNTInverterSystem sys)
@@ -213,7 +210,7 @@ namespace de.torrenix.ntmonitor
 
             this.Text = resources["SystemConnectDlg.Title"];
 
-            if(m_System.ConnectionType == CONNECTION_TYPE.DIAL)
+            if(m_System.ConnectionType == CONNECTION_TYPE.MODEM)
             {
                 this.usbMain.Panels["Marquee"].Text = string.Format(resources["SystemConnectDlg.ModemInfo"], m_System.LocationModemLine);
 			}
@@ -263,7 +260,7 @@ namespace de.torrenix.ntmonitor
             // When the open itself succeeded but the port is still not connected, the message
             // depends on the connection type. Any other open result is mapped to its own error
             // text below.
-            if (m_Opened == SWNT_ERROR.NT_OK)
+            if (m_Opened == SWNT_ERROR.ERROR_NONE)
             {
                 connected = m_System.SerialConnector.Connected;
                 if (!connected)
@@ -283,31 +280,31 @@ namespace de.torrenix.ntmonitor
                 string txt = "";
                 switch (m_Opened)
                 {
-                    case SWNT_ERROR.NT_ERROR_RX_EXCEPTION:
+                    case SWNT_ERROR.ERROR_RX_EXCEPTION:
                         txt = resources["Error.ERROR_RX_EXCEPTION"];
                         break;
-                    case SWNT_ERROR.NT_ERROR_COMMAND_EXECUTION_FAILED:
+                    case SWNT_ERROR.ERROR_COMMAND_EXECUTION_FAILED:
                         txt = resources["Error.ERROR_COMMAND_EXECUTION_FAILED"];
                         break;
-                    case SWNT_ERROR.NT_ERROR_INTERNAL:
+                    case SWNT_ERROR.ERROR_INTERNAL:
                         txt = resources["Error.ERROR_INTERNAL"];
                         break;
-                    case SWNT_ERROR.NT_ERROR_JOB_ABORTED:
+                    case SWNT_ERROR.ERROR_JOB_ABORTED:
                         txt = resources["Error.ERROR_JOB_ABORTED"];
                         break;
-                    case SWNT_ERROR.NT_ERROR_MODEM_CONNECT_FAILED:
+                    case SWNT_ERROR.ERROR_MODEM_CONNECT_FAILED:
                         txt = resources["Error.ERROR_MODEM_CONNECT_FAILED"];
                         break;
-                    case SWNT_ERROR.NT_ERROR_MODEM_NOT_CONNECTED:
+                    case SWNT_ERROR.ERROR_MODEM_NOT_CONNECTED:
                         txt = resources["Error.ERROR_MODEM_NOT_CONNECTED"];
                         break;
-                    case SWNT_ERROR.NT_ERROR_PORT_NOT_OPEN:
+                    case SWNT_ERROR.ERROR_PORT_NOT_OPEN:
                         txt = resources["Error.ERROR_PORT_NOT_OPEN"];
                         break;
-                    case SWNT_ERROR.NT_ERROR_TIMEOUT:
+                    case SWNT_ERROR.ERROR_TIMEOUT:
                         txt = resources["Error.ERROR_TIMEOUT"];
                         break;
-                    case SWNT_ERROR.NT_ERROR_WRITE_DB:
+                    case SWNT_ERROR.ERROR_WRITE_DB:
                         txt = resources["Error.ERROR_WRITE_DB"];
                         break;
                 }
@@ -344,7 +341,7 @@ namespace de.torrenix.ntmonitor
             // Stops on the first of four conditions: a carrier-detect signal from the status
             // event, a connected port, the accumulated ticks reaching the connect timeout, or a
             // failed open on the worker thread.
-            bool bEnd = m_rlsd || m_System.SerialConnector.Connected || m_Diff >= m_End || m_Opened != SWNT_ERROR.NT_OK;
+            bool bEnd = m_rlsd || m_System.SerialConnector.Connected || m_Diff >= m_End || m_Opened != SWNT_ERROR.ERROR_NONE;
             
             if(bEnd)
             {

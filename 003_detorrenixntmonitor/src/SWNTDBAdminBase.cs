@@ -195,7 +195,7 @@ private string tableName = "";
  dbNavigator.Added += new DBNavigator.AddedEventHandler(dbNavigator_Added);
  dbNavigator.PosChanging += new DBNavigator.PosChangingEventHandler(dbNavigator_PosChanging);
  // The New button starts hidden.
- dbNavigator.HideButton(DBNavigator.HIDABLE_BUTTON.HB_NEW,true);
+ dbNavigator.HideButton(DBNavigator.HIDABLE_BUTTON.NEW,true);
  }
  protected virtual void dbNavigator_PosChanged(object sender, MelvaTia.DBNavigator.PosChangedEventArgs args)
  {

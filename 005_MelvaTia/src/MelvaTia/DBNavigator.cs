@@ -7,6 +7,13 @@ namespace MelvaTia
 {
 	public class DBNavigator : System.Windows.Forms.Panel
 	{
+		public DBNavigator()
+		{
+			InitializeComponent();
+			// ein Panel kennt kein Load-Ereignis: lokalisierte Texte gleich hier laden
+			DBNavigator_Load(this, EventArgs.Empty);
+		}
+
 		public void HideButton(HIDABLE_BUTTON button, Boolean hide)
 		{
 			switch(button)
@@ -233,7 +240,7 @@ namespace MelvaTia
 			// Lade lokalisierte Resourcen
 			if (!DesignMode)
 			{
-				de.torrenix.ntmonitor.LORROTIAMonitorRessources lResources = de.torrenix.ntmonitor.LORROTIAMonitorRessources.GetInstance();
+				de.torrenix.ntmonitor.SWNTMonitorRessources lResources = de.torrenix.ntmonitor.SWNTMonitorRessources.GetInstance();
 				this.ulText.Text = lResources["Database.Navigator.Record"];
 	            this.recordCountText = lResources["Database.Navigator.RecordCount"];
 			}
