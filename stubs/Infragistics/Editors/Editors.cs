@@ -16,7 +16,7 @@ namespace Infragistics.Win.UltraWinEditors
 	using Infragistics.Win.UltraWinMaskedEdit;
 
 	/// <summary>Text editor: a text box.</summary>
-	public class UltraTextEditor : TextBox
+	public class UltraTextEditor : TextBox, ISupportInitialize
 	{
 		private Appearance m_Appearance;
 
@@ -41,6 +41,14 @@ namespace Infragistics.Win.UltraWinEditors
 		private void AppearanceChanged(object sender, EventArgs e)
 		{
 			AppearanceHelper.Apply(m_Appearance, this, null);
+		}
+
+		public void BeginInit()
+		{
+		}
+
+		public void EndInit()
+		{
 		}
 	}
 
