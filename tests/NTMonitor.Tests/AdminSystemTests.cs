@@ -26,6 +26,8 @@ namespace NTMonitor.Tests
 		private readonly List<string> m_Boxes = new List<string>();
 		private readonly Timer m_BoxTimer = new Timer();
 		private readonly List<IDisposable> m_Sims = new List<IDisposable>();
+		private readonly string m_SettingsFile;
+		private readonly bool m_SettingsExisted;
 
 		public AdminSystemTests()
 		{
@@ -35,7 +37,9 @@ namespace NTMonitor.Tests
 			File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "NTMonitor.MDB"), db);
 			SWNTDBAccess.GetInstance().Dispose();
 			SWNTDBAccess.GetInstance().InitInstance(Jet + db);
-			SWNTMonitorSettings s = SWNTMonitor.GetInstance().MonitorSettings;
+			m_SettingsFile = (string)new System.Configuration.AppSettingsReader().GetValue("SWNTMonitor.MonitorSettings", typeof(string));
+			m_SettingsExisted = File.Exists(m_SettingsFile);
+			SWNTMonitor.GetInstance();
 			m_BoxTimer.Interval = 50;
 			m_BoxTimer.Tick += new EventHandler(answerBoxes);
 			m_BoxTimer.Start();
@@ -45,17 +49,26 @@ namespace NTMonitor.Tests
 		{
 			m_BoxTimer.Stop();
 			m_BoxTimer.Dispose();
-			foreach (IDisposable sim in m_Sims)
-				sim.Dispose();
-			SWNTDBAccess.GetInstance().Dispose();
-			Directory.Delete(m_Dir, true);
+			try { SWNTMonitor.GetInstance().Dispose(); }
+			finally
+			{
+				foreach (IDisposable sim in m_Sims)
+					sim.Dispose();
+				SWNTDBAccess.GetInstance().Dispose();
+				Directory.Delete(m_Dir, true);
+				if (!m_SettingsExisted)
+					File.Delete(m_SettingsFile);
+			}
 		}
 
 		#region helpers
 		/// <summary>Answers every open message box with Yes (OK boxes close the same way) and keeps its text.</summary>
 		private void answerBoxes(object sender, EventArgs e)
 		{
-			foreach (Form f in new List<Form>(Application.OpenForms.Cast()))
+			List<Form> open = new List<Form>();
+			foreach (Form f in Application.OpenForms)
+				open.Add(f);
+			foreach (Form f in open)
 			{
 				if (f.GetType().Name != "MessageBoxForm" || !f.Visible)
 					continue;
@@ -197,6 +210,208 @@ namespace NTMonitor.Tests
 			Assert.Equal("Innsbruck", r["strCity"]);
 			Assert.Equal(14, Convert.ToInt32(r["idCountry"]));
 			Assert.Equal("0512 12345", r["strModemLine"]);
+		}
+
+		[Fact]
+		public void J24_J25_EditSystemAndItsInverters()
+		{
+			int id = AddSystem("Anlage Nord", "/tmp/ntm-none", false, "1:7:WR Nord 01", "2:7:WR Nord 02", "3:2:WR Nord 03");
+			SWNTAdminSystem dlg = AdminDialog(id);
+			Assert.Equal("Anlage Nord", Ctl<TextBox>(dlg, "edtSysName").Text);
+			Ctl<TextBox>(dlg, "edtSysName").Text = "Anlage Nordhang";
+			Ctl<TextBox>(dlg, "edtCity").Text = "Bozen";
+			Ctl<TextBox>(dlg, "edtDesc").Text = "Scheune";
+
+			// entering the inverter tab stores the system
+			Tab(dlg, "Inverter");
+			Assert.Equal("Anlage Nordhang", Query("SELECT strName FROM tbcSystem WHERE idSystem = " + id).Rows[0][0]);
+			Infragistics.Win.UltraWinGrid.UltraGrid grid = Ctl<Infragistics.Win.UltraWinGrid.UltraGrid>(dlg, "ugInverter");
+			Assert.Equal(3, grid.Rows.Count);
+
+			// add by hand: prefix + "00", stored at address 1
+			Ctl<Button>(dlg, "cmdAdd").PerformClick();
+			Application.DoEvents();
+			DataTable added = Query("SELECT byteAddress, idInverterType FROM tbcInverter WHERE idSystem = " + id + " AND strName = '" + Res("AdminSystemDialog.NewInverterPrefix") + "00'");
+			Assert.Equal(1, added.Rows.Count);
+			Assert.Equal(1, Convert.ToInt32(added.Rows[0]["byteAddress"]));
+
+			// rename, change the type within the series; a name in use and a type of another series are refused
+			EditCell(grid, "WR Nord 01", "strName", "WR Dach 01");
+			EditCell(grid, "WR Dach 01", "idInverterType", "NT5000 850V");
+			EditCell(grid, "WR Nord 03", "strName", "WR Nord 02");
+			Assert.Contains(Res("AdminSystemDialog.CannotChangeInverterName"), m_Boxes);
+			EditCell(grid, "WR Nord 03", "idInverterType", "NT10K");
+			Assert.Contains(Res("AdminSystemDialog.CannotChangeInverterType"), m_Boxes);
+
+			// delete (the question is answered Yes)
+			grid.CurrentCell = grid.Rows[GridRow(grid, "WR Nord 02")].Cells["strName"];
+			Ctl<Button>(dlg, "cmdDel").PerformClick();
+			Application.DoEvents();
+			Assert.Contains(Res("InfoMessage.DataDeleted"), m_Boxes);
+
+			Ctl<Button>(dlg, "cmdSave").PerformClick();
+			Application.DoEvents();
+
+			DataTable sys = Query("SELECT s.strName, s.strDesc, l.strCity FROM tbcSystem s, tbcLocation l WHERE s.idLocation = l.idLocation AND s.idSystem = " + id);
+			Assert.Equal("Anlage Nordhang", sys.Rows[0]["strName"]);
+			Assert.Equal("Scheune", sys.Rows[0]["strDesc"]);
+			Assert.Equal("Bozen", sys.Rows[0]["strCity"]);
+			DataTable inv = Query("SELECT strName, idInverterType FROM tbcInverter WHERE idSystem = " + id + " ORDER BY strName");
+			Assert.Equal(3, inv.Rows.Count);
+			Assert.Equal(Res("AdminSystemDialog.NewInverterPrefix") + "00", inv.Rows[0]["strName"]);
+			Assert.Equal("WR Dach 01", inv.Rows[1]["strName"]);
+			Assert.Equal(8, Convert.ToInt32(inv.Rows[1]["idInverterType"]));
+			Assert.Equal("WR Nord 03", inv.Rows[2]["strName"]);
+			Assert.Equal(2, Convert.ToInt32(inv.Rows[2]["idInverterType"]));
+		}
+
+		[Fact]
+		public void J26_SearchAddsTheInvertersOnTheBus()
+		{
+			string link = Simulator("--inverter", "1:NT850V:12:NT85026000011:2-10", "--inverter", "2:NT750V:12:NT75040000012:1-30",
+				"--inverter", "3:NT10K:12:NT10K26000013:1-23");
+			// address 2 is known already (another type, no serial number): it is updated, the others are added
+			int id = AddSystem("Anlage Bus", link, false, "2:4:Alt 02");
+			SWNTAdminSystem dlg = AdminDialog(id);
+			Tab(dlg, "Inverter");
+			Ctl<TextBox>(dlg, "edtPrefix").Text = "PV ";
+
+			// the user cancels once the scan has passed the last address in use
+			Timer cancel = new Timer();
+			cancel.Interval = 50;
+			cancel.Tick += delegate
+			{
+				if (dlg.Progress > 3 && Ctl<Button>(dlg, "cmdCancelSearch").Enabled)
+				{
+					cancel.Stop();
+					Ctl<Button>(dlg, "cmdCancelSearch").PerformClick();
+				}
+			};
+			cancel.Start();
+			Ctl<Button>(dlg, "cmdSearch").PerformClick();
+			cancel.Dispose();
+			Assert.Contains(string.Format(Res("AdminSystemDialog.Message.InverterAddedChanged"), 2, 1), m_Boxes);
+			Ctl<Button>(dlg, "cmdSave").PerformClick();
+			Application.DoEvents();
+
+			DataTable inv = Query("SELECT idInverter, byteAddress, strName, idInverterType, strSerNr, strFWVersion FROM tbcInverter WHERE idSystem = " + id + " AND idParent is null ORDER BY byteAddress");
+			Assert.Equal(3, inv.Rows.Count);
+			object[][] expected =
+			{
+				new object[] { 1, "PV 01", 10, "NT85026000011", "2-10" },
+				new object[] { 2, "PV 02", 14, "NT75040000012", "1-30" },
+				new object[] { 3, "PV 03", 11, "NT10K26000013", "1-23" },
+			};
+			for (int i = 0; i < 3; i++)
+			{
+				DataRow r = inv.Rows[i];
+				Assert.Equal(expected[i][0], Convert.ToInt32(r["byteAddress"]));
+				Assert.Equal(expected[i][1], r["strName"]);
+				Assert.Equal(expected[i][2], Convert.ToInt32(r["idInverterType"]));
+				Assert.Equal(expected[i][3], r["strSerNr"]);
+				Assert.Equal(expected[i][4], r["strFWVersion"]);
+			}
+			// the 10 kW inverter gets its three sub-inverters
+			Assert.Equal(3, Scalar("SELECT count(*) FROM tbcInverter WHERE idParent = " + inv.Rows[2]["idInverter"]));
+		}
+
+		[Fact]
+		public void J27_AddressChangeReachesTheInverter()
+		{
+			string link = Simulator("--inverter", "1:NT750V:11:NT75060000021:1-30");
+			int id = AddSystem("Anlage Adresse", link, false, "1:12:WR Adr 01", "4:12:WR Adr 04");
+			SWNTAdminSystem dlg = AdminDialog(id);
+			Tab(dlg, "Inverter");
+			Infragistics.Win.UltraWinGrid.UltraGrid grid = Ctl<Infragistics.Win.UltraWinGrid.UltraGrid>(dlg, "ugInverter");
+			EditCell(grid, "WR Adr 01", "byteAddress", "7");
+			Assert.Contains(Res("AdminSystemDialog.AddressChanged"), m_Boxes);
+			Ctl<Button>(dlg, "cmdSave").PerformClick();
+			Application.DoEvents();
+			Assert.Equal(7, Scalar("SELECT byteAddress FROM tbcInverter WHERE strName = 'WR Adr 01'"));
+
+			// the inverter answers at 7, no longer at 1
+			SWComm comm = new SWComm(link);
+			Assert.True(comm.Open());
+			try
+			{
+				SWNTCommand at7 = new SWNTCommand(SWCommand.COMMANDS.GET_OLV, 7, 1, comm);
+				Assert.True(comm.Send(at7, comm.DefaultTimeout));
+				comm.WaitOnEndSend();
+				Assert.Equal(SWCommand.STATUS.COMPLETE, at7.GetStatus());
+				comm.ClearError();
+				SWNTCommand at1 = new SWNTCommand(SWCommand.COMMANDS.GET_OLV, 1, 1, comm);
+				comm.Send(at1, comm.DefaultTimeout);
+				comm.WaitOnEndSend();
+				Assert.NotEqual(SWCommand.STATUS.COMPLETE, at1.GetStatus());
+			}
+			finally
+			{
+				comm.Close();
+			}
+		}
+
+		[Fact]
+		public void J28_DeleteSystemRemovesItsLocationAndInverters()
+		{
+			int keep = AddSystem("Anlage Bleibt", "/tmp/ntm-none", false, "1:2:WR Bleibt");
+			int id = AddSystem("Anlage Weg", "/tmp/ntm-none2", false, "1:2:WR Weg 1", "2:2:WR Weg 2");
+			int idLocation = Scalar("SELECT idLocation FROM tbcSystem WHERE idSystem = " + id);
+			SWNTAdminSystem dlg = AdminDialog(id);
+			Ctl<Button>(dlg, "cmdDel").PerformClick();
+			Application.DoEvents();
+			Ctl<Button>(dlg, "cmdSave").PerformClick();
+			Application.DoEvents();
+
+			Assert.Equal(0, Scalar("SELECT count(*) FROM tbcSystem WHERE idSystem = " + id));
+			Assert.Equal(0, Scalar("SELECT count(*) FROM tbcLocation WHERE idLocation = " + idLocation));
+			Assert.Equal(0, Scalar("SELECT count(*) FROM tbcInverter WHERE idSystem = " + id));
+			Assert.Equal(1, Scalar("SELECT count(*) FROM tbcInverter WHERE idSystem = " + keep));
+			Assert.Equal(1, Scalar("SELECT count(*) FROM tbcSystem WHERE idSystem = " + keep));
+		}
+
+		/// <summary>As openSystemPort builds the connect dialog, for a modem system on each kind of line.</summary>
+		private DialogResult Connect(string dial, out bool connected, out string marquee)
+		{
+			string link = Simulator("--modem", "--dial", dial, "--inverter", "1:NT1800:10:NT18000000031:1-10");
+			int id = AddSystem("Modem " + dial, link, true, "1:2:WR Modem " + dial);
+			SWNTInverterSystem sys = new SWNTInverterSystem(id);
+			try
+			{
+				sys.ResetRXIdle();
+				Assert.False(sys.SerialConnector.Connected);
+				SWNTConnectSystem dlg = new SWNTConnectSystem(sys);
+				DialogResult res = dlg.ShowDialog();
+				connected = sys.SerialConnector.Connected;
+				marquee = Ctl<Infragistics.Win.UltraWinStatusBar.UltraStatusBar>(dlg, "usbMain").Panels["Marquee"].Text;
+				return res;
+			}
+			finally
+			{
+				if (sys.SerialConnector.Online)
+					sys.SerialConnector.Close();
+				sys.Dispose();
+			}
+		}
+
+		[Fact]
+		public void J19_ConnectThroughTheModemShowsTheOutcome()
+		{
+			SWNTMonitor.GetInstance().MonitorSettings.DialTimeout = 4000;
+			bool connected;
+			string marquee;
+			Assert.Equal(DialogResult.OK, Connect("ok", out connected, out marquee));
+			Assert.True(connected);
+			Assert.Equal(string.Format(Res("SystemConnectDlg.ModemInfo"), "0711 4711"), marquee);
+			Assert.Empty(m_Boxes);
+
+			string failed = Res("Error.ERROR_MODEM_CONNECT_FAILED") + "\n[Modem {0}]\n{1}";
+			Assert.Equal(DialogResult.Cancel, Connect("busy", out connected, out marquee));
+			Assert.False(connected);
+			Assert.Equal(string.Format(failed, "busy", "Modem: BUSY"), m_Boxes[0]);
+			Assert.Equal(DialogResult.Cancel, Connect("nocarrier", out connected, out marquee));
+			Assert.Equal(string.Format(failed, "nocarrier", "Modem: NO CARRIER"), m_Boxes[1]);
+			Assert.Equal(DialogResult.Cancel, Connect("noanswer", out connected, out marquee));
+			Assert.Equal(string.Format(failed, "noanswer", ""), m_Boxes[2]);
 		}
 	}
 }
