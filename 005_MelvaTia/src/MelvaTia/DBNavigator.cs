@@ -7,6 +7,13 @@ namespace MelvaTia
 {
 	public class DBNavigator : System.Windows.Forms.Panel
 	{
+		public DBNavigator()
+		{
+			InitializeComponent();
+			// ein Panel kennt kein Load-Ereignis: lokalisierte Texte gleich hier laden
+			DBNavigator_Load(this, EventArgs.Empty);
+		}
+
 		public void HideButton(HIDABLE_BUTTON button, Boolean hide)
 		{
 			switch(button)
