@@ -341,7 +341,7 @@ namespace NTMonitor.Tests
 		}
 
 		/// <summary>
-		/// Opens the about box the way the program does, next to NTMonitor.dll: a small launcher in the test
+		/// Opens the about box the way the program does, next to the NTMonitor assembly: a small launcher in the test
 		/// output folder (the program's StartupPath) opens it in a second application domain, which has no entry
 		/// assembly, so that Application.ProductName and ProductVersion read the NTMonitor assembly.
 		/// </summary>
@@ -350,7 +350,7 @@ namespace NTMonitor.Tests
 			string dir = AppDomain.CurrentDomain.BaseDirectory;
 			string launcher = Path.Combine(dir, "AboutBoxLauncher.exe");
 			System.CodeDom.Compiler.CompilerParameters cp = new System.CodeDom.Compiler.CompilerParameters(
-				new string[] { "System.dll", "System.Windows.Forms.dll", Path.Combine(dir, "NTMonitor.dll") }, launcher);
+				new string[] { "System.dll", "System.Windows.Forms.dll", typeof(SWNTInfoDialog).Assembly.Location }, launcher);
 			cp.GenerateExecutable = true;
 			System.CodeDom.Compiler.CompilerResults cr = new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromSource(cp,
 				"using System; using System.Windows.Forms; using de.torrenix.ntmonitor;\n"
