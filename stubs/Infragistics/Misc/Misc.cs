@@ -102,7 +102,7 @@ namespace Infragistics.Win.Misc
 	}
 
 	/// <summary>A group box showing an appearance.</summary>
-	public class UltraGroupBox : GroupBox
+	public class UltraGroupBox : GroupBox, System.ComponentModel.ISupportInitialize
 	{
 		private Appearance m_Appearance;
 		private GroupBoxBorderStyle m_BorderStyle = GroupBoxBorderStyle.Default;
@@ -141,6 +141,14 @@ namespace Infragistics.Win.Misc
 		private void AppearanceChanged(object sender, EventArgs e)
 		{
 			AppearanceHelper.Apply(m_Appearance, this, null);
+		}
+
+		public void BeginInit()
+		{
+		}
+
+		public void EndInit()
+		{
 		}
 	}
 }
