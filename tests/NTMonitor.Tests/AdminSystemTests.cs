@@ -158,6 +158,20 @@ namespace NTMonitor.Tests
 			typeof(SWNTAdminSystem).GetMethod("updateDetails", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dlg, null);
 		}
 
+		/// <summary>
+		/// "Speichern". Mono's ComboBox drops its selection when its table raises Reset (the AcceptChanges of
+		/// every save), Windows keeps it: the country box shows blank then, and the user picks the country
+		/// (all test locations are in 81) again before saving.
+		/// </summary>
+		private static void Save(SWNTAdminSystem dlg)
+		{
+			ComboBox country = Ctl<ComboBox>(dlg, "comboCountry");
+			if (country.SelectedIndex < 0)
+				country.SelectedValue = 81;
+			Ctl<Button>(dlg, "cmdSave").PerformClick();
+			Application.DoEvents();
+		}
+
 		/// <summary>Types into a field and leaves it (a bound field writes its value into the row then).</summary>
 		private static void Type(object form, string field, string text)
 		{
@@ -249,7 +263,7 @@ namespace NTMonitor.Tests
 			Assert.Equal("0512 12345", r["strModemLine"]);
 		}
 
-		[Fact(Skip = "Mono: DataGridView.CurrentCell throws on the stale cell address left after the grid stand-in replaces the type column (idInverterType) by a combo column; the cell edits cannot be driven yet")]
+		[Fact]
 		public void J24_J25_EditSystemAndItsInverters()
 		{
 			int id = AddSystem("Anlage Nord", "/tmp/ntm-none", false, "1:7:WR Nord 01", "2:7:WR Nord 02", "3:2:WR Nord 03");
@@ -278,8 +292,7 @@ namespace NTMonitor.Tests
 			ContextTool(grid, "Delete");
 			Assert.Contains(Res("InfoMessage.DataDeleted"), m_Boxes);
 
-			Ctl<Button>(dlg, "cmdSave").PerformClick();
-			Application.DoEvents();
+			Save(dlg);
 
 			DataTable sys = Query("SELECT s.strName, s.strDesc, l.strCity FROM tbcSystem s, tbcLocation l WHERE s.idLocation = l.idLocation AND s.idSystem = " + id);
 			Assert.Equal("Anlage Nordhang", sys.Rows[0]["strName"]);
@@ -293,7 +306,7 @@ namespace NTMonitor.Tests
 			Assert.Equal(2, Convert.ToInt32(inv.Rows[1]["idInverterType"]));
 		}
 
-		[Fact(Skip = "Mono: updateInverterGrid after the search rebinds the grid and DataGridView.ClearBinding throws on a stale current cell (grid stand-in + Mono)")]
+		[Fact]
 		public void J26_SearchAddsTheInvertersOnTheBus()
 		{
 			string link = Simulator("--inverter", "1:NT850V:12:NT85026000011:2-10", "--inverter", "2:NT750V:12:NT75040000012:1-30",
@@ -319,8 +332,7 @@ namespace NTMonitor.Tests
 			Ctl<Button>(dlg, "cmdSearch").PerformClick();
 			cancel.Dispose();
 			Assert.Contains(string.Format(Res("AdminSystemDialog.Message.InverterAddedChanged"), 2, 1), m_Boxes);
-			Ctl<Button>(dlg, "cmdSave").PerformClick();
-			Application.DoEvents();
+			Save(dlg);
 
 			DataTable inv = Query("SELECT idInverter, byteAddress, strName, idInverterType, strSerNr, strFWVersion FROM tbcInverter WHERE idSystem = " + id + " AND idParent is null ORDER BY byteAddress");
 			Assert.Equal(3, inv.Rows.Count);
@@ -343,7 +355,7 @@ namespace NTMonitor.Tests
 			Assert.Equal(3, Scalar("SELECT count(*) FROM tbcInverter WHERE idParent = " + inv.Rows[2]["idInverter"]));
 		}
 
-		[Fact(Skip = "the byteAddress cell edit does not reach BeforeCellUpdate through the grid stand-in under Mono (no confirmation box, no address change)")]
+		[Fact]
 		public void J27_AddressChangeReachesTheInverter()
 		{
 			string link = Simulator("--inverter", "1:NT750V:11:NT75060000021:1-30");
@@ -353,8 +365,7 @@ namespace NTMonitor.Tests
 			Infragistics.Win.UltraWinGrid.UltraGrid grid = Ctl<Infragistics.Win.UltraWinGrid.UltraGrid>(dlg, "ugInverter");
 			EditCell(grid, "WR Adr 01", "byteAddress", "7");
 			Assert.Contains(Res("AdminSystemDialog.AddressChanged"), m_Boxes);
-			Ctl<Button>(dlg, "cmdSave").PerformClick();
-			Application.DoEvents();
+			Save(dlg);
 			Assert.Equal(7, Scalar("SELECT byteAddress FROM tbcInverter WHERE strName = 'WR Adr 01'"));
 
 			// the inverter answers at 7, no longer at 1
@@ -378,7 +389,7 @@ namespace NTMonitor.Tests
 			}
 		}
 
-		[Fact(Skip = "Mono: after deleteSystem the country combo loses its selection (ListChanged Reset on AcceptChanges) and the closing save fails on idCountry = null")]
+		[Fact]
 		public void J28_DeleteSystemRemovesItsLocationAndInverters()
 		{
 			int keep = AddSystem("Anlage Bleibt", "/tmp/ntm-none", false, "1:2:WR Bleibt");
@@ -387,8 +398,7 @@ namespace NTMonitor.Tests
 			SWNTAdminSystem dlg = AdminDialog(id);
 			Click(dlg, "cmdDel");
 			Assert.Equal(2, m_Boxes.FindAll(delegate(string b) { return b == Res("InfoMessage.DataDeleted"); }).Count);
-			Ctl<Button>(dlg, "cmdSave").PerformClick();
-			Application.DoEvents();
+			Save(dlg);
 
 			Assert.Equal(0, Scalar("SELECT count(*) FROM tbcSystem WHERE idSystem = " + id));
 			Assert.Equal(0, Scalar("SELECT count(*) FROM tbcLocation WHERE idLocation = " + idLocation));

@@ -95,6 +95,8 @@ namespace Infragistics.Win.UltraWinGrid
 		{
 			if (m_BoundView != null)
 				m_BoundView.ListChanged -= new ListChangedEventHandler(ViewListChanged);
+			if (m_Manager != null)
+				m_Manager.ListChanged -= new ListChangedEventHandler(ManagerListChanging);
 			m_Layout.Bind(m_DataSource, m_DataMember);
 			m_BoundView = m_Layout.View;
 			m_Applying = true;
@@ -103,6 +105,10 @@ namespace Infragistics.Win.UltraWinGrid
 				base.DataSource = null;
 				Columns.Clear();
 				AutoGenerateColumns = true;
+				// hooked before the DataGridView itself hooks the same manager when it binds
+				m_Manager = m_BoundView == null ? null : (CurrencyManager)BindingContext[m_BoundView];
+				if (m_Manager != null)
+					m_Manager.ListChanged += new ListChangedEventHandler(ManagerListChanging);
 				base.DataSource = m_BoundView;
 			}
 			finally
@@ -115,6 +121,22 @@ namespace Infragistics.Win.UltraWinGrid
 				InitializeLayout(this, new InitializeLayoutEventArgs(m_Layout));
 			ApplyLayout();
 			RaiseInitializeRows();
+		}
+
+		private CurrencyManager m_Manager;
+
+		/// <summary>
+		/// Mono's DataGridView builds all its rows anew on a Reset (or move) of the list, but keeps a current
+		/// cell that is in edit mode (EditOnEnter) as it was, on a row no longer in the grid, and throws on it
+		/// when the current cell moves next: the grid leaves the current cell before (the list places it again).
+		/// </summary>
+		private void ManagerListChanging(object sender, ListChangedEventArgs e)
+		{
+			if (e.ListChangedType != ListChangedType.Reset && e.ListChangedType != ListChangedType.ItemMoved || CurrentCell == null)
+				return;
+			if (IsCurrentCellInEditMode && !(IsCurrentCellDirty && EndEdit()))
+				CancelEdit();
+			CurrentCell = null;
 		}
 
 		private void RaiseInitializeRows()
@@ -201,6 +223,7 @@ namespace Infragistics.Win.UltraWinGrid
 						&& !(dc is DataGridViewComboBoxColumn))
 					{
 						DataGridViewComboBoxColumn cb = new DataGridViewComboBoxColumn();
+						cb.CellTemplate = new ValueListCell();
 						cb.DataPropertyName = dc.DataPropertyName;
 						cb.Name = dc.Name;
 						cb.ValueMember = "DataValue";
@@ -208,9 +231,16 @@ namespace Infragistics.Win.UltraWinGrid
 						foreach (ValueListItem item in c.ValueList.ValueListItems)
 							cb.Items.Add(item);
 						int idx = dc.Index;
+						// Mono's DataGridView keeps a current cell in a removed column (its index -1)
+						// and throws on it when the current cell moves next: leave it first, come back after
+						Point cur = CurrentCellAddress;
+						if (cur.X == idx)
+							CurrentCell = null;
 						Columns.RemoveAt(idx);
 						Columns.Insert(idx, cb);
 						dc = cb;
+						if (cur.X == idx && cur.Y >= 0 && cur.Y < base.Rows.Count && !c.Hidden)
+							CurrentCell = base.Rows[cur.Y].Cells[idx];
 					}
 					dc.Visible = !c.Hidden;
 					dc.HeaderText = c.Header.Caption;
@@ -297,25 +327,34 @@ namespace Infragistics.Win.UltraWinGrid
 		protected override void OnCellValidating(DataGridViewCellValidatingEventArgs e)
 		{
 			base.OnCellValidating(e);
-			if (e.Cancel || BeforeCellUpdate == null || !IsCurrentCellDirty)
+			// Mono does not keep IsCurrentCellDirty and validates on every move: a changed value counts
+			if (e.Cancel || BeforeCellUpdate == null || !IsCurrentCellInEditMode)
 				return;
 			UltraGridCell cell = CellAt(e.ColumnIndex, e.RowIndex);
 			if (cell == null)
 				return;
-			object newValue;
+			object newValue = e.FormattedValue;
 			try
 			{
+				// Windows hands the text shown in the editor; Mono the value already parsed from it
 				DataGridViewCell bc = base.Rows[e.RowIndex].Cells[e.ColumnIndex];
-				newValue = bc.ParseFormattedValue(e.FormattedValue, bc.InheritedStyle, null, null);
+				if (newValue == null || bc.ValueType == null || !bc.ValueType.IsInstanceOfType(newValue))
+					newValue = bc.ParseFormattedValue(e.FormattedValue, bc.InheritedStyle, null, null);
 			}
 			catch (Exception)
 			{
 				return;
 			}
+			if (Convert.ToString(newValue) == Convert.ToString(cell.Value))
+				return;
 			BeforeCellUpdateEventArgs args = new BeforeCellUpdateEventArgs(cell, newValue);
 			BeforeCellUpdate(this, args);
 			if (args.Cancel)
+			{
+				// the old value back in the editor, and none written into the row
 				CancelEdit();
+				e.Cancel = true;
+			}
 		}
 
 		protected override void OnCellValueChanged(DataGridViewCellEventArgs e)
@@ -426,6 +465,43 @@ namespace Infragistics.Win.UltraWinGrid
 			m_Initializing = false;
 			if (m_DataSource != null)
 				DataBind();
+		}
+	}
+
+	/// <summary>
+	/// A cell of a value-list column: shows the DisplayText of the item whose DataValue it holds and takes
+	/// the DataValue of the text chosen (Mono's combo cell converts neither way).
+	/// </summary>
+	internal class ValueListCell : DataGridViewComboBoxCell
+	{
+		private ValueListItem Find(object value, bool byText)
+		{
+			string s = Convert.ToString(value);
+			foreach (object o in Items)
+			{
+				ValueListItem item = o as ValueListItem;
+				if (item != null && (byText ? item.DisplayText : Convert.ToString(item.DataValue)) == s)
+					return item;
+			}
+			return null;
+		}
+
+		protected override object GetFormattedValue(object value, int rowIndex, ref DataGridViewCellStyle cellStyle,
+			TypeConverter valueTypeConverter, TypeConverter formattedValueTypeConverter, DataGridViewDataErrorContexts context)
+		{
+			ValueListItem item = Find(value, false);
+			if (item != null)
+				return item.DisplayText;
+			return base.GetFormattedValue(value, rowIndex, ref cellStyle, valueTypeConverter, formattedValueTypeConverter, context);
+		}
+
+		public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle,
+			TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter)
+		{
+			ValueListItem item = Find(formattedValue, true);
+			if (item != null)
+				return item.DataValue;
+			return base.ParseFormattedValue(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter);
 		}
 	}
 
