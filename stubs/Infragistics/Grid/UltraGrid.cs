@@ -499,6 +499,8 @@ namespace Infragistics.Win.UltraWinGrid
 			TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter)
 		{
 			ValueListItem item = Find(formattedValue, true);
+			if (item == null)
+				item = Find(formattedValue, false);
 			if (item != null)
 				return item.DataValue;
 			return base.ParseFormattedValue(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter);
