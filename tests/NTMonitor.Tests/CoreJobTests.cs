@@ -62,6 +62,8 @@ namespace NTMonitor.Tests
 			SWNTMonitor mon = SWNTMonitor.GetInstance();
 			mon.MonitorSettings.CommTimeout = 1000;
 			mon.ReInit();
+			// as Main does: the shared connection stays open while the workers write through it
+			db.Open();
 		}
 
 		public SWNTMonitor Monitor { get { return SWNTMonitor.GetInstance(); } }
