@@ -113,7 +113,7 @@ namespace Infragistics.Win.UltraWinStatusBar
 					if (IsProgress)
 						m_Item = new ToolStripProgressBar();
 					else if ((m_Style == PanelStyle.ControlContainer || m_Style == PanelStyle.Control) && m_Control != null)
-						m_Item = new ToolStripControlHost(m_Control);
+						m_Item = new StatusControlHost(m_Control);
 					else
 						m_Item = new ToolStripStatusLabel();
 					m_Item.Name = Key;
@@ -169,6 +169,27 @@ namespace Infragistics.Win.UltraWinStatusBar
 				p.Maximum = Math.Max(m_ProgressBarInfo.Minimum, m_ProgressBarInfo.Maximum);
 				p.Value = Math.Max(p.Minimum, Math.Min(p.Maximum, m_ProgressBarInfo.Value));
 			}
+		}
+	}
+
+	/// <summary>Host of a control panel: the control fills the panel's bounds (the strip gives them
+	/// the panel's width and the bar's usable height).</summary>
+	internal class StatusControlHost : ToolStripControlHost
+	{
+		public StatusControlHost(Control c) : base(c)
+		{
+		}
+
+		protected override void OnBoundsChanged()
+		{
+			base.OnBoundsChanged();
+			Fit();
+		}
+
+		internal void Fit()
+		{
+			if (Parent != null && Control.Bounds != Bounds)
+				Control.Bounds = Bounds;
 		}
 	}
 
@@ -250,6 +271,19 @@ namespace Infragistics.Win.UltraWinStatusBar
 		{
 			get { return new UIElementMargins(base.Padding.Left, base.Padding.Top, base.Padding.Right, base.Padding.Bottom); }
 			set { base.Padding = new Padding(value.Left, value.Top, value.Right, value.Bottom); }
+		}
+
+		/// <summary>The form's scaling also widens the fixed panels, as it does the hosted controls.</summary>
+		protected override void ScaleCore(float dx, float dy)
+		{
+			foreach (UltraStatusPanel p in m_Panels)
+				if (p.SizingMode == PanelSizingMode.Fixed)
+					p.Width = (int)Math.Round(p.Width * dx);
+			base.ScaleCore(dx, dy);
+			// Sizes a control sets itself while it scales go back to its panel's.
+			foreach (ToolStripItem item in Items)
+				if (item is StatusControlHost)
+					((StatusControlHost)item).Fit();
 		}
 
 		internal void ReplaceItem(ToolStripItem old, ToolStripItem item)
