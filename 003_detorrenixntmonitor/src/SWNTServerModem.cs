@@ -70,7 +70,7 @@ namespace de.torrenix.ntmonitor
 			}
 			finally
 			{
-				if(isOpen)
+				if(!isOpen)
 					db.Close();
 			}
 

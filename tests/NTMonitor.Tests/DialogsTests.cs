@@ -222,6 +222,8 @@ namespace NTMonitor.Tests
 			// the server type of the database (4 AT strings) is answered OK for each; the second type stops
 			// at its string that the modem refuses
 			Assert.Equal(new string[] { Res["InfoMessage.Title"] + "|" + Res["ServerModemDialog.Message.ModemConfigSuccess"] }, configure(100));
+			// the dialog's lists were read without closing the connection that Main keeps open
+			Assert.False(db.IsClosed);
 			string failed = String.Format(Res["ServerModemDialog.Message.ModemConfigFailed"], "XYZ", "ERROR");
 			string[] boxes = configure(150);
 			Assert.Single(boxes);
