@@ -2910,10 +2910,10 @@ namespace de.torrenix.ntmonitor
 
 				if( newAdr != oldAdr )
 				{
-					// The search uses r.byteAddress, the current (old) address. A match from
+					// The search uses newAdr, the address asked for. A match from
 					// another inverter counts as a duplicate, and more than one match is rejected
 					// as well.
-					string w = "idSystem = " + r.idSystem.ToString() + " AND byteAddress = " + r.byteAddress.ToString();
+					string w = "idSystem = " + r.idSystem.ToString() + " AND byteAddress = " + newAdr.ToString();
 					DatasetSystemConf.tbcInverterRow[] rows =
 						(DatasetSystemConf.tbcInverterRow[])objDatasetSystemConf.tbcInverter.Select(w, "", DataViewRowState.CurrentRows);
 

@@ -363,6 +363,10 @@ namespace NTMonitor.Tests
 			SWNTAdminSystem dlg = AdminDialog(id);
 			Tab(dlg, "Inverter");
 			Infragistics.Win.UltraWinGrid.UltraGrid grid = Ctl<Infragistics.Win.UltraWinGrid.UltraGrid>(dlg, "ugInverter");
+			// the address of another inverter of the system is refused
+			EditCell(grid, "WR Adr 01", "byteAddress", "4");
+			Assert.Contains(Res("AdminSystemDialog.DuplicateAdressChange"), m_Boxes);
+			grid.CancelEdit();
 			EditCell(grid, "WR Adr 01", "byteAddress", "7");
 			Assert.Contains(Res("AdminSystemDialog.AddressChanged"), m_Boxes);
 			Save(dlg);
