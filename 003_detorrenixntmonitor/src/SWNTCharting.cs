@@ -185,6 +185,7 @@ namespace de.torrenix.ntmonitor
 					
 					ucGraph.LineChart.NullHandling = NullHandling.Interpolate;
 					break;
+				case Infragistics.UltraChart.Shared.Styles.ChartType.ColumnChart:
 				case Infragistics.UltraChart.Shared.Styles.ChartType.PieChart:
 				case Infragistics.UltraChart.Shared.Styles.ChartType.Pie3DChart:
 					htLabel.Add("DT_SERIES_LABEL", new MyLabelRenderer(this,ucGraph.Axis.X,8));
@@ -219,7 +220,7 @@ namespace de.torrenix.ntmonitor
 
 					break;
 				default:
-					// Only line and pie chart types are supported. Setting the ChartType property
+					// Only line, column and pie chart types are supported. Setting the ChartType property
 					// to anything else throws here, after the chart's own type has already been
 					// changed.
 					throw new Exception("not implemented");

@@ -312,7 +312,7 @@ namespace de.torrenix.ntmonitor
 				// database. Every key must convert to double, or this throws.
 				double dLastVersion = Convert.ToDouble(lstFiles.GetKey(lstFiles.Count-1));
 
-				if(dLastVersion >= dCurVersion)
+				if(Double.IsNaN(dCurVersion) || dLastVersion >= dCurVersion)
 				{
 					string sDBWork = lstFiles[lstFiles.GetKey(lstFiles.Count-1)].ToString();
 					// The import runs on a copy with the ".SM~" extension, so the ".SMU" work file

@@ -15,7 +15,7 @@ namespace de.torrenix.ntmonitor
 	/// human readable SWNTHR* result classes. Each layout is the one fixed in briefs/layouts.md, which
 	/// the inverter stand-in (stubs/simulator) uses too: raw measurement bytes scaled per series with
 	/// SWNTHRScaling (tbsSeries columns, value = raw*Gradient+Offset), u16 big-endian, energies of
-	/// OLV/day in 10 Wh units (here kWh), month in 0.1 kWh (here kWh), 15-minute energy in Wh, status
+	/// OLV/day in 10 Wh units, OLV total in kWh, month in 0.1 kWh (all here in Wh), 15-minute energy in Wh, status
 	/// list newest first (DateEnd = start of the next newer record), a block of twelve 0x0D = no record.
 	/// </summary>
 	public sealed class SWNTHRData
@@ -176,8 +176,8 @@ namespace de.torrenix.ntmonitor
 						sum.PAC = u16(r, 2);
 						sum.Temp = r[4] * sc.dblTEMPGradient + sc.dblTEMPOffset;
 						sum.Solar = r[5] * sc.dblSOLARGradient + sc.dblSOLAROffset;
-						sum.PowerDay = u16(r, 6) / 100d;
-						sum.PowerSUM = u16(r, 8);
+						sum.PowerDay = u16(r, 6) * 10d;
+						sum.PowerSUM = u16(r, 8) * 1000d;
 						sum.Status = r[10];
 						sum.UIStatus = getUIStatus(r[10], idSeries);
 						sum.WRCode = r[11];
@@ -194,8 +194,8 @@ namespace de.torrenix.ntmonitor
 						olv.IAC = r[3] * sc.dblIACGradient + sc.dblIACOffset;
 						olv.Temp = r[4] * sc.dblTEMPGradient + sc.dblTEMPOffset;
 						olv.Solar = r[5] * sc.dblSOLARGradient + sc.dblSOLAROffset;
-						olv.PowerDay = u16(r, 6) / 100d;
-						olv.PowerSUM = u16(r, 8);
+						olv.PowerDay = u16(r, 6) * 10d;
+						olv.PowerSUM = u16(r, 8) * 1000d;
 						olv.Status = r[10];
 						olv.UIStatus = getUIStatus(r[10], idSeries);
 						olv.WRCode = r[11];
@@ -226,7 +226,7 @@ namespace de.torrenix.ntmonitor
 					{
 						SWNTHRDayVal dv = new SWNTHRDayVal(cmd);
 						dv.Date = newest.AddDays(-k);
-						dv.Power = u16(r, 3 + 2*k) / 100d;
+						dv.Power = u16(r, 3 + 2*k) * 10d;
 						res.ArrayResult.Add(dv);
 					}
 					break;
@@ -239,7 +239,7 @@ namespace de.torrenix.ntmonitor
 					{
 						SWNTHRMonthVal mv = new SWNTHRMonthVal(cmd);
 						mv.Date = newest.AddMonths(-k);
-						mv.Power = u16(r, 2 + 2*k) / 10d;
+						mv.Power = u16(r, 2 + 2*k) * 100d;
 						res.ArrayResult.Add(mv);
 					}
 					break;

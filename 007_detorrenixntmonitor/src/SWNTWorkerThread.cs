@@ -720,7 +720,7 @@ namespace de.torrenix.ntmonitor
 													case SWCommand.COMMANDS.GET_MINS_10K_L3_B1:
 													case SWCommand.COMMANDS.GET_MINS_10K_L3_B2:
 														// stop when the last fetched record is reached
-														if(command.GetReply()[0] == (byte)job.JobInverter.LastFifteenMinFetched.Day
+														if(job.JobInverter.LastFifteenMinFetched != DateTime.MinValue && command.GetReply()[0] == (byte)job.JobInverter.LastFifteenMinFetched.Day
 															&& command.GetReply()[1] == (byte)job.JobInverter.LastFifteenMinFetched.Hour
 															&& command.GetReply()[2] == (byte)job.JobInverter.LastFifteenMinFetched.Minute)
 														{
@@ -1261,13 +1261,13 @@ namespace de.torrenix.ntmonitor
 							{
 								// The cast throws when an online result comes from a plain job;
 								// the catch below reports it as ERROR_WRITE_DB.
-								doOLVToDataSetVal((SWNTOLVJob)job, result as SWNTHROLVData);
+								lock(((SWNTOLVJob)job).OLVDataSet) doOLVToDataSetVal((SWNTOLVJob)job, result as SWNTHROLVData);
 							}
 								break;
 							
 							case HR_RESULT_TYPE.ONLINE_VALUES_SUM:
 							{
-								doOLVToDataSetSum((SWNTOLVJob)job, result as SWNTHROLVSUMData);
+								lock(((SWNTOLVJob)job).OLVDataSet) doOLVToDataSetSum((SWNTOLVJob)job, result as SWNTHROLVSUMData);
 							}
 								break;
 

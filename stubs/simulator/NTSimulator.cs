@@ -402,7 +402,7 @@ namespace NTSimulator
 					}
 					u16(d, 6, inv.DayWh(now, unit, now) / 10);
 					u16(d, 8, total);
-					d[10] = (byte)(p > 0 ? 1 : 0);
+					d[10] = (byte)(p > 0 ? 0 : 1);
 					d[11] = (byte)inv.Series;
 					return d;
 				case 1:
@@ -416,7 +416,7 @@ namespace NTSimulator
 					}
 					if (bn < 1) return noRecord();
 					DateTime e = events[bn - 1];
-					d[0] = (byte)(e.Hour >= 20 ? 0 : 1);
+					d[0] = (byte)(e.Hour >= 20 ? 1 : 0);
 					d[1] = (byte)(e.Year - 2000); d[2] = (byte)e.Month; d[3] = (byte)e.Day; d[4] = (byte)e.Hour; d[5] = (byte)e.Minute;
 					return d;
 				case 3:

@@ -570,7 +570,7 @@ namespace de.torrenix.ntmonitor
 				{
 					rect.Width-=16;
 				}
-				if(this.RectangleToScreen(rect).Contains(pos) && ug.ActiveRow!=null)
+				if(ug.RectangleToScreen(rect).Contains(pos) && ug.ActiveRow!=null)
 				{
 					ug.ActiveRow.Cells["Checked"].Value = (!((bool) ug.ActiveRow.Cells["Checked"].Value));
 				}
