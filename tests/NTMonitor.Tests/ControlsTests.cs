@@ -259,6 +259,18 @@ namespace NTMonitor.Tests
 			Assert.Equal(new string[] { power }, a.OldValue);
 			Assert.Equal(new string[] { udc, power }, a.NewValue);
 			Assert.Equal(udc + "," + power, check.GetCSVCheckedEntries());
+
+			// a click in the middle of the last row (power) unticks it
+			int last = grid.Rows.Count - 1;
+			System.Drawing.Rectangle row = grid.GetRowDisplayRectangle(last, true);
+			MouseEventArgs click = new MouseEventArgs(MouseButtons.Left, 1, row.X + row.Width / 2, row.Y + row.Height / 2, 0);
+			Cursor.Position = grid.PointToScreen(new System.Drawing.Point(click.X, click.Y));
+			m_form.ActiveControl = grid;
+			foreach (string handler in new string[] { "OnMouseDown", "OnClick", "OnMouseUp" })
+				typeof(DataGridView).GetMethod(handler, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(grid, new object[] { click });
+			EnterAndLeave(grid);
+			Assert.Equal(power, grid.Rows[last].Cells["Caption"].Value);
+			Assert.Equal(new string[] { udc }, Settings.GetSelectedData());
 		}
 
 		/// <summary>The day values as SWNTMonitorForm.initDataModel loads them (SQL of getCurrentDataSQL, DAY).</summary>

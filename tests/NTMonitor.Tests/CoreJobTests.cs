@@ -179,29 +179,31 @@ namespace NTMonitor.Tests
 			return jobs;
 		}
 
-		/// <summary>addOLVJob: three slots of GET_OLV jobs (BN 255 for an NT10K parent, the number of a sub-inverter, else 1)</summary>
-		static int queueOLV(SWNTMonitor mon, DataSetOLV ds)
+		/// <summary>addOLVJob: for each system, three slots of GET_OLV jobs (BN 255 for an NT10K parent, the number of a sub-inverter, else 1)</summary>
+		static int queueOLV(SWNTMonitor mon, DataSetOLV ds, params SWNTInverterSystem[] systems)
 		{
 			int jobs = 0;
 			ArrayList used = new ArrayList(mon.MonitorSettings.GetSelectedInverters());
-			SWNTInverterSystem sys = mon["Sim A"];
-			startWorker(sys);
-			for (int rep = 0; rep < 3; rep++)
+			foreach (SWNTInverterSystem sys in systems)
 			{
-				foreach (SWNTInverter inv in sys.Inverters)
+				startWorker(sys);
+				for (int rep = 0; rep < 3; rep++)
 				{
-					ArrayList invs = new ArrayList();
-					invs.Add(inv);
-					if (inv.SeriesID == (int)SERIES.NT10K)
-						invs.AddRange(inv.SubInverters);
-					foreach (SWNTInverter i in invs)
+					foreach (SWNTInverter inv in sys.Inverters)
 					{
-						if (!used.Contains(i.InverterID))
-							continue;
-						byte bn = i.IsSubInverter ? i.SubInverterNr : (inv.SeriesID == (int)SERIES.NT10K ? (byte)255 : (byte)1);
-						ArrayList cmds = SWNTCommandList.GetForReadCommandArray(SWCommand.COMMANDS.GET_OLV, 1, i.Protocol, i.Address, bn, sys.SerialConnector);
-						sys.WorkerThread.Enqueue(new SWNTWorkerThread.SWNTOLVJob(ds, i, cmds, sys.SerialConnector.DefaultTimeout, mon.MonitorSettings.CommandPause));
-						jobs++;
+						ArrayList invs = new ArrayList();
+						invs.Add(inv);
+						if (inv.SeriesID == (int)SERIES.NT10K)
+							invs.AddRange(inv.SubInverters);
+						foreach (SWNTInverter i in invs)
+						{
+							if (!used.Contains(i.InverterID))
+								continue;
+							byte bn = i.IsSubInverter ? i.SubInverterNr : (inv.SeriesID == (int)SERIES.NT10K ? (byte)255 : (byte)1);
+							ArrayList cmds = SWNTCommandList.GetForReadCommandArray(SWCommand.COMMANDS.GET_OLV, 1, i.Protocol, i.Address, bn, sys.SerialConnector);
+							sys.WorkerThread.Enqueue(new SWNTWorkerThread.SWNTOLVJob(ds, i, cmds, sys.SerialConnector.DefaultTimeout, mon.MonitorSettings.CommandPause));
+							jobs++;
+						}
 					}
 				}
 			}
@@ -362,8 +364,9 @@ namespace NTMonitor.Tests
 
 		/// <summary>
 		/// J13: status, day, month and 15-minute values of an NT1800 and an NT10K with its sub-inverters land in
-		/// the database with the stand-in's values; a second fetch adds no duplicates and stops the 15-minute
-		/// reads at the last record already stored.
+		/// the database with the stand-in's values (energies in Wh, status texts); the first fetch, with the
+		/// inverters' clock early on the 1st of a month, stores every 15-minute record across the month's start;
+		/// a second fetch adds no duplicates and stops the 15-minute reads at the last record already stored.
 		/// </summary>
 		[Fact]
 		public void J13_FetchStoresTheInvertersValuesOnceAndStopsAtTheLastQuarter()
@@ -372,13 +375,28 @@ namespace NTMonitor.Tests
 			SWNTInverterSystem sys = mon["Sim A"];
 			mon.MonitorSettings.AddRangeSelectedInv(new int[] { CoreFixture.Inv1800, CoreFixture.Inv10K });
 			Assert.True(openSystemPort(sys));
+			DateTime clock = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1).AddMonths(-1).AddHours(4).AddMinutes(3);
+			TimeSpan offset = clock - DateTime.Now;
+			setTime(sys, clock);
+			try
+			{
+				fetchAndCheck(mon, sys, offset);
+			}
+			finally
+			{
+				setTime(sys, DateTime.Now);
+			}
+		}
 
-			DateTime started = DateTime.Now;
+		void fetchAndCheck(SWNTMonitor mon, SWNTInverterSystem sys, TimeSpan offset)
+		{
+			// the inverters' clock
+			DateTime started = DateTime.Now + offset;
 			using (JobWatch w = new JobWatch(sys))
 			{
 				w.Wait(queueFetch(mon), 240);
 			}
-			DateTime now = DateTime.Now;
+			DateTime now = DateTime.Now + offset;
 
 			Model m1800 = new Model(1, 10, 10), m10K = new Model(2, 2, 12);
 			object[][] units =
@@ -395,16 +413,10 @@ namespace NTMonitor.Tests
 				int id = (int)u[0], unit = (int)u[2], records = (int)u[3];
 				Model m = (Model)u[1];
 
-				// 15 minutes: every record the inverter holds (the worker stops at a record stamped like an
-				// inverter that never had one: day 1, 0:00)
-				int expected = records;
-				for (int k = 1; k <= records; k++)
-				{
-					DateTime end = lastQuarter.AddMinutes(-15 * (k - 1));
-					if (end.Day == 1 && end.Hour == 0 && end.Minute == 0) { expected = k; break; }
-				}
+				// 15 minutes: every record the inverter holds, those before 0:00 on the 1st too
 				DataTable q = query("SELECT * FROM tbwFifteenMin WHERE idInverter = " + id);
-				Assert.InRange(q.Rows.Count, expected - 1, expected + 1);
+				Assert.InRange(q.Rows.Count, records - 1, records);
+				Assert.Equal(lastQuarter.AddMinutes(-15 * (records - 1)), Convert.ToDateTime(query("SELECT MIN(dtmDate) FROM tbwFifteenMin WHERE idInverter = " + id).Rows[0][0]));
 				foreach (DataRow r in q.Rows)
 				{
 					DateTime end = Convert.ToDateTime(r["dtmDate"]);
@@ -422,7 +434,7 @@ namespace NTMonitor.Tests
 					DateTime day = Convert.ToDateTime(r["dtmDate"]);
 					Assert.InRange(day, started.Date.AddDays(-55), now.Date);
 					if (day < started.Date)
-						Assert.Equal(Math.Round(m.DayWh(day, unit, now) / 10) / 100, Convert.ToDouble(r["dblPower"]), 6);
+						Assert.Equal(Math.Round(m.DayWh(day, unit, now) / 10) * 10, Convert.ToDouble(r["dblPower"]), 6);
 				}
 				DataTable mo = query("SELECT * FROM tbwMonthVal WHERE idInverter = " + id);
 				Assert.Equal(12, mo.Rows.Count);
@@ -433,16 +445,20 @@ namespace NTMonitor.Tests
 					Assert.Equal(1, month.Day);
 					Assert.InRange(month, thisMonth.AddMonths(-11), thisMonth);
 					if (month < thisMonth)
-						Assert.Equal(Math.Round(m.MonthWh(month, unit, now) / 100) / 10, Convert.ToDouble(r["dblPower"]), 6);
+						Assert.Equal(Math.Round(m.MonthWh(month, unit, now) / 100) * 100, Convert.ToDouble(r["dblPower"]), 6);
 				}
 			}
 
-			// status list of the main inverters only: newest first, each record ends where the newer one starts
+			// status list of the main inverters only: newest first, each record ends where the newer one starts;
+			// feeding from the morning, waiting for irradiation from the evening
 			Assert.Equal(0, count("SELECT COUNT(*) FROM tbwStatusData WHERE idInverter IN (43, 44, 45)"));
 			foreach (int[] st in new int[][] { new int[] { CoreFixture.Inv1800, 5 }, new int[] { CoreFixture.Inv10K, 50 } })
 			{
-				DataTable s = query("SELECT * FROM tbwStatusData WHERE idInverter = " + st[0] + " ORDER BY dtmStartDate DESC");
+				DataTable s = query("SELECT d.*, t.strStatus FROM tbwStatusData d, tbcInverter i, tbsInverterType y, tbsStatus t WHERE d.idInverter = " + st[0] +
+					" AND i.idInverter = d.idInverter AND y.idInverterType = i.idInverterType AND t.idSeries = y.idSeries AND t.idStatus = d.idStatus AND t.idUILanguage = 1 ORDER BY d.dtmStartDate DESC");
 				Assert.Equal(st[1], s.Rows.Count);
+				foreach (DataRow r in s.Rows)
+					Assert.Equal(Convert.ToDateTime(r["dtmStartDate"]).Hour >= 20 ? "Warten auf Einstrahlung" : "Einspeisung", r["strStatus"]);
 				Assert.Equal(Convert.ToDateTime(s.Rows[0]["dtmStartDate"]), Convert.ToDateTime(s.Rows[0]["dtmEndDate"]));
 				for (int i = 1; i < s.Rows.Count; i++)
 				{
@@ -469,37 +485,46 @@ namespace NTMonitor.Tests
 			Assert.Equal(0, count("SELECT COUNT(*) FROM (SELECT idInverter FROM tbwDayVal GROUP BY idInverter, dtmDate HAVING COUNT(*) > 1)"));
 		}
 
-		/// <summary>J14: the online job fills DataSetOLV.tbwOnline: values of single and sub-inverters, the NT10K's sum row.</summary>
+		/// <summary>
+		/// J14: the online jobs of two systems fill the one DataSetOLV.tbwOnline at once: values of single and
+		/// sub-inverters, the NT10K's sum row, energies in Wh, the status text of the state the inverter is in.
+		/// </summary>
 		[Fact]
-		public void J14_OnlineJobFillsTheOnlineTableWithTheSumRowOfTheNT10K()
+		public void J14_OnlineJobsOfTwoSystemsFillTheOnlineTableWithTheSumRowOfTheNT10K()
 		{
 			SWNTMonitor mon = m_Fx.Monitor;
-			SWNTInverterSystem sys = mon["Sim A"];
-			mon.MonitorSettings.AddRangeSelectedInv(new int[] { CoreFixture.Inv1800, CoreFixture.Inv10K, CoreFixture.Subs[0], CoreFixture.Subs[1], CoreFixture.Subs[2] });
-			Assert.True(openSystemPort(sys));
+			SWNTInverterSystem sysA = mon["Sim A"], sysT = mon["Sim T"];
+			mon.MonitorSettings.AddRangeSelectedInv(new int[] { CoreFixture.Inv1800, CoreFixture.Inv10K, CoreFixture.Subs[0], CoreFixture.Subs[1], CoreFixture.Subs[2], CoreFixture.Inv850 });
+			Assert.True(openSystemPort(sysA));
+			Assert.True(openSystemPort(sysT));
 			DataSetOLV ds = new DataSetOLV();
-			using (JobWatch w = new JobWatch(sys))
+			using (JobWatch wA = new JobWatch(sysA))
+			using (JobWatch wT = new JobWatch(sysT))
 			{
-				w.Wait(queueOLV(mon, ds), 60);
+				int jobs = queueOLV(mon, ds, sysA, sysT);
+				wA.Wait(jobs - 3, 60);
+				wT.Wait(3, 60);
 			}
 
-			Assert.Equal(15, ds.tbwOnline.Rows.Count);
-			Model m1800 = new Model(1, 10, 10), m10K = new Model(2, 2, 12);
-			DataTable status = query("SELECT idStatus, idSeries, strStatus FROM tbsStatus WHERE idUILanguage = " + (int)mon.MonitorSettings.UILanguage);
+			Assert.Equal(18, ds.tbwOnline.Rows.Count);
+			Model m1800 = new Model(1, 10, 10), m10K = new Model(2, 2, 12), m850 = new Model(3, 26, 10);
 			double total10K = Convert.ToDouble(ds.tbwOnline.Select("idInverter = " + CoreFixture.Inv10K)[0]["dblPowerSUM"]);
-			Assert.True(total10K >= 20200);
+			Assert.True(total10K >= 20200 * 1000d);
 			foreach (DataRow r in ds.tbwOnline.Rows)
 			{
 				int id = Convert.ToInt32(r["idInverter"]);
 				SWNTInverter inv = mon.Find(id);
 				DateTime at = Convert.ToDateTime(r["dtmDate"]);
-				Model m = id == CoreFixture.Inv1800 ? m1800 : m10K;
+				Model m = id == CoreFixture.Inv1800 ? m1800 : id == CoreFixture.Inv850 ? m850 : m10K;
 				int unit = inv.IsSubInverter ? inv.SubInverterNr : 0;
 				Assert.Equal(inv.InverterName, r["strInverterName"]);
 				Assert.InRange(at, DateTime.Now.AddMinutes(-2), DateTime.Now);
 				Assert.InRange(Convert.ToDouble(r["dblTEMP"]), 25d, 45d);
-				Assert.InRange(Convert.ToDouble(r["dblPowerDay"]), m.DayWh(at, unit, at.AddSeconds(-2)) / 1000 - 0.02, m.DayWh(at, unit, at.AddSeconds(2)) / 1000 + 0.02);
-				Assert.Equal(status.Select("idSeries = " + inv.SeriesID + " AND idStatus = " + r["idStatus"])[0]["strStatus"], r["strUIStatus"]);
+				// a clock set by another test lags the PC by up to a minute
+				Assert.InRange(Convert.ToDouble(r["dblPowerDay"]), m.DayWh(at, unit, at.AddSeconds(-70)) - 20, m.DayWh(at, unit, at.AddSeconds(2)) + 20);
+				// the settings' language is German: feeding while the inverter produces, else waiting for irradiation
+				if ((m.Power(at.AddSeconds(-70), unit) > 0) == (m.Power(at, unit) > 0))
+					Assert.Equal(m.Power(at, unit) > 0 ? "Einspeisung" : "Warten auf Einstrahlung", r["strUIStatus"]);
 				if (id == CoreFixture.Inv10K)
 				{
 					// the sum row: AC power and DC power (AC / 0.96) in W, no single values
@@ -514,12 +539,13 @@ namespace NTMonitor.Tests
 					Assert.Equal(Convert.ToDouble(r["dblUAC"]) * Convert.ToDouble(r["dblIAC"]), Convert.ToDouble(r["dblPAC"]), 6);
 					Assert.InRange(Convert.ToDouble(r["dblPAC"]), m.Power(at, unit) * 0.9 - 25, m.Power(at, unit) * 1.1 + 25);
 					if (inv.IsSubInverter)
-						Assert.InRange(Convert.ToDouble(r["dblPowerSUM"]), Math.Floor(total10K / 3) - 1, Math.Floor(total10K / 3) + 1);
+						Assert.InRange(Convert.ToDouble(r["dblPowerSUM"]), Math.Floor(total10K / 1000 / 3) * 1000 - 1000, Math.Floor(total10K / 1000 / 3) * 1000 + 1000);
 					else
-						Assert.True(Convert.ToDouble(r["dblPowerSUM"]) >= 20100);
+						Assert.True(Convert.ToDouble(r["dblPowerSUM"]) >= (20000 + 100 * inv.Address) * 1000d);
 				}
 			}
 			Assert.Equal(3, ds.tbwOnline.Select("idInverter = " + CoreFixture.Subs[1]).Length);
+			Assert.Equal(3, ds.tbwOnline.Select("idInverter = " + CoreFixture.Inv850).Length);
 		}
 
 		/// <summary>J18: the broadcast set-time commands put the inverter clock to the PC time.</summary>
