@@ -419,6 +419,7 @@ namespace de.torrenix.ntmonitor
 				objDatasetSystemConf.EnforceConstraints = true;
 
 				objDatasetSystemConf.AcceptChanges();
+				this.updateDetails();
 			}
 			catch (Exception exc)
 			{

@@ -495,6 +495,14 @@ namespace Infragistics.Win.UltraWinGrid
 			return base.GetFormattedValue(value, rowIndex, ref cellStyle, valueTypeConverter, formattedValueTypeConverter, context);
 		}
 
+		/// <summary>The editor starts on the cell's item (Mono's looks for the shown text among the items, finds none
+		/// and starts empty: ending that edit then fails, and the grid ignores the next click on another row).</summary>
+		public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
+		{
+			base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
+			((ComboBox)DataGridView.EditingControl).SelectedItem = Find(initialFormattedValue, true);
+		}
+
 		public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle,
 			TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter)
 		{
