@@ -14,9 +14,10 @@ namespace NTMonitor.Tests
 {
 	/// <summary>
 	/// J19 and J23-J28 behind the main window: the admin dialog built as SWNTMonitorForm.showSystemDialog
-	/// builds it, the connect dialog as openSystemPort builds it, driven through their controls on a copy of
-	/// the built database; the bus and the modem are the device stand-in. Message boxes are answered (Yes/OK)
-	/// by a timer of the UI thread, and their texts are kept.
+	/// builds it, the connect dialog as openSystemPort builds it, on a copy of the built database; the bus and
+	/// the modem are the device stand-in. The admin dialog is driven only as a user drives it (tab and row
+	/// clicks, typing, buttons, the grid's context menu). A timer of the UI thread looks at every message box:
+	/// it answers the boxes a test expects and fails the test on any other (an error box).
 	/// </summary>
 	[Collection("SWNTDBAccess")]
 	public class AdminSystemTests : IDisposable
@@ -24,6 +25,8 @@ namespace NTMonitor.Tests
 		private const string Jet = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=";
 		private readonly string m_Dir;
 		private readonly List<string> m_Boxes = new List<string>();
+		private readonly List<string> m_Unexpected = new List<string>();
+		private readonly Dictionary<string, DialogResult> m_Answers = new Dictionary<string, DialogResult>();
 		private readonly Timer m_BoxTimer = new Timer();
 		private readonly List<IDisposable> m_Sims = new List<IDisposable>();
 		private readonly string m_SettingsFile;
@@ -40,6 +43,7 @@ namespace NTMonitor.Tests
 			m_SettingsFile = (string)new System.Configuration.AppSettingsReader().GetValue("SWNTMonitor.MonitorSettings", typeof(string));
 			m_SettingsExisted = File.Exists(m_SettingsFile);
 			SWNTMonitor.GetInstance();
+			Application.ThreadException += new System.Threading.ThreadExceptionEventHandler(fatal);
 			m_BoxTimer.Interval = 50;
 			m_BoxTimer.Tick += new EventHandler(answerBoxes);
 			m_BoxTimer.Start();
@@ -49,6 +53,7 @@ namespace NTMonitor.Tests
 		{
 			m_BoxTimer.Stop();
 			m_BoxTimer.Dispose();
+			Application.ThreadException -= new System.Threading.ThreadExceptionEventHandler(fatal);
 			try { SWNTMonitor.GetInstance().Dispose(); }
 			finally
 			{
@@ -62,20 +67,51 @@ namespace NTMonitor.Tests
 		}
 
 		#region helpers
-		/// <summary>Answers every open message box with Yes (OK boxes close the same way) and keeps its text.</summary>
-		private void answerBoxes(object sender, EventArgs e)
+		/// <summary>As the program's last-chance handler (SWNTMonitorForm.6.cs) reports an exception of the UI thread.</summary>
+		private void fatal(object sender, System.Threading.ThreadExceptionEventArgs e)
+		{
+			m_Unexpected.Add("Fatal error: \n" + e.Exception.Message);
+		}
+
+		private static List<Form> OpenForms()
 		{
 			List<Form> open = new List<Form>();
 			foreach (Form f in Application.OpenForms)
 				open.Add(f);
-			foreach (Form f in open)
+			return open;
+		}
+
+		/// <summary>Gives an open message box its expected answer; any other box is closed (Cancel) and counts as a failure.</summary>
+		private void answerBoxes(object sender, EventArgs e)
+		{
+			foreach (Form f in OpenForms())
 			{
 				if (f.GetType().Name != "MessageBoxForm" || !f.Visible)
 					continue;
-				FieldInfo fi = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-				m_Boxes.Add(fi == null ? f.Text : (string)fi.GetValue(f));
-				f.DialogResult = DialogResult.Yes;
+				string text = (string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
+				m_Boxes.Add(text);
+				DialogResult answer;
+				if (!m_Answers.TryGetValue(text, out answer))
+				{
+					m_Unexpected.Add(text);
+					answer = DialogResult.Cancel;
+				}
+				f.DialogResult = answer;
 			}
+		}
+
+		/// <summary>The boxes the next steps may show, with the answer the user gives.</summary>
+		private void Expect(DialogResult answer, params string[] keys)
+		{
+			foreach (string key in keys)
+				m_Answers[Res(key)] = answer;
+		}
+
+		/// <summary>Lets the dialog work off the user's action; fails on any unexpected box.</summary>
+		private void Pump()
+		{
+			Application.DoEvents();
+			Assert.Empty(m_Unexpected);
 		}
 
 		private static T Ctl<T>(object form, string name)
@@ -104,7 +140,7 @@ namespace NTMonitor.Tests
 			return Convert.ToInt32(SWNTDBAccess.GetInstance().ExecuteScalar(sql));
 		}
 
-		/// <summary>A port row for the simulator's link, a system with its location on it, and its inverters.</summary>
+		/// <summary>A port row for the simulator's link, a system with its location (country 81) on it, and its inverters.</summary>
 		private static int AddSystem(string name, string link, bool modem, params string[] inverters)
 		{
 			SWNTDBAccess db = SWNTDBAccess.GetInstance();
@@ -125,6 +161,15 @@ namespace NTMonitor.Tests
 			return idSystem;
 		}
 
+		/// <summary>The system's name, country, port, modem type and location fields as stored.</summary>
+		private static DataRow Stored(int idSystem)
+		{
+			DataTable t = Query("SELECT s.strName, s.strDesc, s.idConnType, s.idModemType, s.idSerConf, l.strStreetNr, l.strCode, l.strCity, l.idCountry, l.strModemLine " +
+				"FROM tbcSystem s, tbcLocation l WHERE s.idLocation = l.idLocation AND s.idSystem = " + idSystem);
+			Assert.Equal(1, t.Rows.Count);
+			return t.Rows[0];
+		}
+
 		private string Simulator(params string[] options)
 		{
 			SimulatorFixture sim = new SimulatorFixture(options);
@@ -132,44 +177,67 @@ namespace NTMonitor.Tests
 			return sim.Link;
 		}
 
-		/// <summary>As showSystemDialog builds the dialog (Show instead of ShowDialog).</summary>
-		private static SWNTAdminSystem AdminDialog(int systemID)
+		/// <summary>
+		/// As showSystemDialog builds and opens the dialog (ShowDialog); the user's steps run once it shows. A failed
+		/// step hides the dialog (which ends ShowDialog) and fails the test.
+		/// </summary>
+		private DialogResult AdminDialog(int systemID, Action<SWNTAdminSystem> user)
 		{
 			SWNTAdminSystem dlg = new SWNTAdminSystem();
 			if (systemID < 0)
 				dlg.StartNewSystem = true;
 			else
 				dlg.StartSystem = systemID;
-			dlg.Show();
-			// Mono validates every child when a form closes (Windows only the active one): the navigator's
-			// position box would then set Pos again and save once more after the dialog's own save
-			Ctl<Control>(dlg.Navigator, "utPos").CausesValidation = false;
-			Application.DoEvents();
-			return dlg;
+			System.Runtime.ExceptionServices.ExceptionDispatchInfo failed = null;
+			dlg.Shown += delegate
+			{
+				try
+				{
+					Pump();
+					user(dlg);
+				}
+				catch (Exception e)
+				{
+					failed = System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e);
+				}
+				dlg.Hide();
+			};
+			DialogResult res = dlg.ShowDialog();
+			dlg.Dispose();
+			if (failed != null)
+				failed.Throw();
+			return res;
 		}
 
-		private static void Tab(SWNTAdminSystem dlg, string key)
+		/// <summary>A left click at a point of a control, as the control gets it from the mouse.</summary>
+		private void MouseClick(Control c, System.Drawing.Point p)
+		{
+			MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0);
+			foreach (string m in new string[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
+				typeof(Control).GetMethod(m, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { e });
+			Pump();
+		}
+
+		private static System.Drawing.Point Centre(System.Drawing.Rectangle r)
+		{
+			return new System.Drawing.Point(r.X + r.Width / 2, r.Y + r.Height / 2);
+		}
+
+		/// <summary>Clicks the tab's header.</summary>
+		private void Tab(SWNTAdminSystem dlg, string key)
 		{
 			Infragistics.Win.UltraWinTabControl.UltraTabControl tabs = Ctl<Infragistics.Win.UltraWinTabControl.UltraTabControl>(dlg, "utcSysInv");
-			tabs.ActiveTab = tabs.Tabs[key];
-			Application.DoEvents();
-			// Mono's ComboBox drops its selection when its table raises Reset (AcceptChanges in saveDataset);
-			// Windows keeps it. Put the system's values back into the fields as updateDetails does.
-			typeof(SWNTAdminSystem).GetMethod("updateDetails", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dlg, null);
+			MouseClick(tabs, Centre(tabs.GetTabRect(tabs.TabPages.IndexOf(tabs.Tabs[key].TabPage))));
 		}
 
-		/// <summary>
-		/// "Speichern". Mono's ComboBox drops its selection when its table raises Reset (the AcceptChanges of
-		/// every save), Windows keeps it: the country box shows blank then, and the user picks the country
-		/// (all test locations are in 81) again before saving.
-		/// </summary>
-		private static void Save(SWNTAdminSystem dlg)
+		private void Click(object form, string button)
 		{
-			ComboBox country = Ctl<ComboBox>(dlg, "comboCountry");
-			if (country.SelectedIndex < 0)
-				country.SelectedValue = 81;
-			Ctl<Button>(dlg, "cmdSave").PerformClick();
-			Application.DoEvents();
+			Control c = Ctl<Control>(form, button);
+			if (c is RadioButton)
+				((RadioButton)c).PerformClick();
+			else
+				((Button)c).PerformClick();
+			Pump();
 		}
 
 		/// <summary>Types into a field and leaves it (a bound field writes its value into the row then).</summary>
@@ -181,26 +249,6 @@ namespace NTMonitor.Tests
 				b.WriteValue();
 		}
 
-		/// <summary>Raises a button's Click; cmdAdd and cmdDel are hidden in the designer (Visible = false), so PerformClick would not.</summary>
-		private static void Click(object form, string button)
-		{
-			typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Ctl<Button>(form, button), new object[] { EventArgs.Empty });
-			Application.DoEvents();
-		}
-
-		/// <summary>The grid's context menu (utAdmin "ContextMenue"): opens it and clicks the tool of the key.</summary>
-		private static void ContextTool(Control grid, string key)
-		{
-			ContextMenuStrip cms = grid.ContextMenuStrip;
-			cms.Show(grid, new System.Drawing.Point(20, 30));
-			Application.DoEvents();
-			foreach (ToolStripItem it in cms.Items)
-				if (it.Tag is Infragistics.Win.UltraWinToolbars.ToolBase && ((Infragistics.Win.UltraWinToolbars.ToolBase)it.Tag).Key == key)
-					it.PerformClick();
-			cms.Close();
-			Application.DoEvents();
-		}
-
 		private static int GridRow(DataGridView grid, string name)
 		{
 			for (int i = 0; i < grid.Rows.Count; i++)
@@ -209,49 +257,70 @@ namespace NTMonitor.Tests
 			throw new ArgumentException(name);
 		}
 
-		/// <summary>Edits a cell as the user does: select it, type (or pick) the value, leave the cell and the row.</summary>
-		private static void EditCell(Infragistics.Win.UltraWinGrid.UltraGrid grid, string inverter, string key, string text)
+		/// <summary>Clicks the cell of the column in the inverter's row.</summary>
+		private void ClickCell(DataGridView grid, string inverter, string key)
 		{
-			grid.CurrentCell = ((DataGridView)grid).Rows[GridRow(grid, inverter)].Cells[key];
-			if (!grid.IsCurrentCellInEditMode)
-				grid.BeginEdit(true);
+			MouseClick(grid, Centre(grid.GetCellDisplayRectangle(grid.Columns[key].Index, GridRow(grid, inverter), false)));
+		}
+
+		/// <summary>Clicks the cell (it opens for editing), types or picks the value, then clicks a cell of another row.</summary>
+		private void EditCell(DataGridView grid, string inverter, string key, string text, string leaveTo)
+		{
+			ClickCell(grid, inverter, key);
 			Assert.True(grid.IsCurrentCellInEditMode);
 			ComboBox cb = grid.EditingControl as ComboBox;
 			if (cb != null)
 				cb.SelectedIndex = cb.FindStringExact(text);
 			else
 				grid.EditingControl.Text = text;
-			grid.NotifyCurrentCellDirty(true);
-			grid.EndEdit();
-			grid.UpdateData();
-			Application.DoEvents();
+			ClickCell(grid, leaveTo, "strInfo");
+		}
+
+		/// <summary>Clicks the inverter's row, opens the grid's context menu (utAdmin "ContextMenue") there and clicks "Delete".</summary>
+		private void ContextDelete(DataGridView grid, string inverter)
+		{
+			ClickCell(grid, inverter, "strInfo");
+			ContextMenuStrip cms = grid.ContextMenuStrip;
+			cms.Show(grid, Centre(grid.GetCellDisplayRectangle(grid.Columns["strInfo"].Index, GridRow(grid, inverter), false)));
+			Pump();
+			foreach (ToolStripItem it in cms.Items)
+				if (((Infragistics.Win.UltraWinToolbars.ToolBase)it.Tag).Key == "Delete")
+					it.PerformClick();
+			cms.Close();
+			Pump();
+		}
+
+		private static DataGridView Grid(SWNTAdminSystem dlg)
+		{
+			return Ctl<DataGridView>(dlg, "ugInverter");
 		}
 		#endregion
 
 		[Fact]
 		public void J23_NewSystemIsStoredWithLocationConnectionAndModem()
 		{
-			SWNTAdminSystem dlg = AdminDialog(-1);
-			Assert.Contains(Res("AdminSystemDialog.NewSystemAdded"), m_Boxes);
-			int idNew = Scalar("SELECT max(idSystem) FROM tbcSystem");
-			Assert.Equal(Res("AdminSystemDialog.NewSystemPrefix").Trim() + " 00001", Query("SELECT strName FROM tbcSystem WHERE idSystem = " + idNew).Rows[0][0]);
+			Expect(DialogResult.OK, "AdminSystemDialog.NewSystemAdded");
+			int idNew = -1;
+			Assert.Equal(DialogResult.OK, AdminDialog(-1, delegate(SWNTAdminSystem dlg)
+			{
+				Assert.Contains(Res("AdminSystemDialog.NewSystemAdded"), m_Boxes);
+				idNew = Scalar("SELECT max(idSystem) FROM tbcSystem");
+				Assert.Equal(Res("AdminSystemDialog.NewSystemPrefix").Trim() + " 00001", Stored(idNew)["strName"]);
+				Type(dlg, "edtSysName", "Anlage Ost");
+				Type(dlg, "edtStreetNr", "Feldweg 3");
+				Type(dlg, "edtCode", "6020");
+				Type(dlg, "edtCity", "Innsbruck");
+				Ctl<ComboBox>(dlg, "comboCountry").SelectedValue = 14;
+				Click(dlg, "radioModem");
+				Type(dlg, "edtModemLine", "0512 12345");
+				Ctl<ComboBox>(dlg, "comboModemType").SelectedValue = 2;
+				// the inverter tab stores the system; back on the system tab the user closes
+				Tab(dlg, "Inverter");
+				Tab(dlg, "System");
+				Click(dlg, "cmdSave");
+			}));
 
-			Type(dlg, "edtSysName", "Anlage Ost");
-			Ctl<TextBox>(dlg, "edtStreetNr").Text = "Feldweg 3";
-			Ctl<TextBox>(dlg, "edtCode").Text = "6020";
-			Ctl<TextBox>(dlg, "edtCity").Text = "Innsbruck";
-			Ctl<ComboBox>(dlg, "comboCountry").SelectedValue = 14;
-			Ctl<RadioButton>(dlg, "radioModem").PerformClick();
-			Ctl<TextBox>(dlg, "edtModemLine").Text = "0512 12345";
-			Ctl<ComboBox>(dlg, "comboModemType").SelectedValue = 2;
-			Ctl<Button>(dlg, "cmdSave").PerformClick();
-			Application.DoEvents();
-			Assert.Equal(DialogResult.OK, dlg.DialogResult);
-
-			DataTable t = Query("SELECT s.strName, s.idConnType, s.idModemType, s.idSerConf, l.strStreetNr, l.strCode, l.strCity, l.idCountry, l.strModemLine " +
-				"FROM tbcSystem s, tbcLocation l WHERE s.idLocation = l.idLocation AND s.idSystem = " + idNew);
-			Assert.Equal(1, t.Rows.Count);
-			DataRow r = t.Rows[0];
+			DataRow r = Stored(idNew);
 			Assert.Equal("Anlage Ost", r["strName"]);
 			Assert.Equal((int)CONNECTION_TYPE.MODEM, Convert.ToInt32(r["idConnType"]));
 			Assert.Equal(2, Convert.ToInt32(r["idModemType"]));
@@ -266,43 +335,51 @@ namespace NTMonitor.Tests
 		[Fact]
 		public void J24_J25_EditSystemAndItsInverters()
 		{
-			int id = AddSystem("Anlage Nord", "/tmp/ntm-none", false, "1:7:WR Nord 01", "2:7:WR Nord 02", "3:2:WR Nord 03");
-			SWNTAdminSystem dlg = AdminDialog(id);
-			Assert.Equal("Anlage Nord", Ctl<TextBox>(dlg, "edtSysName").Text);
-			Type(dlg, "edtSysName", "Anlage Nordhang");
-			Type(dlg, "edtCity", "Bozen");
-			Type(dlg, "edtDesc", "Scheune");
+			int id = AddSystem("Anlage Nord", "/tmp/ntm-none", false, "1:7:WR Nord 01", "2:7:WR Nord 02", "3:2:WR Nord 03", "4:2:WR Nord 04");
+			int other = AddSystem("Anlage Süd", "/tmp/ntm-none2", true);
+			Expect(DialogResult.OK, "AdminSystemDialog.CannotChangeInverterName", "AdminSystemDialog.CannotChangeInverterType", "InfoMessage.DataDeleted");
+			Expect(DialogResult.Yes, "UserQuestion.AllowDelete");
+			Assert.Equal(DialogResult.OK, AdminDialog(id, delegate(SWNTAdminSystem dlg)
+			{
+				Assert.Equal("Anlage Nord", Ctl<TextBox>(dlg, "edtSysName").Text);
+				Type(dlg, "edtSysName", "Anlage Nordhang");
+				Type(dlg, "edtCity", "Bozen");
+				Type(dlg, "edtDesc", "Scheune");
+				// the navigator stores the system it leaves and shows the next one, and back
+				Click(dlg.Navigator, "ubNext");
+				Assert.Equal("Anlage Süd", Ctl<TextBox>(dlg, "edtSysName").Text);
+				Click(dlg.Navigator, "ubPrev");
+				Assert.Equal("Bozen", Ctl<TextBox>(dlg, "edtCity").Text);
 
-			// entering the inverter tab stores the system
-			Tab(dlg, "Inverter");
-			Assert.Equal("Anlage Nordhang", Query("SELECT strName FROM tbcSystem WHERE idSystem = " + id).Rows[0][0]);
-			Infragistics.Win.UltraWinGrid.UltraGrid grid = Ctl<Infragistics.Win.UltraWinGrid.UltraGrid>(dlg, "ugInverter");
-			Assert.Equal(3, grid.Rows.Count);
+				// entering the inverter tab stores the system; the grid's edits are stored on Close
+				Tab(dlg, "Inverter");
+				DataGridView grid = Grid(dlg);
+				Assert.Equal(4, grid.Rows.Count);
+				EditCell(grid, "WR Nord 01", "strName", "WR Dach 01", "WR Nord 04");
+				EditCell(grid, "WR Dach 01", "idInverterType", "NT5000 850V", "WR Nord 04");
+				// a name in use and a type of another series are refused
+				EditCell(grid, "WR Nord 04", "strName", "WR Nord 02", "WR Nord 03");
+				EditCell(grid, "WR Nord 04", "idInverterType", "NT10K", "WR Nord 03");
+				Assert.Contains(Res("AdminSystemDialog.CannotChangeInverterName"), m_Boxes);
+				Assert.Contains(Res("AdminSystemDialog.CannotChangeInverterType"), m_Boxes);
+				// the row the user clicked is deleted through the context menu, also after the list was reset
+				ContextDelete(grid, "WR Nord 02");
+				ContextDelete(grid, "WR Nord 03");
+				Click(dlg, "cmdSave");
+			}));
 
-			// rename, change the type within the series; a name in use and a type of another series are refused
-			EditCell(grid, "WR Nord 01", "strName", "WR Dach 01");
-			EditCell(grid, "WR Dach 01", "idInverterType", "NT5000 850V");
-			EditCell(grid, "WR Nord 03", "strName", "WR Nord 02");
-			Assert.Contains(Res("AdminSystemDialog.CannotChangeInverterName"), m_Boxes);
-			EditCell(grid, "WR Nord 03", "idInverterType", "NT10K");
-			Assert.Contains(Res("AdminSystemDialog.CannotChangeInverterType"), m_Boxes);
-
-			// delete through the grid's context menu (the question is answered Yes)
-			grid.CurrentCell = ((DataGridView)grid).Rows[GridRow(grid, "WR Nord 02")].Cells["strName"];
-			ContextTool(grid, "Delete");
-			Assert.Contains(Res("InfoMessage.DataDeleted"), m_Boxes);
-
-			Save(dlg);
-
-			DataTable sys = Query("SELECT s.strName, s.strDesc, l.strCity FROM tbcSystem s, tbcLocation l WHERE s.idLocation = l.idLocation AND s.idSystem = " + id);
-			Assert.Equal("Anlage Nordhang", sys.Rows[0]["strName"]);
-			Assert.Equal("Scheune", sys.Rows[0]["strDesc"]);
-			Assert.Equal("Bozen", sys.Rows[0]["strCity"]);
+			DataRow sys = Stored(id);
+			Assert.Equal("Anlage Nordhang", sys["strName"]);
+			Assert.Equal("Scheune", sys["strDesc"]);
+			Assert.Equal("Bozen", sys["strCity"]);
+			Assert.Equal(81, Convert.ToInt32(sys["idCountry"]));
+			Assert.Equal(Scalar("SELECT idSerConf FROM tbcSerConf WHERE strName = '/tmp/ntm-none'"), Convert.ToInt32(sys["idSerConf"]));
+			Assert.Equal(1, Convert.ToInt32(Stored(other)["idModemType"]));
 			DataTable inv = Query("SELECT strName, idInverterType FROM tbcInverter WHERE idSystem = " + id + " ORDER BY strName");
 			Assert.Equal(2, inv.Rows.Count);
 			Assert.Equal("WR Dach 01", inv.Rows[0]["strName"]);
 			Assert.Equal(8, Convert.ToInt32(inv.Rows[0]["idInverterType"]));
-			Assert.Equal("WR Nord 03", inv.Rows[1]["strName"]);
+			Assert.Equal("WR Nord 04", inv.Rows[1]["strName"]);
 			Assert.Equal(2, Convert.ToInt32(inv.Rows[1]["idInverterType"]));
 		}
 
@@ -313,27 +390,31 @@ namespace NTMonitor.Tests
 				"--inverter", "3:NT10K:12:NT10K26000013:1-23");
 			// address 2 is known already (another type, no serial number): it is updated, the others are added
 			int id = AddSystem("Anlage Bus", link, false, "2:4:Alt 02");
-			SWNTAdminSystem dlg = AdminDialog(id);
-			Tab(dlg, "Inverter");
-			Type(dlg, "edtPrefix", "PV ");
-
-			// the user cancels once the scan has passed the last address in use
-			Timer cancel = new Timer();
-			cancel.Interval = 50;
-			cancel.Tick += delegate
+			string found = string.Format(Res("AdminSystemDialog.Message.InverterAddedChanged"), 2, 1);
+			m_Answers[found] = DialogResult.OK;
+			Assert.Equal(DialogResult.OK, AdminDialog(id, delegate(SWNTAdminSystem dlg)
 			{
-				if (dlg.Progress > 3 && Ctl<Button>(dlg, "cmdCancelSearch").Enabled)
+				Tab(dlg, "Inverter");
+				Type(dlg, "edtPrefix", "PV ");
+				// the user cancels once the scan has passed the last address in use
+				Timer cancel = new Timer();
+				cancel.Interval = 50;
+				cancel.Tick += delegate
 				{
-					cancel.Stop();
-					Ctl<Button>(dlg, "cmdCancelSearch").PerformClick();
-				}
-			};
-			cancel.Start();
-			Ctl<Button>(dlg, "cmdSearch").PerformClick();
-			cancel.Dispose();
-			Assert.Contains(string.Format(Res("AdminSystemDialog.Message.InverterAddedChanged"), 2, 1), m_Boxes);
-			Save(dlg);
+					if (dlg.Progress > 3 && Ctl<Button>(dlg, "cmdCancelSearch").Enabled)
+					{
+						cancel.Stop();
+						Ctl<Button>(dlg, "cmdCancelSearch").PerformClick();
+					}
+				};
+				cancel.Start();
+				Click(dlg, "cmdSearch");
+				cancel.Dispose();
+				Assert.Contains(found, m_Boxes);
+				Click(dlg, "cmdSave");
+			}));
 
+			Assert.Equal(81, Convert.ToInt32(Stored(id)["idCountry"]));
 			DataTable inv = Query("SELECT idInverter, byteAddress, strName, idInverterType, strSerNr, strFWVersion FROM tbcInverter WHERE idSystem = " + id + " AND idParent is null ORDER BY byteAddress");
 			Assert.Equal(3, inv.Rows.Count);
 			object[][] expected =
@@ -360,17 +441,21 @@ namespace NTMonitor.Tests
 		{
 			string link = Simulator("--inverter", "1:NT750V:11:NT75060000021:1-30");
 			int id = AddSystem("Anlage Adresse", link, false, "1:12:WR Adr 01", "4:12:WR Adr 04");
-			SWNTAdminSystem dlg = AdminDialog(id);
-			Tab(dlg, "Inverter");
-			Infragistics.Win.UltraWinGrid.UltraGrid grid = Ctl<Infragistics.Win.UltraWinGrid.UltraGrid>(dlg, "ugInverter");
-			// the address of another inverter of the system is refused
-			EditCell(grid, "WR Adr 01", "byteAddress", "4");
-			Assert.Contains(Res("AdminSystemDialog.DuplicateAdressChange"), m_Boxes);
-			grid.CancelEdit();
-			EditCell(grid, "WR Adr 01", "byteAddress", "7");
-			Assert.Contains(Res("AdminSystemDialog.AddressChanged"), m_Boxes);
-			Save(dlg);
+			Expect(DialogResult.OK, "AdminSystemDialog.DuplicateAdressChange", "AdminSystemDialog.AddressChanged");
+			Expect(DialogResult.Yes, "AdminSystemDialog.QuestionAddressChange");
+			Assert.Equal(DialogResult.OK, AdminDialog(id, delegate(SWNTAdminSystem dlg)
+			{
+				Tab(dlg, "Inverter");
+				DataGridView grid = Grid(dlg);
+				// the address of another inverter of the system is refused
+				EditCell(grid, "WR Adr 01", "byteAddress", "4", "WR Adr 04");
+				Assert.Contains(Res("AdminSystemDialog.DuplicateAdressChange"), m_Boxes);
+				EditCell(grid, "WR Adr 01", "byteAddress", "7", "WR Adr 04");
+				Assert.Contains(Res("AdminSystemDialog.AddressChanged"), m_Boxes);
+				Click(dlg, "cmdSave");
+			}));
 			Assert.Equal(7, Scalar("SELECT byteAddress FROM tbcInverter WHERE strName = 'WR Adr 01'"));
+			Assert.Equal(81, Convert.ToInt32(Stored(id)["idCountry"]));
 
 			// the inverter answers at 7, no longer at 1
 			SWComm comm = new SWComm(link);
@@ -399,16 +484,23 @@ namespace NTMonitor.Tests
 			int keep = AddSystem("Anlage Bleibt", "/tmp/ntm-none", false, "1:2:WR Bleibt");
 			int id = AddSystem("Anlage Weg", "/tmp/ntm-none2", false, "1:2:WR Weg 1", "2:2:WR Weg 2");
 			int idLocation = Scalar("SELECT idLocation FROM tbcSystem WHERE idSystem = " + id);
-			SWNTAdminSystem dlg = AdminDialog(id);
-			Click(dlg, "cmdDel");
-			Assert.Equal(2, m_Boxes.FindAll(delegate(string b) { return b == Res("InfoMessage.DataDeleted"); }).Count);
-			Save(dlg);
+			Expect(DialogResult.Yes, "UserQuestion.AllowDelete");
+			Expect(DialogResult.OK, "InfoMessage.DataDeleted");
+			Assert.Equal(DialogResult.OK, AdminDialog(id, delegate(SWNTAdminSystem dlg)
+			{
+				// "Löschen" is hidden in the designer: shown here as the user would need it
+				Ctl<Button>(dlg, "cmdDel").Visible = true;
+				Click(dlg, "cmdDel");
+				Assert.Equal(2, m_Boxes.FindAll(delegate(string b) { return b == Res("InfoMessage.DataDeleted"); }).Count);
+				Assert.Equal("Anlage Bleibt", Ctl<TextBox>(dlg, "edtSysName").Text);
+				Click(dlg, "cmdSave");
+			}));
 
 			Assert.Equal(0, Scalar("SELECT count(*) FROM tbcSystem WHERE idSystem = " + id));
 			Assert.Equal(0, Scalar("SELECT count(*) FROM tbcLocation WHERE idLocation = " + idLocation));
 			Assert.Equal(0, Scalar("SELECT count(*) FROM tbcInverter WHERE idSystem = " + id));
 			Assert.Equal(1, Scalar("SELECT count(*) FROM tbcInverter WHERE idSystem = " + keep));
-			Assert.Equal(1, Scalar("SELECT count(*) FROM tbcSystem WHERE idSystem = " + keep));
+			Assert.Equal(81, Convert.ToInt32(Stored(keep)["idCountry"]));
 		}
 
 		/// <summary>As openSystemPort builds the connect dialog, for a modem system on each kind of line.</summary>
@@ -447,13 +539,14 @@ namespace NTMonitor.Tests
 			Assert.Empty(m_Boxes);
 
 			string failed = Res("Error.ERROR_MODEM_CONNECT_FAILED") + "\n[Modem {0}]\n{1}";
+			string[] boxes = { string.Format(failed, "busy", "Modem: BUSY"), string.Format(failed, "nocarrier", "Modem: NO CARRIER"), string.Format(failed, "noanswer", "") };
+			foreach (string box in boxes)
+				m_Answers[box] = DialogResult.OK;
 			Assert.Equal(DialogResult.Cancel, Connect("busy", out connected, out marquee));
 			Assert.False(connected);
-			Assert.Equal(string.Format(failed, "busy", "Modem: BUSY"), m_Boxes[0]);
 			Assert.Equal(DialogResult.Cancel, Connect("nocarrier", out connected, out marquee));
-			Assert.Equal(string.Format(failed, "nocarrier", "Modem: NO CARRIER"), m_Boxes[1]);
 			Assert.Equal(DialogResult.Cancel, Connect("noanswer", out connected, out marquee));
-			Assert.Equal(string.Format(failed, "noanswer", ""), m_Boxes[2]);
+			Assert.Equal(boxes, m_Boxes);
 		}
 	}
 }
