@@ -12,8 +12,8 @@ namespace de.torrenix.ntmonitor
 {
 	/// <summary>
 	/// SWNTHRData: decodes the NT replies (12 data bytes D0..D11 of SWNTCommand.GetReply()) into the
-	/// human readable SWNTHR* result classes. Each layout is the one fixed in briefs/layouts.md, which
-	/// the inverter stand-in (stubs/simulator) uses too: raw measurement bytes scaled per series with
+	/// human readable SWNTHR* result classes. The inverter stand-in (stubs/simulator, see the README) answers
+	/// with the same layouts: raw measurement bytes scaled per series with
 	/// SWNTHRScaling (tbsSeries columns, value = raw*Gradient+Offset), u16 big-endian, energies of
 	/// OLV/day in 10 Wh units, OLV total in kWh, month in 0.1 kWh (all here in Wh), 15-minute energy in Wh, status
 	/// list newest first (DateEnd = start of the next newer record), a block of twelve 0x0D = no record.

@@ -1,6 +1,6 @@
 // Device stand-in for the inverters on the NT bus (and optionally the Hayes modem in front of them).
 // Creates a pseudo-terminal (raw, no echo), links its slave at the path given with --link and answers the
-// NT protocol with the reply layouts fixed in the project's layouts file (5-byte requests, 13-byte replies,
+// NT protocol with the reply layouts that SWNTHRData decodes (5-byte requests, 13-byte replies,
 // byte-sum checksum). Every answer is computed from the simulator's own state: a clock (host time plus an
 // offset that SET_DATETIME changes) and a deterministic production model; SET commands change that state.
 //

@@ -290,6 +290,26 @@ namespace NTMonitor.Tests
 			Pump();
 		}
 
+		/// <summary>On the "Inverter" tab: types the prefix, starts the search and cancels once the scan has passed the last address in use.</summary>
+		private void Search(SWNTAdminSystem dlg, string prefix, int lastAddress)
+		{
+			Tab(dlg, "Inverter");
+			Type(dlg, "edtPrefix", prefix);
+			Timer cancel = new Timer();
+			cancel.Interval = 50;
+			cancel.Tick += delegate
+			{
+				if (dlg.Progress > lastAddress && Ctl<Button>(dlg, "cmdCancelSearch").Enabled)
+				{
+					cancel.Stop();
+					Ctl<Button>(dlg, "cmdCancelSearch").PerformClick();
+				}
+			};
+			cancel.Start();
+			Click(dlg, "cmdSearch");
+			cancel.Dispose();
+		}
+
 		private static DataGridView Grid(SWNTAdminSystem dlg)
 		{
 			return Ctl<DataGridView>(dlg, "ugInverter");
@@ -394,22 +414,7 @@ namespace NTMonitor.Tests
 			m_Answers[found] = DialogResult.OK;
 			Assert.Equal(DialogResult.OK, AdminDialog(id, delegate(SWNTAdminSystem dlg)
 			{
-				Tab(dlg, "Inverter");
-				Type(dlg, "edtPrefix", "PV ");
-				// the user cancels once the scan has passed the last address in use
-				Timer cancel = new Timer();
-				cancel.Interval = 50;
-				cancel.Tick += delegate
-				{
-					if (dlg.Progress > 3 && Ctl<Button>(dlg, "cmdCancelSearch").Enabled)
-					{
-						cancel.Stop();
-						Ctl<Button>(dlg, "cmdCancelSearch").PerformClick();
-					}
-				};
-				cancel.Start();
-				Click(dlg, "cmdSearch");
-				cancel.Dispose();
+				Search(dlg, "PV ", 3);
 				Assert.Contains(found, m_Boxes);
 				Click(dlg, "cmdSave");
 			}));
@@ -434,6 +439,32 @@ namespace NTMonitor.Tests
 			}
 			// the 10 kW inverter gets its three sub-inverters
 			Assert.Equal(3, Scalar("SELECT count(*) FROM tbcInverter WHERE idParent = " + inv.Rows[2]["idInverter"]));
+		}
+
+		[Fact]
+		public void J26_SearchFillsASystemWithNoInverters()
+		{
+			string link = Simulator("--inverter", "2:NT1800:10:NT18000004711:1-11", "--inverter", "5:NT10K:12:NT10K00004712:2-05",
+				"--inverter", "9:NT850V:12:NT85050004713:3-02");
+			int id = AddSystem("Anlage Leer", link, false);
+			string found = string.Format(Res("AdminSystemDialog.Message.InverterAddedChanged"), 3, 0);
+			m_Answers[found] = DialogResult.OK;
+			Assert.Equal(DialogResult.OK, AdminDialog(id, delegate(SWNTAdminSystem dlg)
+			{
+				// the first found inverter arrives in an empty grid, whose current cell opens its editor on it
+				Search(dlg, "KB-", 9);
+				Assert.Equal(new string[] { found }, m_Boxes.ToArray());
+				DataGridView grid = Grid(dlg);
+				Assert.Equal(3, grid.Rows.Count);
+				foreach (string name in new string[] { "KB-02", "KB-05", "KB-09" })
+					GridRow(grid, name);
+				Click(dlg, "cmdSave");
+			}));
+			// each with its scanned type (no editor's value written into another row), the 10 kW inverter with its three sub-inverters
+			DataTable inv = Query("SELECT strName, idInverterType FROM tbcInverter WHERE idSystem = " + id + " AND idParent is null ORDER BY byteAddress");
+			Assert.Equal(new object[] { "KB-02", 2, "KB-05", 11, "KB-09", 8 }, new object[] { inv.Rows[0][0], Convert.ToInt32(inv.Rows[0][1]),
+				inv.Rows[1][0], Convert.ToInt32(inv.Rows[1][1]), inv.Rows[2][0], Convert.ToInt32(inv.Rows[2][1]) });
+			Assert.Equal(3, Scalar("SELECT count(*) FROM tbcInverter i, tbcInverter p WHERE i.idParent = p.idInverter AND p.strName = 'KB-05'"));
 		}
 
 		[Fact]

@@ -129,10 +129,12 @@ namespace Infragistics.Win.UltraWinGrid
 		/// Mono's DataGridView builds all its rows anew on a Reset (or move) of the list, but keeps a current
 		/// cell that is in edit mode (EditOnEnter) as it was, on a row no longer in the grid, and throws on it
 		/// when the current cell moves next: the grid leaves the current cell before (the list places it again).
+		/// A row added or deleted before it moves the rows under an open editor: its value would be written into
+		/// another row (the program's own values coming back as a user's edit), so the grid leaves it then too.
 		/// </summary>
 		private void ManagerListChanging(object sender, ListChangedEventArgs e)
 		{
-			if (e.ListChangedType != ListChangedType.Reset && e.ListChangedType != ListChangedType.ItemMoved || CurrentCell == null)
+			if (e.ListChangedType > ListChangedType.ItemMoved || CurrentCell == null)
 				return;
 			if (IsCurrentCellInEditMode && !(IsCurrentCellDirty && EndEdit()))
 				CancelEdit();
