@@ -729,9 +729,9 @@ namespace Infragistics.UltraChart.Core.Layers
 						// set other drawing properties
 						if( primitive is Polygon )
 						{
-							// Every stacked primitive takes its paint from the first point of the
-							// last series. Row is likewise set to the last series index.
-							primitive.PE = points[ points.Length - 1 ][ 0 ].PE.Clone();
+							// Each stacked primitive takes its paint from the first point of its
+							// own series. Row is likewise set to that series index.
+							primitive.PE = pointsList[ 0 ].PE.Clone();
 							primitive.PE.StrokeWidth = 1;
 							
 							// handle the null points as needed
@@ -763,7 +763,7 @@ namespace Infragistics.UltraChart.Core.Layers
 						}
 						else if( primitive is Polyline )
 						{
-							primitive.PE = points[ points.Length - 1 ][ 0 ].PE.Clone();
+							primitive.PE = pointsList[ 0 ].PE.Clone();
 							primitive.PE.StrokeWidth = lineThickness;
 
 							// interpolated points are handled differently in the simple case.
@@ -781,7 +781,7 @@ namespace Infragistics.UltraChart.Core.Layers
 						}
 						primitive.Chart = ChartType.AreaChart;
 						primitive.Path = layer.Path;
-						primitive.Row = points.Length - 1;
+						primitive.Row = Array.IndexOf( points, pointsList );
 						primitive.Chart = layer.ChartCore.ChartType;
 						primitive.Layer = layer;
 					}
@@ -861,10 +861,10 @@ namespace Infragistics.UltraChart.Core.Layers
 							// An empty run is widened by one point on each side, where neighbours
 							// exist, so it overlaps the filled runs. The widening is tracked
 							// through startIndex and endIndex.
-							if( index > 1 )
+							if( startIndex > 0 )
 							{
 								startIndex -= 1;
-								pointCollection.Insert( 0, ((DataPoint)points[ index -2 ]).Clone() );
+								pointCollection.Insert( 0, ((DataPoint)points[ startIndex ]).Clone() );
 							}
 
 							// Comparing against half the length as a double keeps the bound right
@@ -916,9 +916,9 @@ namespace Infragistics.UltraChart.Core.Layers
 
 						if( isEmpty )
 						{
-							if( f > 1 )
+							if( f - pointCollection.Count > 0 )
 							{
-								pointCollection.Insert( 0, ((DataPoint)points[ f - 2 ]).Clone() );
+								pointCollection.Insert( 0, ((DataPoint)points[ f - pointCollection.Count - 1 ]).Clone() );
 							}
 
 							if( f < points.Length )
