@@ -108,6 +108,8 @@ namespace Infragistics.UltraChart.Core.Layers
 					b.Chart = box.Chart;
 					b.Layer = box.Layer;
 					b.Empty = box.Empty;
+					b.Tags = box.Tags;
+					b.Path = box.Path;
 					if (b.Empty)
 					{
 						b.Caps = PCaps.Skin;
@@ -331,6 +333,10 @@ namespace Infragistics.UltraChart.Core.Layers
 						{
 							// DontPlot emits neither a box nor labels for this cell.
 							case NullHandling.DontPlot :
+								if(c != cCount - 1)
+								{
+									nullFiller += barSpacing;
+								}
 								continue;
 							case NullHandling.Zero:
 								this.EmptyValues = true;
@@ -611,6 +617,7 @@ namespace Infragistics.UltraChart.Core.Layers
 			{
 				cumulatedValue = 0;
 				double factor = 1;
+				float rowSum = ColumnLayer.getStackedValueForColumnSeries(this.data, r);
 
 				bool added = maxDataValue > 0;
 
@@ -623,7 +630,8 @@ namespace Infragistics.UltraChart.Core.Layers
 						// factor stretches each row so its total reaches the largest total. For
 						// example, with a max of 100 and a row total of 40, the factor is 2.5, so
 						// every row spans the full width.
-						factor= maxDataValue /  ColumnLayer.getStackedValueForColumnSeries(this.data, r);
+						if (rowSum != 0)
+							factor= maxDataValue /  rowSum;
 					}
 				}else
 				{
@@ -631,7 +639,8 @@ namespace Infragistics.UltraChart.Core.Layers
 					if(this.stackStyle == StackStyle.Complete)
 					{
 						xAxis.Maximum = maxDataValue;
-						factor = ColumnLayer.getStackedMinNegativeSeries(this.data) /  ColumnLayer.getStackedValueForColumnSeries(this.data, r);
+						if (rowSum != 0)
+							factor = ColumnLayer.getStackedMinNegativeSeries(this.data) /  rowSum;
 					}
 				}
 				// Rows are laid out from the top slot downward. nullFiller adds the spacing
