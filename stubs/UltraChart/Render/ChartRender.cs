@@ -120,7 +120,8 @@ namespace Infragistics.UltraChart.Render
 				return;
 			}
 			if (pe.FillGradientStyle != GradientStyle.None && rect.Width > 0 && rect.Height > 0)
-				brush = new LinearGradientBrush(rect, FillColor(pe), MiscFunctions.BrightenColor(FillColor(pe), 60),
+				brush = new LinearGradientBrush(rect, FillColor(pe), pe.FillStopColor != Color.Transparent
+					? Color.FromArgb(pe.FillStopOpacity, pe.FillStopColor) : MiscFunctions.BrightenColor(FillColor(pe), 60),
 					pe.FillGradientStyle == GradientStyle.Horizontal ? LinearGradientMode.Horizontal : LinearGradientMode.Vertical);
 			else
 				brush = new SolidBrush(FillColor(pe));

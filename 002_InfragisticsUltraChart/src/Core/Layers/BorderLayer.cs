@@ -169,8 +169,8 @@ namespace Infragistics.UltraChart.Core.Layers
 					// When the border is not raised, the background colour is used unchanged.
 					outbackgroundColor = this.backgroundColor;
 				}
-				bx.PE.Fill = outbackgroundColor;
-				bx.PE.FillOpacity = outbackgroundColor.A;
+				bx.PE.FillStopColor = outbackgroundColor;
+				bx.PE.FillStopOpacity = outbackgroundColor.A;
 			}
 			scene.Add(bx);
 		}

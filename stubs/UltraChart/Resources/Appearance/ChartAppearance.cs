@@ -133,6 +133,7 @@ namespace Infragistics.UltraChart.Resources.Appearance
 		private Color m_Fill = Color.Gray;
 		private Color m_FillStopColor = Color.Transparent;
 		private byte m_FillOpacity = 255;
+		private byte m_FillStopOpacity = 255;
 		private Color m_Stroke = Color.Black;
 		private byte m_StrokeOpacity = 255;
 		private int m_StrokeWidth = 1;
@@ -160,6 +161,7 @@ namespace Infragistics.UltraChart.Resources.Appearance
 		public Color Fill { get { return m_Fill; } set { m_Fill = value; } }
 		public Color FillStopColor { get { return m_FillStopColor; } set { m_FillStopColor = value; } }
 		public byte FillOpacity { get { return m_FillOpacity; } set { m_FillOpacity = value; } }
+		public byte FillStopOpacity { get { return m_FillStopOpacity; } set { m_FillStopOpacity = value; } }
 		public Color Stroke { get { return m_Stroke; } set { m_Stroke = value; } }
 		public byte StrokeOpacity { get { return m_StrokeOpacity; } set { m_StrokeOpacity = value; } }
 		public int StrokeWidth { get { return m_StrokeWidth; } set { m_StrokeWidth = value; } }
