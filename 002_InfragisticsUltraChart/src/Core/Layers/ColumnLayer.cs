@@ -363,6 +363,7 @@ namespace Infragistics.UltraChart.Core.Layers
 
 				value = 0;
 				double fractionHeight = 1;
+				float rowSum = getStackedValueForColumnSeries(this.data, k);
 				bool isPositive = stackedMax > 0;
 				// This is recomputed per row, and stackedMin and stackedMax are overwritten here,
 				// so only the sign of stackedMax matters after the first row.
@@ -373,9 +374,10 @@ namespace Infragistics.UltraChart.Core.Layers
 					{
 						((IScrollScaleWindow)y).Minimum = stackedMin;
 						// Complete style stretches each row to the largest row sum, e.g. max 100
-						// and a row sum of 50 gives fraction 2. A row summing to zero divides by
-						// zero.
-						fractionHeight = stackedMax / getStackedValueForColumnSeries(this.data, k);							
+						// and a row sum of 50 gives fraction 2. A row summing to zero keeps
+						// fraction 1.
+						if (rowSum != 0)
+							fractionHeight = stackedMax / rowSum;							
 					}
 				}
 				else 
@@ -384,7 +386,8 @@ namespace Infragistics.UltraChart.Core.Layers
 					if(this.stackStyle == StackStyle.Complete)
 					{
 						((IScrollScaleWindow)y).Maximum = stackedMax;
-						fractionHeight = getStackedMinNegativeSeries(this.data) / getStackedValueForColumnSeries(this.data, k);
+						if (rowSum != 0)
+							fractionHeight = getStackedMinNegativeSeries(this.data) / rowSum;
 					}
 				}
 
@@ -431,13 +434,12 @@ namespace Infragistics.UltraChart.Core.Layers
 					if(value < 0)
 					{
 						height2 = height1;						
-						height1= (int)y.Map(value);						
+						height1= (int)y.Map(value * fractionHeight);						
 					}
 					else
 					{
 						height1 = height2;
-						// Only positive totals are scaled by fractionHeight. Negative totals are
-						// mapped unscaled.
+						// Totals are scaled by fractionHeight, as negative totals are above.
 						height2 = (int)y.Map(value * fractionHeight);
 					}
 
@@ -669,8 +671,10 @@ namespace Infragistics.UltraChart.Core.Layers
 							switch (this.NullHandling)
 							{
 								case NullHandling.DontPlot:	
-									// Here continue skips the spacing increment at the end of the
-									// loop, so later cells in the row shift left by one gap.
+									// The spacing increment is applied before continue, so later
+									// cells in the row stay aligned.
+									if ( j != cols - 1 )
+										pixelOffset += colSpacing;
 									continue;
 								case NullHandling.Zero:
 									this.EmptyValues = true;								
