@@ -160,6 +160,12 @@ namespace Infragistics.UltraChart.Core.Layers
 
 			double maxNumericVal = data.GetDataMax();
 			double minNumericVal = data.GetDataMin();
+			AxisAppearance yAxisApp = (AxisAppearance)component.GetChartAppearance(ChartAppearanceTypes.AxisY);
+			if (yAxisApp.RangeType == AxisRangeType.Custom)
+			{
+				maxNumericVal = yAxisApp.RangeMax;
+				minNumericVal = yAxisApp.RangeMin;
+			}
 
 			//for drawing the Axis labels...
 			for (int i = 0; i < columnCount; i++)
@@ -179,7 +185,7 @@ namespace Infragistics.UltraChart.Core.Layers
 				Point ptPlotVal2 = Axis.angularToCartesian(center, radius * resultInflation, this.DegreeToRadian(continuousVal));
 				ptMaxofEach[i] = ptPlotVal2;
 
-				// Every spoke uses the same data min and max, so the tick labels match from spoke
+				// Every spoke uses the same min and max, so the tick labels match from spoke
 				// to spoke.
 				axMain.Maximum = maxNumericVal; 
 				axMain.Minimum = minNumericVal;
@@ -327,7 +333,7 @@ namespace Infragistics.UltraChart.Core.Layers
 			// The fill alpha starts at the first series' fill alpha and fades for each later row.
 			double colorVal = (int) ChartColorModel.getFillColor(0, 0, 0.0).A;
 
-			double setInflation = Math.Abs(min) * mainAxisDraw;
+			double setInflation = min < 0.0 ? Math.Abs(min) * mainAxisDraw : 0.0;
 			if (!((IChartDataFilter)data).GetZeroAlignment() && max < 0.0)
 			{
 				mainAxisDraw = radius / Math.Abs(max - min);
