@@ -279,8 +279,8 @@ namespace Infragistics.UltraChart.Resources.Appearance
 		{
 			this.EmptyPercentagesPE = new PaintElement(this, "EmptyPercentagesPE");
 			this.EmptyPercentagesPE.ElementType = PaintElementType.SolidFill;
-			this.EmptyPercentagesPE.FillOpacity = 0;
-			this.EmptyPercentagesPE.Fill = Color.Transparent;
+			this.EmptyPercentagesPE.FillOpacity = 255;
+			this.EmptyPercentagesPE.Fill = Color.White;
 		}
 		
         /// <summary>
@@ -466,7 +466,11 @@ namespace Infragistics.UltraChart.Resources.Appearance
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
 		public void ResetOwnersLabelStyle()
 		{
-			this.OwnersLabelStyle = DefaultConstants.D_GanttChartOwnersLabelStyle;
+			LabelStyle style = DefaultConstants.D_GanttChartOwnersLabelStyle.Clone();
+			style.component = this.component;
+			style.SetParentAppearance(this);
+			style.SetParentProperty("OwnersLabelStyle");
+			this.OwnersLabelStyle = style;
 		}
 		
 		/// <summary>
