@@ -137,7 +137,7 @@ namespace Infragistics.UltraChart.Resources.Appearance
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
 		public void ResetLineDrawStyle()
 		{
-			LineDrawStyle = DefaultConstants.D_AxisLineStyle.DrawStyle;
+			LineDrawStyle = DefaultConstants.D_RadarDataLineStyle;
 		}
 
 		/// <summary>
