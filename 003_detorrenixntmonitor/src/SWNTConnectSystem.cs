@@ -331,7 +331,7 @@ namespace de.torrenix.ntmonitor
 
         private void timerCheckState_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
-            this.upbMain.Value += m_Step;
+            this.upbMain.Value = Math.Min(this.upbMain.Value + m_Step, this.upbMain.Maximum);
             // The timer raises Elapsed on the UI thread through SynchronizingObject, so this pumps
             // messages to repaint the bar and keep the stop button responsive.
             System.Windows.Forms.Application.DoEvents();
