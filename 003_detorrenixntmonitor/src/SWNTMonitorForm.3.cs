@@ -73,7 +73,7 @@ namespace de.torrenix.ntmonitor
             SWNTMonitor m_monitor = null;
             SWNTMonitorForm mainwin = null;
             // res stays null if the failure happens before GetInstance is reached. The outer catch
-            // still indexes it in that case.
+            // then shows the message with an empty title.
             SWNTMonitorRessources res = null;
             try
             {
@@ -119,7 +119,7 @@ namespace de.torrenix.ntmonitor
             }
             catch (Exception ex)
             {
-                System.Windows.Forms.MessageBox.Show(Form.ActiveForm, ex.Message, res["ErrorMessage.Title"]);
+                System.Windows.Forms.MessageBox.Show(Form.ActiveForm, ex.Message, res != null ? res["ErrorMessage.Title"] : String.Empty);
             }
             finally
             {
@@ -419,12 +419,13 @@ namespace de.torrenix.ntmonitor
                     // The follow-up updates only run when the system row was really changed.
                     if (updated > 0)
                     {
-                        // This covers every hidden system, not just this one. Each location linked
-                        // to one is hidden, its name is moved to strAdditional, and it takes the
+                        // This covers only the system just hidden. Each location linked
+                        // to it is hidden, its name is moved to strAdditional, and it takes the
                         // system's GUID name.
                         sql = String.Format("update tbcLocation l, tbcSystem s SET l.bHidden=true, " +
                                             "l.strAdditional=l.strName, l.strName=s.strName " +
-                            "where l.idLocation = s.idLocation and s.bHidden");
+                            "where l.idLocation = s.idLocation and s.bHidden and s.idSystem = {0}",
+                            system.SystemID);
                         SWNTDBAccess.GetInstance().Execute(sql);
                         // Top-level inverters get the name "<guid>_<address>". Sub-inverters below
                         // also get their sub number, for example "<guid>_5_2", which keeps the

@@ -275,6 +275,10 @@ namespace NTMonitor.Tests
 			// "Sim A" gets a location of its own, as the admin dialog stores a system
 			db.Execute("INSERT INTO tbcLocation (idLocation, strName, idCountry) VALUES (22, 'Halle', 81)");
 			db.Execute("UPDATE tbcSystem SET idLocation = 22 WHERE idSystem = 31");
+			// a second plant, removed after "Sim A"
+			db.Execute("INSERT INTO tbcLocation (idLocation, strName, idCountry) VALUES (23, 'Keller', 81)");
+			db.Execute("INSERT INTO tbcSystem (idSystem, strName, idLocation, idConnType, idModemType, idSerConf) VALUES (34, 'Sim X', 23, 1, NULL, 12)");
+			mon.ReInit();
 			using (Form host = new Form())
 			{
 				SWNTTreePanel tree = new SWNTTreePanel();
@@ -301,6 +305,11 @@ namespace NTMonitor.Tests
 					Call(f, "removeSystem");
 					Assert.Equal(new object[] { question, Res("InfoMessage.Title") + "|" + String.Format(Res("InfoMessage.SystemDeleted"), "Sim A") }, answers.Boxes.ToArray());
 				}
+				foreach (TreeNode n in view.Nodes[0].Nodes)
+					if (n.Text == "Sim X")
+						view.SelectedNode = n;
+				using (Answers answers = new Answers(true))
+					Call(f, "removeSystem");
 				((System.Timers.Timer)Field("timerSystemCheck").GetValue(f)).Dispose();
 				f.Dispose();
 
@@ -309,7 +318,9 @@ namespace NTMonitor.Tests
 				string guid = (string)sys["strName"];
 				Assert.True(Guid.TryParse(guid, out _), guid);
 				Assert.Equal("Sim A|True", sys["strDesc"] + "|" + sys["bHidden"]);
+				// removing "Sim X" afterwards left the location of "Sim A" as it was
 				Assert.Equal(guid + "|Halle|True", string.Join("|", db.SQLQuery("SELECT strName, strAdditional, bHidden FROM tbcLocation WHERE idLocation = 22").Tables[0].Rows[0].ItemArray));
+				Assert.Equal("Keller|True", string.Join("|", db.SQLQuery("SELECT strAdditional, bHidden FROM tbcLocation WHERE idLocation = 23").Tables[0].Rows[0].ItemArray));
 				DataTable inv = db.SQLQuery("SELECT strName, strInfo FROM tbcInverter WHERE idSystem = 31 ORDER BY idInverter").Tables[0];
 				Assert.Equal(new string[] { guid + "_1|WR1800", guid + "_2|WR10K", guid + "_2_1|WR10K_1", guid + "_2_2|WR10K_2", guid + "_2_3|WR10K_3" },
 					Array.ConvertAll(inv.Select(), r => r[0] + "|" + r[1]));
