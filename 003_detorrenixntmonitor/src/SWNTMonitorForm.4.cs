@@ -71,6 +71,7 @@ namespace de.torrenix.ntmonitor
             }
             catch(Exception )
             {
+                this.doActionErrorHandling(SWNT_ERROR.ERROR_WRITE_DB);
             }
             finally
             {
@@ -584,13 +585,14 @@ namespace de.torrenix.ntmonitor
                 hstSys = this.getSystemsForInverters(invID);
                 foreach( SWNTInverterSystem invSys in hstSys.Values )
                 {
-                    // The result of opening each port is overwritten on every pass and not
-                    // checked, so the time command is sent to every system, including ones that
-                    // failed to open.
+                    // Opening stops at the first system that fails, and the time command is then
+                    // not sent.
                     bRet = this.openSystemPort( invSys);
+                    if (!bRet)
+                        break;
                 }
                 // send date time command to clock
-                if( hstSys.Count > 0)
+                if( bRet && hstSys.Count > 0)
                 {
                     tmpStr = "";
                     SWNTInverterSystem invSys = null; 
