@@ -356,10 +356,9 @@ namespace de.torrenix.ntmonitor {
 			}
 			else {
 
-        // This assumes a node is always selected when no job is running. A null node throws, and
-        // Application_Idle then shows the message box.
+        // When no node is selected, deleting a system is not offered.
         NodeInfo node = swntTreePanelMain.GetSelectedNode();
-        if (node.IsInverterSystem) {
+        if (node != null && node.IsInverterSystem) {
           utbManager.Tools[MENU_SYSTEM_DELETE].SharedProps.Enabled = true;
         }
         else {
