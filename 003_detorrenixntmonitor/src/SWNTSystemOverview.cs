@@ -1129,9 +1129,11 @@ namespace de.torrenix.ntmonitor
 					
 					// Any row can supply the totals, since the Sum columns hold the same value in
 					// every row.
-					this.edtPowerSum.Text = String.Format("{0:#######0.00}", dataRows[0]["SumPAC"]);
-					this.edtSumOfAll.Text = dataRows[0]["SumOfAll"].ToString();
-					this.edtSumOfDay.Text = dataRows[0]["SumOfDay"].ToString();
+					if (dataRows[0] != null) {
+						this.edtPowerSum.Text = String.Format("{0:#######0.00}", dataRows[0]["SumPAC"]);
+						this.edtSumOfAll.Text = dataRows[0]["SumOfAll"].ToString();
+						this.edtSumOfDay.Text = dataRows[0]["SumOfDay"].ToString();
+					}
 				}
 			}
 		}
