@@ -207,6 +207,10 @@ namespace de.torrenix.ntmonitor
 				DataRowCollection rows = dsOrg.Tables[srcTable].Rows;
 				foreach(DataRow row in rows)
 				{
+					if(row.RowState == DataRowState.Deleted)
+					{
+						continue;
+					}
 					object val = row[colXDim];
 					if(!xDim.ContainsKey(val))
 					{
@@ -254,6 +258,10 @@ namespace de.torrenix.ntmonitor
 			ArrayList colZIds = new ArrayList();
 			foreach(DataRow rowSrc in dsOrg.Tables[srcTable].Rows)
 			{
+				if(rowSrc.RowState == DataRowState.Deleted)
+				{
+					continue;
+				}
 				object colZId = rowSrc[colZDim];
 				if(!colZIds.Contains(colZId))
 				{
@@ -336,6 +344,10 @@ namespace de.torrenix.ntmonitor
 				foreach(string dataCol in includeCols)
 				{
 					string colZIdLabel = ZColLabel(colZId, dataCol);
+					if(colZIdLabel.Length == 0)
+					{
+						continue;
+					}
 					if(!ZColExist(colZIdLabel))
 					{
 						addColumn(colZIdLabel, dataCol);
@@ -356,7 +368,10 @@ namespace de.torrenix.ntmonitor
 							foreach(string colId in includeCols)
 							{
 								string tmpColZLabel = ZColLabel(rowSrc[colZDim], colId);
-								rowDest[tmpColZLabel] = rowSrc[colId];
+								if(ZColExist(tmpColZLabel))
+								{
+									rowDest[tmpColZLabel] = rowSrc[colId];
+								}
 							}
 							//...and value
 							rowDest[colZIdLabel] = rowSrc[dataCol];
