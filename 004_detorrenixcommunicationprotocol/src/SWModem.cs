@@ -213,18 +213,22 @@ namespace de.torrenix.communication.protocol
 		/// </summary>
         public override void Close()
 		{
-			// The port is closed only when HangUp succeeds. On failure or an exception the port
-			// stays open and nothing is reported.
+			// The port is closed whether or not HangUp succeeds. Errors are not reported.
 			bool OK = false;
 			try
 			{
 				OK = HangUp();
-				if ( OK )
-					base.Close ();
 			}
 			catch ( Exception )
 			{
 				OK = false;
+			}
+			try
+			{
+				base.Close ();
+			}
+			catch ( Exception )
+			{
 			}
 		}
 		
