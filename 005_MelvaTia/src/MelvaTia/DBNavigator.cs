@@ -40,9 +40,10 @@ namespace MelvaTia
 		private void updateState()
 		{
 			ubNew.Enabled   = allowNew;
-			// recordCountText is only loaded outside design mode, so a null format would fail
+			// recordCountText is only loaded outside design mode, so a null format is skipped
 			// here; it expects one placeholder for the count.
-			ulRecordCount.Text = string.Format(recordCountText, count);
+			if (recordCountText != null)
+				ulRecordCount.Text = string.Format(recordCountText, count);
 			
 			if (count == 0)
 			{
