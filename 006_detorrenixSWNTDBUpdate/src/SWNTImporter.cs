@@ -269,6 +269,20 @@ namespace de.torrenix.SWNTDBUpdate
 				cmd.CommandText = "delete * from tbcSerConf";
 				cmd.ExecuteNonQuery();
 
+				cmd.CommandText = "delete * from tbcModemTypeModemInitStrings where idInitString >= ? or idModemType >= ?";
+				cmd.Parameters.Add("idInitString", OleDbType.Integer, 0, null).Value = USER_INIT;
+				cmd.Parameters.Add("idModemType", OleDbType.Integer, 0, null).Value = USER_MODEMTYPE;
+				cmd.ExecuteNonQuery();
+
+				cmd.CommandText = "delete * from tbcModemInitString where idInitString >= ?";
+				cmd.Parameters.RemoveAt("idModemType");
+				cmd.ExecuteNonQuery();
+
+				cmd.CommandText = "delete * from tbcModemType where idModemType >= ?";
+				cmd.Parameters.Clear();
+				cmd.Parameters.Add("idModemType", OleDbType.Integer, 0, null).Value = USER_MODEMTYPE;
+				cmd.ExecuteNonQuery();
+
 
 				ret = true;
 
