@@ -237,7 +237,15 @@ namespace de.torrenix.ntmonitor
 			if (m_Instance == null)
 			{
 				m_Instance = new SWNTMonitor();
-				m_Instance.init();
+				try
+				{
+					m_Instance.init();
+				}
+				catch
+				{
+					m_Instance = null;
+					throw;
+				}
 			}
 			return m_Instance;
 		}
