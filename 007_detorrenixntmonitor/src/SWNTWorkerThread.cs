@@ -385,17 +385,20 @@ namespace de.torrenix.ntmonitor
 				// wait until job aborted
 				m_InJobFlag.WaitOne(1000,false);
 				// suspend thread
-				if(m_Worker != null)
+				lock(m_Queue)
 				{
-					if(m_Worker.ThreadState != System.Threading.ThreadState.Unstarted)
+					if(m_Worker != null)
 					{
-						// The worker is held still while the queue is cleared so it cannot dequeue
-						// a job halfway through; Resume in finally runs even if clearing throws.
-						m_Worker.Suspend();
+						if(m_Worker.IsAlive)
+						{
+							// The worker is held still while the queue is cleared so it cannot dequeue
+							// a job halfway through; Resume in finally runs even if clearing throws.
+							m_Worker.Suspend();
+						}
 					}
+					// abort all other jobs
+					doAbortAllJobs();
 				}
-				// abort all other jobs
-				doAbortAllJobs();	
 			}
 			catch(Exception){}
 			finally
