@@ -142,7 +142,25 @@ namespace de.torrenix.ntmonitor.database
 					File.Move(srcFile, newFileName); //move the db
 					// Engine Type=5 on the target connection string sets the file format that JRO
 					// writes for the compacted database.
-					jro.CompactDatabase(newDest, srcDest);
+					try
+					{
+						jro.CompactDatabase(newDest, srcDest);
+					}
+					catch
+					{
+						// The original database is moved back to its path so the application
+						// keeps working with it.
+						if (File.Exists(srcFile))
+						{
+							File.Delete(srcFile);
+						}
+						File.Move(newFileName, srcFile);
+						if (!bOpen)
+						{
+							db.Open();
+						}
+						throw;
+					}
 					// When bOpen was false the connection was open before the call, so it is
 					// reopened to restore that state.
 					if (!bOpen)
