@@ -32,8 +32,7 @@ namespace de.torrenix.ntmonitor.database
 
 		private void requery()
 		{
-			foreach(DataTable t in m_ds.Tables)
-				m_da.Fill( t );
+			m_da.Fill( m_ds.Tables[m_MainTable] );
 		}
 		/// <summary>
 		/// Does nothing when a DataSet already exists, unless Force is set. Otherwise the adapter
@@ -70,7 +69,7 @@ namespace de.torrenix.ntmonitor.database
 				m_conn.Open();
 				m_da = new System.Data.OleDb.OleDbDataAdapter(sql, m_conn);
 				
-				// Fills every table of the DataSet with the same adapter and the same SELECT.
+				// Fills the main table of the DataSet with the adapter and its SELECT.
 				requery();
 				
 				
