@@ -67,7 +67,7 @@ namespace NTMonitor.Tests
 		}
 
 		#region helpers
-		/// <summary>As the program's last-chance handler (SWNTMonitorForm.6.cs) reports an exception of the UI thread.</summary>
+		/// <summary>As the program's last-chance handler (SWNTMonitorForm.JobInfo.cs) reports an exception of the UI thread.</summary>
 		private void fatal(object sender, System.Threading.ThreadExceptionEventArgs e)
 		{
 			m_Unexpected.Add("Fatal error: \n" + e.Exception.Message);

@@ -83,7 +83,7 @@ namespace NTMonitor.Tests
 		[Fact]
 		public void J4_TreeShowsSystemsAndInverters_CheckingSelectsInverters_SelectingReportsNode()
 		{
-			// as SWNTMonitorForm.2.Designer.cs builds it; the handler does what swntTreePanelMain_OnNodeChecked does
+			// as SWNTMonitorForm.Controls.Designer.cs builds it; the handler does what swntTreePanelMain_OnNodeChecked does
 			SWNTTreePanel tree = new SWNTTreePanel();
 			tree.CheckingAllowed = true;
 			tree.Location = new System.Drawing.Point(0, 18);

@@ -86,7 +86,7 @@ namespace NTMonitor.Tests
 
 	/// <summary>
 	/// The worker jobs of the main window (J13 fetch, J14 online values, J18 set time, J19/J21 connect and
-	/// disconnect, J20 stop, J22 idle disconnect), built the way its handlers in SWNTMonitorForm.3/.4/.cs
+	/// disconnect, J20 stop, J22 idle disconnect), built the way its handlers in SWNTMonitorForm.Commands/.Jobs/.cs
 	/// build them, over the monitor of CoreFixture and the device stand-in.
 	/// </summary>
 	[Collection("SWNTDBAccess")]
@@ -102,7 +102,7 @@ namespace NTMonitor.Tests
 			set.DoOnlineData = false;
 		}
 
-		#region the handlers' ways (SWNTMonitorForm.4.cs / .cs)
+		#region the handlers' ways (SWNTMonitorForm.Jobs.cs / .cs)
 		/// <summary>openSystemPort: reset the idle time, connect (SWNTConnectSystem: OpenSystemPort, then wait for Connected)</summary>
 		static bool openSystemPort(SWNTInverterSystem sys)
 		{

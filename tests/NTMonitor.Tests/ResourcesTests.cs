@@ -18,7 +18,7 @@ namespace NTMonitor.Tests
 			SWNTMonitorRessources res = SWNTMonitorRessources.GetInstance();
 			try
 			{
-				// the cultures and the key as the start sets and reads them (Main/initCulture, Form.3.cs)
+				// the cultures and the key as the start sets and reads them (Main/initCulture, SWNTMonitorForm.Commands.cs)
 				string[,] expected = {
 					{ "de", "Programm wird gestartet ...", "Beenden" },
 					{ "en", "Starting ...", "Exit" },

@@ -7,7 +7,7 @@ using Xunit;
 namespace NTMonitor.Tests
 {
 	/// <summary>
-	/// The monitor settings (007/SWNTMonitorSettings.cs, .2.cs): kept in an XML file, and the epoch
+	/// The monitor settings (SWNTMonitorSettings.cs, .Epoch.cs): kept in an XML file, and the epoch
 	/// turned into start and end dates.
 	/// </summary>
 	public class SettingsTests
