@@ -1,4 +1,4 @@
-// Chart layers of 002, run behind UltraChart's licence check: the layers and the core of the chart
+// Chart layers of Infragistics.UltraChart, run behind UltraChart's licence check: the layers and the core of the chart
 // engine stand-in are built directly, as UltraChart builds them, over a DataTable of day values as the
 // main window binds it (a label column and double columns).
 using System;
@@ -194,7 +194,7 @@ namespace NTMonitor.Tests
 					Assert.Equal(Days.Length * 2, own.OfType<Box>().Count());
 			}
 
-			// pareto: 002 holds its line part (no FillSceneGraph); the cumulated points become one line
+			// pareto: Infragistics.UltraChart holds its line part (no FillSceneGraph); the cumulated points become one line
 			TestChart pareto = new TestChart();
 			ParetoProbe probe = new ParetoProbe(pareto, Draw(pareto, ChartType.ParetoChart, DayTable(), false));
 			SceneGraph paretoScene = new SceneGraph();

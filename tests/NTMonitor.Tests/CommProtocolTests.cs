@@ -9,7 +9,7 @@ using Xunit;
 namespace NTMonitor.Tests
 {
 	/// <summary>
-	/// The communication protocol library (004) against the device stand-in: SWComm, SWModem, SWNTCommand and
+	/// The communication protocol library (de.torrenix.communication.protocol) against the device stand-in: SWComm, SWModem, SWNTCommand and
 	/// the builders of SWNTCommandList, used the way the program's workers and dialogs use them.
 	/// </summary>
 	public class CommProtocolTests

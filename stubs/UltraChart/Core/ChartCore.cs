@@ -1,6 +1,6 @@
 // Stand-in for the core of the UltraChart engine (Infragistics.UltraChart.Core.ChartCore): holds the
 // layers, the axes, the data and the scene graph of one chart and lets each layer fill the scene in turn.
-// The chart itself (columns, lines, ...) is computed by the layers of 002; the core only lays out,
+// The chart itself (columns, lines, ...) is computed by the layers of Infragistics.UltraChart; the core only lays out,
 // sets the axis ranges from the data and names the axis items.
 using System;
 using System.Collections;
@@ -102,7 +102,7 @@ namespace Infragistics.UltraChart.Core
 			m_Dirty = true;
 		}
 
-		/// <summary>The layer of the current chart type (a layer of 002; none for other types).</summary>
+		/// <summary>The layer of the current chart type (a layer of Infragistics.UltraChart; none for other types).</summary>
 		public ChartLayer GetChartLayer()
 		{
 			ChartType type = ChartType;

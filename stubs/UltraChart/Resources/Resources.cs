@@ -1,6 +1,6 @@
 // Stand-in for the resource part of the UltraChart engine (Infragistics.UltraChart.Resources):
 // the component interface the layers talk to, default values, string table and the
-// localised property attributes; written from what 002 and 003 use.
+// localised property attributes; written from what the chart and the program use.
 using System;
 using System.Collections;
 using System.ComponentModel;

@@ -1,5 +1,5 @@
 // Stand-in for the event arguments and handlers of the UltraChart engine
-// (Infragistics.UltraChart.Shared.Events), written from what 002 and 003 use.
+// (Infragistics.UltraChart.Shared.Events), written from what the chart and the program use.
 using System;
 using System.Drawing;
 using Infragistics.UltraChart.Core.Primitives;

@@ -1,5 +1,5 @@
 // Stand-in for the style enumerations and the line and label styles of the UltraChart engine
-// (Infragistics.UltraChart.Shared.Styles), written from what 002 and 003 use.
+// (Infragistics.UltraChart.Shared.Styles), written from what the chart and the program use.
 using System;
 using System.Drawing;
 using System.ComponentModel;

@@ -1,5 +1,5 @@
 // Stand-in for the layer base classes of the UltraChart engine (Infragistics.UltraChart.Core.Layers:
-// ILayer, Layer, ChartLayer): what a layer of 002, or a user layer added through UltraChart.Layer,
+// ILayer, Layer, ChartLayer): what a layer of Infragistics.UltraChart, or a user layer added through UltraChart.Layer,
 // is given (chart, core, bounds, data, axes, colours) and the helpers the layers call.
 using System;
 using System.Collections;

@@ -1,6 +1,6 @@
 // Stand-in for the helper layers of the UltraChart engine (Infragistics.UltraChart.Core.Layers:
 // TitlePanel, AdornmentLayer, TooltipLayer, DrillLayer, PolarLayer) that UltraChart and the title
-// layer of 002 name.
+// layer of Infragistics.UltraChart name.
 using System;
 using System.Drawing;
 using Infragistics.UltraChart.Shared.Styles;

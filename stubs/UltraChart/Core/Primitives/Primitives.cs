@@ -1,5 +1,5 @@
 // Stand-in for the scene graph primitives of the UltraChart engine (Infragistics.UltraChart.Core.Primitives):
-// plain shapes the layers create and the renderer (Render/ChartRender.cs) draws; written from what 002 uses.
+// plain shapes the layers create and the renderer (Render/ChartRender.cs) draws; written from what Infragistics.UltraChart uses.
 using System;
 using System.Collections;
 using System.Drawing;

@@ -1,5 +1,5 @@
 // Stand-in for the helpers of the UltraChart engine (Infragistics.UltraChart.Core.Util): label keyword
-// replacement, text measuring, colour helpers and the colour model; written from what 002 uses.
+// replacement, text measuring, colour helpers and the colour model; written from what Infragistics.UltraChart uses.
 using System;
 using System.Collections;
 using System.Drawing;

@@ -1,5 +1,5 @@
 // Stand-in for the appearance classes of the UltraChart engine (Infragistics.UltraChart.Resources.Appearance)
-// that 002 and 003 name: property holders with only the members they use; a change tells the chart.
+// that the chart and the program name: property holders with only the members they use; a change tells the chart.
 using System;
 using System.Collections;
 using System.ComponentModel;

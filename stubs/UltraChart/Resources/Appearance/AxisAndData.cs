@@ -1,5 +1,5 @@
 // Stand-in for the axis, grid and data appearances of the UltraChart engine
-// (Infragistics.UltraChart.Resources.Appearance): property holders as 002 and 003 set them; the data
+// (Infragistics.UltraChart.Resources.Appearance): property holders as the chart and the program set them; the data
 // appearance turns the bound DataTable into the chart data the layers read.
 using System;
 using System.ComponentModel;
