@@ -13,7 +13,7 @@ using Xunit;
 namespace NTMonitor.Tests
 {
 	/// <summary>
-	/// J19 and J23-J28 behind the main window: the admin dialog built as SWNTMonitorForm.showSystemDialog
+	/// The system jobs behind the main window: the admin dialog built as SWNTMonitorForm.showSystemDialog
 	/// builds it, the connect dialog as openSystemPort builds it, on a copy of the built database; the bus and
 	/// the modem are the device stand-in. The admin dialog is driven only as a user drives it (tab and row
 	/// clicks, typing, buttons, the grid's context menu). A timer of the UI thread looks at every message box:
@@ -317,7 +317,7 @@ namespace NTMonitor.Tests
 		#endregion
 
 		[Fact]
-		public void J23_NewSystemIsStoredWithLocationConnectionAndModem()
+		public void NewSystemIsStoredWithLocationConnectionAndModem()
 		{
 			Expect(DialogResult.OK, "AdminSystemDialog.NewSystemAdded");
 			int idNew = -1;
@@ -353,7 +353,7 @@ namespace NTMonitor.Tests
 		}
 
 		[Fact]
-		public void J24_J25_EditSystemAndItsInverters()
+		public void EditSystemAndItsInverters()
 		{
 			int id = AddSystem("Anlage Nord", "/tmp/ntm-none", false, "1:7:WR Nord 01", "2:7:WR Nord 02", "3:2:WR Nord 03", "4:2:WR Nord 04");
 			int other = AddSystem("Anlage Süd", "/tmp/ntm-none2", true);
@@ -404,7 +404,7 @@ namespace NTMonitor.Tests
 		}
 
 		[Fact]
-		public void J26_SearchAddsTheInvertersOnTheBus()
+		public void SearchAddsTheInvertersOnTheBus()
 		{
 			string link = Simulator("--inverter", "1:NT850V:12:NT85026000011:2-10", "--inverter", "2:NT750V:12:NT75040000012:1-30",
 				"--inverter", "3:NT10K:12:NT10K26000013:1-23");
@@ -442,7 +442,7 @@ namespace NTMonitor.Tests
 		}
 
 		[Fact]
-		public void J26_SearchFillsASystemWithNoInverters()
+		public void SearchFillsASystemWithNoInverters()
 		{
 			string link = Simulator("--inverter", "2:NT1800:10:NT18000004711:1-11", "--inverter", "5:NT10K:12:NT10K00004712:2-05",
 				"--inverter", "9:NT850V:12:NT85050004713:3-02");
@@ -468,7 +468,7 @@ namespace NTMonitor.Tests
 		}
 
 		[Fact]
-		public void J27_AddressChangeReachesTheInverter()
+		public void AddressChangeReachesTheInverter()
 		{
 			string link = Simulator("--inverter", "1:NT750V:11:NT75060000021:1-30");
 			int id = AddSystem("Anlage Adresse", link, false, "1:12:WR Adr 01", "4:12:WR Adr 04");
@@ -510,7 +510,7 @@ namespace NTMonitor.Tests
 		}
 
 		[Fact]
-		public void J28_DeleteSystemRemovesItsLocationAndInverters()
+		public void DeleteSystemRemovesItsLocationAndInverters()
 		{
 			int keep = AddSystem("Anlage Bleibt", "/tmp/ntm-none", false, "1:2:WR Bleibt");
 			int id = AddSystem("Anlage Weg", "/tmp/ntm-none2", false, "1:2:WR Weg 1", "2:2:WR Weg 2");
@@ -559,7 +559,7 @@ namespace NTMonitor.Tests
 		}
 
 		[Fact]
-		public void J19_ConnectThroughTheModemShowsTheOutcome()
+		public void ConnectThroughTheModemShowsTheOutcome()
 		{
 			SWNTMonitor.GetInstance().MonitorSettings.DialTimeout = 4000;
 			bool connected;

@@ -1,4 +1,4 @@
-// J10 zoom hint, behind UltraChart's licence check: the main window's user layer ColumnChartInfoLayer
+// The zoom hint, behind UltraChart's licence check: the main window's user layer ColumnChartInfoLayer
 // is added to the chart engine stand-in's core as SWNTCharting.AddUserLayer adds it, and the core is
 // drawn as UltraChart draws it, over a DataTable of day values (a date column, one column per inverter).
 using System;

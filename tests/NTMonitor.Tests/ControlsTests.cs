@@ -14,7 +14,7 @@ using Xunit;
 namespace NTMonitor.Tests
 {
 	/// <summary>
-	/// The jobs of the main window's controls and small dialogs (J4-J8, J12, J35, input dialog), tried from
+	/// The jobs of the main window's controls and small dialogs (tree, interval, epoch, values, grid and Excel export, about box, input dialog), tried from
 	/// behind the main window: each control is built on a plain Form as SWNTMonitorForm's InitializeComponent
 	/// builds it, over the monitor and database of CoreFixture (systems "Sim A", "Sim T" direct, "Sim M" modem).
 	/// </summary>
@@ -81,7 +81,7 @@ namespace NTMonitor.Tests
 		}
 
 		[Fact]
-		public void J4_TreeShowsSystemsAndInverters_CheckingSelectsInverters_SelectingReportsNode()
+		public void TreeShowsSystemsAndInverters_CheckingSelectsInverters_SelectingReportsNode()
 		{
 			// as SWNTMonitorForm.Controls.Designer.cs builds it; the handler does what swntTreePanelMain_OnNodeChecked does
 			SWNTTreePanel tree = new SWNTTreePanel();
@@ -151,7 +151,7 @@ namespace NTMonitor.Tests
 		}
 
 		[Fact]
-		public void J5_ChoosingAnIntervalSetsTheSettingsAndRaisesValueChanged()
+		public void ChoosingAnIntervalSetsTheSettingsAndRaisesValueChanged()
 		{
 			Settings.Interval = SWNTINTERVAL.DAY;
 			SWNTIntervalControl interval = new SWNTIntervalControl();
@@ -176,7 +176,7 @@ namespace NTMonitor.Tests
 		}
 
 		[Fact]
-		public void J6_ChoosingAnEpochOrCustomDatesSetsTheSettingsAndRaisesValueChangedOnLeave()
+		public void ChoosingAnEpochOrCustomDatesSetsTheSettingsAndRaisesValueChangedOnLeave()
 		{
 			SWNTEpochControl epoch = new SWNTEpochControl();
 			epoch.BackColor = System.Drawing.SystemColors.Window;
@@ -220,7 +220,7 @@ namespace NTMonitor.Tests
 		}
 
 		[Fact]
-		public void J7_TickingValuesChangesTheSelectedDataForTheIntervalAndRaisesValueChanged()
+		public void TickingValuesChangesTheSelectedDataForTheIntervalAndRaisesValueChanged()
 		{
 			Settings.Interval = SWNTINTERVAL.FIFTEEN_MINS;
 			// as the main window: the selection is saved around InitializeComponent, then afterInit refreshes the list
@@ -296,7 +296,7 @@ namespace NTMonitor.Tests
 		}
 
 		[Fact]
-		public void J8_J12_GridShowsTheDayValuesFormattedAndExportsThemToExcel()
+		public void GridShowsTheDayValuesFormattedAndExportsThemToExcel()
 		{
 			string dateCol;
 			DataSet ds = LoadDayValues(out dateCol);
@@ -387,7 +387,7 @@ namespace NTMonitor.Tests
 		}
 
 		[Fact]
-		public void J35_AboutBoxShowsProductVersionAndLicenceText()
+		public void AboutBoxShowsProductVersionAndLicenceText()
 		{
 			string[] texts = AboutBoxTexts();
 			Assert.Equal(4, texts.Length);

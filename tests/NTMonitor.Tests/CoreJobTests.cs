@@ -85,8 +85,8 @@ namespace NTMonitor.Tests
 	}
 
 	/// <summary>
-	/// The worker jobs of the main window (J13 fetch, J14 online values, J18 set time, J19/J21 connect and
-	/// disconnect, J20 stop, J22 idle disconnect), built the way its handlers in SWNTMonitorForm.Commands/.Jobs/.cs
+	/// The worker jobs of the main window (fetch, online values, set time, connect and
+	/// disconnect, stop, idle disconnect), built the way its handlers in SWNTMonitorForm.Commands/.Jobs/.cs
 	/// build them, over the monitor of CoreFixture and the device stand-in.
 	/// </summary>
 	[Collection("SWNTDBAccess")]
@@ -363,13 +363,13 @@ namespace NTMonitor.Tests
 		#endregion
 
 		/// <summary>
-		/// J13: status, day, month and 15-minute values of an NT1800 and an NT10K with its sub-inverters land in
+		/// Status, day, month and 15-minute values of an NT1800 and an NT10K with its sub-inverters land in
 		/// the database with the stand-in's values (energies in Wh, status texts); the first fetch, with the
 		/// inverters' clock early on the 1st of a month, stores every 15-minute record across the month's start;
 		/// a second fetch adds no duplicates and stops the 15-minute reads at the last record already stored.
 		/// </summary>
 		[Fact]
-		public void J13_FetchStoresTheInvertersValuesOnceAndStopsAtTheLastQuarter()
+		public void FetchStoresTheInvertersValuesOnceAndStopsAtTheLastQuarter()
 		{
 			SWNTMonitor mon = m_Fx.Monitor;
 			SWNTInverterSystem sys = mon["Sim A"];
@@ -486,11 +486,11 @@ namespace NTMonitor.Tests
 		}
 
 		/// <summary>
-		/// J14: the online jobs of two systems fill the one DataSetOLV.tbwOnline at once: values of single and
+		/// The online jobs of two systems fill the one DataSetOLV.tbwOnline at once: values of single and
 		/// sub-inverters, the NT10K's sum row, energies in Wh, the status text of the state the inverter is in.
 		/// </summary>
 		[Fact]
-		public void J14_OnlineJobsOfTwoSystemsFillTheOnlineTableWithTheSumRowOfTheNT10K()
+		public void OnlineJobsOfTwoSystemsFillTheOnlineTableWithTheSumRowOfTheNT10K()
 		{
 			SWNTMonitor mon = m_Fx.Monitor;
 			SWNTInverterSystem sysA = mon["Sim A"], sysT = mon["Sim T"];
@@ -548,9 +548,9 @@ namespace NTMonitor.Tests
 			Assert.Equal(3, ds.tbwOnline.Select("idInverter = " + CoreFixture.Inv850).Length);
 		}
 
-		/// <summary>J18: the broadcast set-time commands put the inverter clock to the PC time.</summary>
+		/// <summary>The broadcast set-time commands put the inverter clock to the PC time.</summary>
 		[Fact]
-		public void J18_SetTimeBringsTheInverterClockToThePcTime()
+		public void SetTimeBringsTheInverterClockToThePcTime()
 		{
 			SWNTMonitor mon = m_Fx.Monitor;
 			SWNTInverterSystem sys = mon["Sim T"];
@@ -564,9 +564,9 @@ namespace NTMonitor.Tests
 			Assert.InRange((DateTime.Now - inverterTime(inv)).TotalSeconds, -5d, 65d);
 		}
 
-		/// <summary>J19/J21: connect and disconnect a direct system and a modem system (dial, hang up).</summary>
+		/// <summary>Connect and disconnect a direct system and a modem system (dial, hang up).</summary>
 		[Fact]
-		public void J19_J21_ConnectAndDisconnectDirectAndThroughTheModem()
+		public void ConnectAndDisconnectDirectAndThroughTheModem()
 		{
 			SWNTMonitor mon = m_Fx.Monitor;
 			foreach (string name in new string[] { "Sim T", "Sim M" })
@@ -598,9 +598,9 @@ namespace NTMonitor.Tests
 			Assert.False(mon["Sim M"].SerialConnector.Connected);
 		}
 
-		/// <summary>J20: stop all ends the running job and drops the queued ones; the port stays open.</summary>
+		/// <summary>Stop all ends the running job and drops the queued ones; the port stays open.</summary>
 		[Fact]
-		public void J20_StopAllEndsTheJobsAndKeepsThePortOpen()
+		public void StopAllEndsTheJobsAndKeepsThePortOpen()
 		{
 			SWNTMonitor mon = m_Fx.Monitor;
 			SWNTInverterSystem sys = mon["Sim T"];
@@ -629,9 +629,9 @@ namespace NTMonitor.Tests
 			Assert.Equal(0, count("SELECT COUNT(*) FROM tbwFifteenMin WHERE idInverter = " + CoreFixture.Inv850));
 		}
 
-		/// <summary>J22: RXIdle grows while nothing comes in, a reply resets it, and an idle system is disconnected.</summary>
+		/// <summary>RXIdle grows while nothing comes in, a reply resets it, and an idle system is disconnected.</summary>
 		[Fact]
-		public void J22_IdleSystemIsDisconnected()
+		public void IdleSystemIsDisconnected()
 		{
 			SWNTMonitor mon = m_Fx.Monitor;
 			SWNTInverterSystem sys = mon["Sim T"];

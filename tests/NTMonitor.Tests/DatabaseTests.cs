@@ -8,8 +8,8 @@ using Xunit;
 namespace NTMonitor.Tests
 {
 	/// <summary>
-	/// The database jobs J3 (serial ports) and J33 (compact onto an existing file) through SWNTDBAccess, each on
-	/// its own copy of the NTMonitor.MDB the build makes (the update J2 and compacting run through the main
+	/// The database jobs serial ports and compacting (compact onto an existing file) through SWNTDBAccess, each on
+	/// its own copy of the NTMonitor.MDB the build makes (the update and compacting run through the main
 	/// window in MainWindowJobsTests, with these helpers). SWNTDBAccess is a singleton.
 	/// </summary>
 	[Collection("SWNTDBAccess")]
@@ -61,7 +61,7 @@ namespace NTMonitor.Tests
 		}
 
 		[Fact]
-		public void J3_UpdateSerPortsAddsNewPortsWithDefaultsAndKeepsExisting()
+		public void UpdateSerPortsAddsNewPortsWithDefaultsAndKeepsExisting()
 		{
 			string file = Copy("NTMonitor.MDB");
 			Exec(file, "UPDATE tbcSerConf SET intBaudRate = 19200, idHandshake = 2 WHERE strName = 'COM1'");
@@ -83,7 +83,7 @@ namespace NTMonitor.Tests
 		}
 
 		[Fact]
-		public void J33_CompactDBOntoAnExistingFileReportsAndKeepsTheDatabase()
+		public void CompactDBOntoAnExistingFileReportsAndKeepsTheDatabase()
 		{
 			// (compacting itself: MainWindowJobsTests, through the main window's doCompactDB)
 			string file = Copy("NTMonitor.MDB");

@@ -18,7 +18,7 @@ using Xunit;
 namespace NTMonitor.Tests
 {
 	/// <summary>
-	/// The dialogs of issue 7 (J29 inverter search, J30 options, J31 server modem, J32 modem import), built the
+	/// The dialogs inverter search, options, server modem and modem import, built the
 	/// way SWNTMonitorForm's show...Dialog methods and doModemImport build them, over the database and device
 	/// stand-ins of CoreFixture, and driven through their controls.
 	/// </summary>
@@ -87,7 +87,7 @@ namespace NTMonitor.Tests
 		#endregion
 
 		[Fact]
-		public void J29_PingFindsTheSimulatorsInverters_ShowsTypeAndClock_AndChangesAnAddress()
+		public void PingFindsTheSimulatorsInverters_ShowsTypeAndClock_AndChangesAnAddress()
 		{
 			// showPingDialog for a node that is no system: the dialog with its own comm and the database's ports
 			using (SWNTPingDialog dlg = new SWNTPingDialog())
@@ -145,7 +145,7 @@ namespace NTMonitor.Tests
 		}
 
 		[Fact]
-		public void J30_OptionsAreWrittenToTheSettingsFile_AndOutOfRangeInputIsRefused()
+		public void OptionsAreWrittenToTheSettingsFile_AndOutOfRangeInputIsRefused()
 		{
 			SWNTMonitor mon = SWNTMonitor.GetInstance();
 			string file = (string)new System.Configuration.AppSettingsReader().GetValue("SWNTMonitor.MonitorSettings", typeof(string));
@@ -208,7 +208,7 @@ namespace NTMonitor.Tests
 		}
 
 		[Fact]
-		public void J31_ServerModemGetsEachInitStringOfItsType()
+		public void ServerModemGetsEachInitStringOfItsType()
 		{
 			SWNTDBAccess db = SWNTDBAccess.GetInstance();
 			if (Convert.ToInt32(db.ExecuteScalar("SELECT COUNT(*) FROM tbcModemType WHERE idModemType = 150")) == 0)
@@ -251,7 +251,7 @@ namespace NTMonitor.Tests
 		}
 
 		[Fact]
-		public void J32_ModemFileIsImportedWithTheAssignedIds_AndBadFilesAreRefused()
+		public void ModemFileIsImportedWithTheAssignedIds_AndBadFilesAreRefused()
 		{
 			SWNTDBAccess db = SWNTDBAccess.GetInstance();
 			string dir = Path.Combine(Path.GetTempPath(), "ntmasc-" + Guid.NewGuid().ToString("N"));

@@ -173,7 +173,7 @@ namespace NTMonitor.Tests
 		#endregion
 
 		[Fact]
-		public void J8_DayValuesOfTheSelectedInvertersAndEpochTransformedIntoOneSeriesPerInverter()
+		public void DayValuesOfTheSelectedInvertersAndEpochTransformedIntoOneSeriesPerInverter()
 		{
 			SWNTDBAccess db = SWNTDBAccess.GetInstance();
 			DateTime day = new DateTime(2005, 6, 1);
@@ -202,7 +202,7 @@ namespace NTMonitor.Tests
 		}
 
 		[Fact]
-		public void J14_OnlineValuesTransformedPerInverterWithTheirStatusAndFilteredByTime()
+		public void OnlineValuesTransformedPerInverterWithTheirStatusAndFilteredByTime()
 		{
 			Settings.ClearSelectedData();
 			Settings.Interval = SWNTINTERVAL.OLV;
@@ -222,7 +222,7 @@ namespace NTMonitor.Tests
 		}
 
 		[Fact]
-		public void J15_OnlineValuesSavedToTbwOnlineAndTheSetCleared()
+		public void OnlineValuesSavedToTbwOnlineAndTheSetCleared()
 		{
 			SWNTDBAccess db = SWNTDBAccess.GetInstance();
 			db.Execute("INSERT INTO tbwOnline (idInverter, dtmDate, dblPAC) VALUES (41, '2003-01-01 10:00:00', 1)");
@@ -243,7 +243,7 @@ namespace NTMonitor.Tests
 		}
 
 		[Fact]
-		public void J16_OnlineValuesExportedToTheChosenExcelFileWithTheCaptionColumnsOnly()
+		public void OnlineValuesExportedToTheChosenExcelFileWithTheCaptionColumnsOnly()
 		{
 			string file = Path.Combine(m_dir, "olv.xls");
 			SWNTMonitorForm f = MainForm(true, "dataSetOLV", OnlineValues(), "saveFileDialog", new SaveFileDialog());
@@ -268,7 +268,7 @@ namespace NTMonitor.Tests
 		}
 
 		[Fact]
-		public void J28_SelectedSystemRemovedOnYesAndKeptOnNo()
+		public void SelectedSystemRemovedOnYesAndKeptOnNo()
 		{
 			SWNTDBAccess db = SWNTDBAccess.GetInstance();
 			SWNTMonitor mon = m_Fx.Monitor;
@@ -340,7 +340,7 @@ namespace NTMonitor.Tests
 		}
 
 		[Fact]
-		public void J33_CompactingRefusesTheDatabasesOwnNameAndKeepsTheOriginalUnderAnother()
+		public void CompactingRefusesTheDatabasesOwnNameAndKeepsTheOriginalUnderAnother()
 		{
 			SWNTDBAccess db = SWNTDBAccess.GetInstance();
 			db.Execute("WITH RECURSIVE c(x) AS (SELECT 1 UNION ALL SELECT x + 1 FROM c WHERE x < 3000) " +
@@ -371,7 +371,7 @@ namespace NTMonitor.Tests
 		}
 
 		[Fact]
-		public void J2_DatabaseWithoutVersionOrBelow03IsUpdatedFromTheNewestTemplate_AForcedUpdateDropsHiddenPlants()
+		public void DatabaseWithoutVersionOrBelow03IsUpdatedFromTheNewestTemplate_AForcedUpdateDropsHiddenPlants()
 		{
 			// updateNeeded and doDBUpdate read App.config's database ("NTMonitor.MDB" in the working directory;
 			// here copies in directories of their own) and the *.SMU templates beside the program (the test
