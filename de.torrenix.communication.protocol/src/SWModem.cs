@@ -214,14 +214,12 @@ namespace de.torrenix.communication.protocol
         public override void Close()
 		{
 			// The port is closed whether or not HangUp succeeds. Errors are not reported.
-			bool OK = false;
 			try
 			{
-				OK = HangUp();
+				HangUp();
 			}
 			catch ( Exception )
 			{
-				OK = false;
 			}
 			try
 			{

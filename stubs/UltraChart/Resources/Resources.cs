@@ -68,7 +68,6 @@ namespace Infragistics.UltraChart.Resources
 		public static readonly Font D_ScatterChartSymbolFont = new Font("Microsoft Sans Serif", 7.8f);
 		public static readonly Color D_TitleLayerBackgroundColor = Color.White;
 		public const ImageFitStyle D_BackImageFitStyle = ImageFitStyle.StretchedFit;
-		public static readonly LineStyle D_AxisLineStyle = new LineStyle();
 		public static readonly LabelStyle D_GanttChartOwnersLabelStyle = new LabelStyle();
 		public const bool D_RadarColorFill = false;
 		public const LineCapStyle D_RadarDataLineEndStyle = LineCapStyle.NoAnchor;
