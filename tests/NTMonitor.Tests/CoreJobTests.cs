@@ -605,6 +605,11 @@ namespace NTMonitor.Tests
 			SWNTMonitor mon = m_Fx.Monitor;
 			SWNTInverterSystem sys = mon["Sim T"];
 			SWNTInverter inv = mon.Find(CoreFixture.Inv850);
+			// the workers other tests left running are stopped first (each takes up to a second), so
+			// that stopping all reaches this system while its first job runs
+			foreach (object key in mon.Systems)
+				if (mon[key.ToString().Trim()] != sys)
+					mon[key.ToString().Trim()].WorkerThread.Stop();
 			Assert.True(openSystemPort(sys));
 			startWorker(sys);
 			using (JobWatch w = new JobWatch(sys))
