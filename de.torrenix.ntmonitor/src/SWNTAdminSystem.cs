@@ -232,15 +232,15 @@ namespace de.torrenix.ntmonitor
 				objDatasetSystemConf.Clear();
 				objDatasetSystemConf.EnforceConstraints = false;
 
-				daS.Fill((DatasetSystemConf)this.objDatasetSystemConf, this.objDatasetSystemConf.tbcSystem.TableName);
-				daL.Fill((DatasetSystemConf)this.objDatasetSystemConf, this.objDatasetSystemConf.tbcLocation.TableName);
-				daSub.Fill((DatasetSystemConf)this.objDatasetSystemConf, this.objDatasetSystemConf.tbcInverterSub.TableName);
-				daI.Fill((DatasetSystemConf)this.objDatasetSystemConf, this.objDatasetSystemConf.tbcInverter.TableName);
-				daIT.Fill((DatasetSystemConf)this.objDatasetSystemConf, this.objDatasetSystemConf.tbsInverterType.TableName);
-				daCT.Fill((DatasetSystemConf)this.objDatasetSystemConf, this.objDatasetSystemConf.tbsConnType.TableName);
-				daMT.Fill((DatasetSystemConf)this.objDatasetSystemConf, this.objDatasetSystemConf.tbcModemType.TableName);
-				daSC.Fill((DatasetSystemConf)this.objDatasetSystemConf, this.objDatasetSystemConf.tbcSerConf.TableName);
-				daCo.Fill((DatasetSystemConf)this.objDatasetSystemConf, this.objDatasetSystemConf.tbsCountry.TableName);
+				daS.Fill(this.objDatasetSystemConf, this.objDatasetSystemConf.tbcSystem.TableName);
+				daL.Fill(this.objDatasetSystemConf, this.objDatasetSystemConf.tbcLocation.TableName);
+				daSub.Fill(this.objDatasetSystemConf, this.objDatasetSystemConf.tbcInverterSub.TableName);
+				daI.Fill(this.objDatasetSystemConf, this.objDatasetSystemConf.tbcInverter.TableName);
+				daIT.Fill(this.objDatasetSystemConf, this.objDatasetSystemConf.tbsInverterType.TableName);
+				daCT.Fill(this.objDatasetSystemConf, this.objDatasetSystemConf.tbsConnType.TableName);
+				daMT.Fill(this.objDatasetSystemConf, this.objDatasetSystemConf.tbcModemType.TableName);
+				daSC.Fill(this.objDatasetSystemConf, this.objDatasetSystemConf.tbcSerConf.TableName);
+				daCo.Fill(this.objDatasetSystemConf, this.objDatasetSystemConf.tbsCountry.TableName);
 
 				// Re-enabling constraints throws if the loaded data breaks a relation. The empty
 				// catch then skips the value lists and AcceptChanges, and the dataset stays partly

@@ -437,7 +437,7 @@ namespace de.torrenix.ntmonitor
 			this.udsEpoch.Rows.Clear();
 			// These 13 rows replace the rows set up in the designer. Their order is the display
 			// order, while the stored values come from the resources.
-			this.udsEpoch.Rows.SetCount((int) 13);
+			this.udsEpoch.Rows.SetCount(13);
 
 			Infragistics.Win.UltraWinDataSource.UltraDataRow dr = null;
 

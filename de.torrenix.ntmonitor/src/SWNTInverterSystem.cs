@@ -93,7 +93,7 @@ namespace de.torrenix.ntmonitor
 							// example, a dial timeout of 4000 gives a probe timeout of 2000.
 							if (TestTimeout >= SWNTMonitor.GetInstance().MonitorSettings.DialTimeout)
 							{
-								TestTimeout = (int) SWNTMonitor.GetInstance().MonitorSettings.DialTimeout/2;
+								TestTimeout = SWNTMonitor.GetInstance().MonitorSettings.DialTimeout/2;
 							}
 
 							string additionalInfo;

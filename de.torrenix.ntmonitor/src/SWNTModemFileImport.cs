@@ -171,7 +171,7 @@ namespace de.torrenix.ntmonitor
             // The type row is written first, because the link rows refer to its idModemType.
             da.Fill(ds_model,"tbcModemType");
             ds_model.Tables[0].TableName="tbcModemType";
-            DataRow newRow_Model=(DataRow)ds_model.Tables["tbcModemType"].NewRow();
+            DataRow newRow_Model=ds_model.Tables["tbcModemType"].NewRow();
             newRow_Model["idModemType"]=modemType;
             newRow_Model["strModemName"]=modemName;
             newRow_Model["idModemCategory"]=(int)modemCategory;
@@ -207,14 +207,14 @@ namespace de.torrenix.ntmonitor
             foreach(string theInit in alInits)
             {
                //neuer DataSetRow in DataTable für tbcModemInitString
-               DataRow newRow_Init=(DataRow)ds_Inits.Tables["tbcModemInitString"].NewRow();
+               DataRow newRow_Init=ds_Inits.Tables["tbcModemInitString"].NewRow();
                newRow_Init["idInitString"]=nextIniID;
                newRow_Init["strInit"]=theInit;
                newRow_Init["bEnabled"]=true;
                ds_Inits.Tables["tbcModemInitString"].Rows.Add(newRow_Init);
                
                //neuer DataSetRow in DataTable für modemTypeModemInitStrings
-               DataRow newRow_MM=(DataRow)ds_Inits.Tables["tbcModemTypeModemInitStrings"].NewRow();
+               DataRow newRow_MM=ds_Inits.Tables["tbcModemTypeModemInitStrings"].NewRow();
                newRow_MM["idModemType"]=modemType;
                newRow_MM["idInitString"]=nextIniID;
                // intOrder starts at 1 and keeps the order the lines had in the file.

@@ -183,7 +183,7 @@ namespace de.torrenix.ntmonitor
 
             // A copy of the selected data is used, so adding the status caption does not change
             // the list stored in the settings.
-            ArrayList stayingStates = (ArrayList)new ArrayList(SWNTMonitor.GetInstance().MonitorSettings.GetSelectedData());
+            ArrayList stayingStates = new ArrayList(SWNTMonitor.GetInstance().MonitorSettings.GetSelectedData());
             stayingStates.Add(localizedDataCaption("tbwOnline", "strUIStatus"));
             // set the transformation for transposition of the results
             m_tds = new TransformDataset(dataSetOLV,

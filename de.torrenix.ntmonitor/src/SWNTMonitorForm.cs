@@ -590,7 +590,7 @@ namespace de.torrenix.ntmonitor
 				// millisecond. Example: 900 ms over 3 commands gives 300 ms, which is 3,000,000
 				// ticks. Convert.ToInt32 throws OverflowException for an average above
 				// Int32.MaxValue milliseconds.
-				tsAvg = new TimeSpan(System.Convert.ToInt32((((double)(tsSum.TotalMilliseconds))/iCount))*10000L);
+				tsAvg = new TimeSpan(System.Convert.ToInt32(tsSum.TotalMilliseconds/iCount)*10000L);
 			}
 		}
 #endregion

@@ -94,7 +94,7 @@ namespace de.torrenix.ntmonitor
 				ArrayList list = SWNTDBAccess.GetInstance().GetSerPortNames();
 				foreach ( string s in list )
 				{
-					if ( SWComm.IsPortAvailable(s) != (int)-1 )
+					if ( SWComm.IsPortAvailable(s) != -1 )
 						comboPorts.Items.Add(s);
 				}
 			}

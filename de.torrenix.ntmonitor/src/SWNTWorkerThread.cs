@@ -213,7 +213,7 @@ namespace de.torrenix.ntmonitor
 		{
 			lock(m_Queue)
 			{
-				m_Queue.Enqueue(job as SWNTJob);
+				m_Queue.Enqueue(job);
 				// a job is enqueue so set the event
 				checkJobsAvailable();
 			}

@@ -256,7 +256,7 @@ namespace de.torrenix.communication.protocol.nt
 				}
 				if (  m_ReplyIdx < m_Reply.Length )
 				{
-					m_Reply[ m_ReplyIdx++ ] = ( byte ) Reply;
+					m_Reply[ m_ReplyIdx++ ] = Reply;
 					SetStatus( STATUS.UNCOMPLETE );
 				}
 				else

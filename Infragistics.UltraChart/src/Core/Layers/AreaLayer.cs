@@ -242,9 +242,9 @@ namespace Infragistics.UltraChart.Core.Layers
 					// handle the text on the chart
 					for( int n = 0; n < appearance.ChartText.Count; n++ )
 					{
-						if( appearance.ChartText[n].Match( i, j ) && ((ChartTextAppearance) appearance.ChartText[n]).Visible  )
+						if( appearance.ChartText[n].Match( i, j ) && appearance.ChartText[n].Visible  )
 						{
-							this.putText( point, scene, (ChartTextAppearance) appearance.ChartText[ n ] );
+							this.putText( point, scene, appearance.ChartText[ n ] );
 						}
 					}
 
@@ -864,7 +864,7 @@ namespace Infragistics.UltraChart.Core.Layers
 							if( startIndex > 0 )
 							{
 								startIndex -= 1;
-								pointCollection.Insert( 0, ((DataPoint)points[ startIndex ]).Clone() );
+								pointCollection.Insert( 0, points[ startIndex ].Clone() );
 							}
 
 							// Comparing against half the length as a double keeps the bound right
@@ -872,7 +872,7 @@ namespace Infragistics.UltraChart.Core.Layers
 							if( index < points.Length/2.0d - 1 )
 							{
 								endIndex += 1;
-								pointCollection.Add( ((DataPoint)points[ index ]).Clone() );
+								pointCollection.Add( points[ index ].Clone() );
 							}
 						}
 
@@ -918,12 +918,12 @@ namespace Infragistics.UltraChart.Core.Layers
 						{
 							if( f - pointCollection.Count > 0 )
 							{
-								pointCollection.Insert( 0, ((DataPoint)points[ f - pointCollection.Count - 1 ]).Clone() );
+								pointCollection.Insert( 0, points[ f - pointCollection.Count - 1 ].Clone() );
 							}
 
 							if( f < points.Length )
 							{
-								pointCollection.Add( ((DataPoint)points[ f ]).Clone() );
+								pointCollection.Add( points[ f ].Clone() );
 							}
 						}
 

@@ -130,7 +130,7 @@ namespace Infragistics.UltraChart.Core.Layers
 			bx.PE.StrokeOpacity = ba.Color.A;
 			bx.PE.StrokeWidth = ba.Thickness;
 			bx.lineStyle = new LineStyle();
-			bx.lineStyle.DrawStyle = ((UltraChart.Shared.Styles.LineDrawStyle)ba.DrawStyle);
+			bx.lineStyle.DrawStyle = ba.DrawStyle;
 			bx.Roundness = ba.CornerRadius;
 			bx.Path = this.Path;
 			if(ba.Raised)

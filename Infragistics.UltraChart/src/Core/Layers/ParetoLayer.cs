@@ -41,7 +41,7 @@ namespace Infragistics.UltraChart.Core.Layers
 		/// <returns></returns>
 		public override ChartAppearance GetAppearance()
 		{
-			return (ChartAppearance)this.ChartComponent.GetChartAppearance(ChartAppearanceTypes.Pareto);
+			return this.ChartComponent.GetChartAppearance(ChartAppearanceTypes.Pareto);
 		}
 
 
