@@ -301,7 +301,6 @@ namespace de.torrenix.communication.protocol
 		public bool Dial( bool waitConnected )
 		{
 			bool answer = false;
-			ModemStatus ms = GetModemStatus ();
 		
 			if ( Online )
 			{

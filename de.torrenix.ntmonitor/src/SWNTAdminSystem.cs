@@ -390,25 +390,23 @@ namespace de.torrenix.ntmonitor
 				daI.DeleteCommand = cbI.GetDeleteCommand();
 				daI.UpdateCommand = cbI.GetUpdateCommand();
 
-				int rowsAffected = 0;
-
 				// Locations are written before systems, and systems before inverters. The
 				// RowUpdated handlers push each new identity down to the dependent rows before
 				// those rows are sent, so changing this order would insert child rows with
 				// temporary ids.
-				rowsAffected = daL.Update(this.objDatasetSystemConf, this.objDatasetSystemConf.tbcLocation.TableName);
+				daL.Update(this.objDatasetSystemConf, this.objDatasetSystemConf.tbcLocation.TableName);
 				objDatasetSystemConf.tbcLocation.AcceptChanges();
 
-				rowsAffected = daS.Update(this.objDatasetSystemConf, this.objDatasetSystemConf.tbcSystem.TableName);
+				daS.Update(this.objDatasetSystemConf, this.objDatasetSystemConf.tbcSystem.TableName);
 				objDatasetSystemConf.tbcSystem.AcceptChanges();
 
 				// Sub-inverter rows are written before main inverter rows, even though
 				// daI_RowUpdated rewrites sub-rows' idParent. A new master together with new subs
 				// in one save therefore sends the subs with the master's temporary id.
-				rowsAffected = daISub.Update(this.objDatasetSystemConf, this.objDatasetSystemConf.tbcInverterSub.TableName);
+				daISub.Update(this.objDatasetSystemConf, this.objDatasetSystemConf.tbcInverterSub.TableName);
 				objDatasetSystemConf.tbcInverterSub.AcceptChanges();
 
-				rowsAffected = daI.Update(this.objDatasetSystemConf, this.objDatasetSystemConf.tbcInverter.TableName);
+				daI.Update(this.objDatasetSystemConf, this.objDatasetSystemConf.tbcInverter.TableName);
 				objDatasetSystemConf.tbcInverter.AcceptChanges();
 
 				daS.RowUpdated -= new System.Data.OleDb.OleDbRowUpdatedEventHandler(daS_RowUpdated);
@@ -1645,8 +1643,6 @@ namespace de.torrenix.ntmonitor
 		/// <param name="ir">Inverter</param>
 		private void setInverterNewDefaults(DatasetSystemConf.tbcInverterRow ir)
 		{
-			SWNTMonitorRessources Res = SWNTMonitorRessources.GetInstance();
-
 			// The first row in tbsInverterType is the default type; this throws if that table is
 			// empty.
 			ir["idInverterType"] = this.objDatasetSystemConf.tbsInverterType.Rows[0]["idInverterType"];
@@ -1664,7 +1660,6 @@ namespace de.torrenix.ntmonitor
 		private void updateNavigator()
 		{
 			int pmax = this.BindingContext[this.objDatasetSystemConf, this.objDatasetSystemConf.tbcSystem.TableName].Count;
-			int pact = this.BindingContext[this.objDatasetSystemConf, this.objDatasetSystemConf.tbcSystem.TableName].Position;
 
 			// update our navigator too
 			if( (pmax < Navigator.Count) )
@@ -1812,7 +1807,7 @@ namespace de.torrenix.ntmonitor
 							System.Data.OleDb.OleDbDataAdapter daI = new System.Data.OleDb.OleDbDataAdapter("SELECT * FROM tbcInverter where idParent is not null", swDB.Connection);
 							System.Data.OleDb.OleDbCommandBuilder cbI = new System.Data.OleDb.OleDbCommandBuilder(daI);
 							daI.DeleteCommand = cbI.GetDeleteCommand();
-							int rowsAffected = daI.Update(this.objDatasetSystemConf, this.objDatasetSystemConf.tbcInverterSub.TableName);
+							daI.Update(this.objDatasetSystemConf, this.objDatasetSystemConf.tbcInverterSub.TableName);
 							objDatasetSystemConf.tbcInverterSub.AcceptChanges();
 						}
 
@@ -1823,7 +1818,7 @@ namespace de.torrenix.ntmonitor
 						System.Data.OleDb.OleDbDataAdapter dan = new System.Data.OleDb.OleDbDataAdapter("SELECT * FROM tbcInverter where idParent is null", swDB.Connection);
 						System.Data.OleDb.OleDbCommandBuilder cbn = new System.Data.OleDb.OleDbCommandBuilder(dan);
 						dan.DeleteCommand = cbn.GetDeleteCommand();
-						int rA = dan.Update(this.objDatasetSystemConf, this.objDatasetSystemConf.tbcInverter.TableName);
+						dan.Update(this.objDatasetSystemConf, this.objDatasetSystemConf.tbcInverter.TableName);
 						objDatasetSystemConf.tbcInverter.AcceptChanges();
 					}
 
@@ -1903,7 +1898,7 @@ namespace de.torrenix.ntmonitor
 				daI.RowUpdated += new System.Data.OleDb.OleDbRowUpdatedEventHandler(daI_RowUpdated);
 				daI.InsertCommand = cbI.GetInsertCommand();
 
-				int rA = daI.Update(this.objDatasetSystemConf, this.objDatasetSystemConf.tbcInverter.TableName);
+				daI.Update(this.objDatasetSystemConf, this.objDatasetSystemConf.tbcInverter.TableName);
 				daI.RowUpdated -= new System.Data.OleDb.OleDbRowUpdatedEventHandler(daI_RowUpdated);
 				objDatasetSystemConf.tbcInverter.AcceptChanges();
 
@@ -1993,8 +1988,8 @@ namespace de.torrenix.ntmonitor
 
 					// The system is deleted before its location, so the location is no longer
 					// referenced when it is removed.
-					int rc = daS.Update(this.objDatasetSystemConf, this.objDatasetSystemConf.tbcSystem.TableName);
-					rc = daL.Update(this.objDatasetSystemConf, this.objDatasetSystemConf.tbcLocation.TableName);
+					daS.Update(this.objDatasetSystemConf, this.objDatasetSystemConf.tbcSystem.TableName);
+					daL.Update(this.objDatasetSystemConf, this.objDatasetSystemConf.tbcLocation.TableName);
 
 					objDatasetSystemConf.tbcSystem.AcceptChanges();
 					objDatasetSystemConf.tbcLocation.AcceptChanges();
@@ -2065,12 +2060,10 @@ namespace de.torrenix.ntmonitor
 				daS.UpdateCommand = cbS.GetUpdateCommand();
 				daS.DeleteCommand = cbL.GetDeleteCommand();
 
-				int rowsAffected = 0;
-
 				// Location is inserted before system, so that daL_RowUpdated can give the system
 				// row the real idLocation before the system itself is inserted.
-				rowsAffected = daL.Update(this.objDatasetSystemConf, this.objDatasetSystemConf.tbcLocation.TableName); 
-				rowsAffected = daS.Update(this.objDatasetSystemConf, this.objDatasetSystemConf.tbcSystem.TableName);
+				daL.Update(this.objDatasetSystemConf, this.objDatasetSystemConf.tbcLocation.TableName); 
+				daS.Update(this.objDatasetSystemConf, this.objDatasetSystemConf.tbcSystem.TableName);
 
 				daL.RowUpdated -= new System.Data.OleDb.OleDbRowUpdatedEventHandler(daL_RowUpdated);
 				daS.RowUpdated -= new System.Data.OleDb.OleDbRowUpdatedEventHandler(daS_RowUpdated);
@@ -2392,9 +2385,6 @@ namespace de.torrenix.ntmonitor
 		/// <param name="invSystem"></param>
 		private bool openSystemPort( SWNTInverterSystem invSystem)
 		{
-			SWNTMonitor Mon = SWNTMonitor.GetInstance();
-			SWNTMonitorRessources Res = SWNTMonitorRessources.GetInstance();
-
 			bool rc = false;
 
 			SWNTConnectSystem dlgCon = new SWNTConnectSystem(invSystem);
@@ -2441,7 +2431,7 @@ namespace de.torrenix.ntmonitor
 					daI.RowUpdated += new System.Data.OleDb.OleDbRowUpdatedEventHandler(daI_RowUpdated);
 					daI.UpdateCommand = cbI.GetUpdateCommand();
 
-					int rA = daI.Update(this.objDatasetSystemConf, this.objDatasetSystemConf.tbcInverter.TableName);
+					daI.Update(this.objDatasetSystemConf, this.objDatasetSystemConf.tbcInverter.TableName);
 					daI.RowUpdated -= new System.Data.OleDb.OleDbRowUpdatedEventHandler(daI_RowUpdated);
 					objDatasetSystemConf.tbcInverter.AcceptChanges();
 
@@ -2478,7 +2468,7 @@ namespace de.torrenix.ntmonitor
 
 							daI.RowUpdated += new System.Data.OleDb.OleDbRowUpdatedEventHandler(daI_RowUpdated);
 							daI.InsertCommand = cbI.GetInsertCommand();
-							int rA = daI.Update(this.objDatasetSystemConf, this.objDatasetSystemConf.tbcInverter.TableName);
+							daI.Update(this.objDatasetSystemConf, this.objDatasetSystemConf.tbcInverter.TableName);
 							daI.RowUpdated -= new System.Data.OleDb.OleDbRowUpdatedEventHandler(daI_RowUpdated);
 							objDatasetSystemConf.tbcInverter.AcceptChanges();
 
@@ -2551,8 +2541,6 @@ namespace de.torrenix.ntmonitor
 					invSystem = new SWNTInverterSystem(drSys.idSystem);
 
 					bool bPortReady = true;
-
-					SWNTMonitor Mon = SWNTMonitor.GetInstance();
 
 					// Nachfragen ob Modemverbindung aufbauen soll evtl Kartenanzahl?
 					bPortReady = this.openSystemPort(invSystem);

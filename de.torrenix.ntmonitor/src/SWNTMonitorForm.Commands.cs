@@ -148,7 +148,6 @@ namespace de.torrenix.ntmonitor
             if (!DesignMode) 
             {
                 System.Windows.Forms.Application.Idle += new EventHandler(this.Application_Idle);
-                SWNTMonitorRessources res = SWNTMonitorRessources.GetInstance();
                 // Forces the first Idle pass to refresh the status bar.
                 m_sbNeedUpdate = true;
                 ColumnChartInfoLayer layer = new ColumnChartInfoLayer();
@@ -808,11 +807,8 @@ namespace de.torrenix.ntmonitor
                     grdCol.Hidden = true;
                 }
                 ugrd.DataBind();
-                int rowCnt = ugrd.Rows.Count;
 
                 #region dlgResult
-
-                int rcnt = rowCnt;
 
                 saveFileDialog.InitialDirectory = Application.StartupPath;
                 saveFileDialog.Filter = "Excel (*.xls)|*.xls";

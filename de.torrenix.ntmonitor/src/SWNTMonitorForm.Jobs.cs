@@ -33,7 +33,7 @@ namespace de.torrenix.ntmonitor
             if (SWNTMonitor.GetInstance().MonitorSettings.ClearOnlineDataBeforeWrite)
             { 
                 string strSQLClear = "DELETE * FROM tbwOnline";
-                int iRet = this.m_DBAccess.Execute(strSQLClear);
+                this.m_DBAccess.Execute(strSQLClear);
             }
          
             try 
@@ -534,9 +534,6 @@ namespace de.torrenix.ntmonitor
         // returns false if no success
         private bool openSystemPort(SWNTInverterSystem invSystem)
         {
-            SWNTMonitor monitr = SWNTMonitor.GetInstance();
-            SWNTMonitorRessources rsrc = SWNTMonitorRessources.GetInstance();
-            string tmpStr = "";
             bool bRet = false;
 
             // The system check timer is paused while the connect dialog may be open and is

@@ -391,11 +391,6 @@ namespace de.torrenix.ntmonitor
 								FileStream fsDBCurrent = System.IO.File.OpenWrite(sDBCurrent);
 								FileStream fsDBWorkTemp = System.IO.File.OpenWrite(sDBWorkTemp);
 								
-								bool bCanWrite = fsDBCurrent.CanWrite;
-								if(bCanWrite)
-								{
-									bCanWrite = fsDBWorkTemp.CanWrite;
-								}
 								fsDBCurrent.Close();
 								fsDBWorkTemp.Close();
 
@@ -552,7 +547,6 @@ namespace de.torrenix.ntmonitor
 #region statistics
 		private void doJobStatistics(SWNTWorkerThread.SWNTJob job)
 		{
-			TimeSpan tsTotal = TimeSpan.Zero;
 			TimeSpan tsMin	 = TimeSpan.MaxValue;
 			TimeSpan tsMax   = TimeSpan.MinValue; 
 			TimeSpan tsAvg   = TimeSpan.MaxValue; 
@@ -583,7 +577,6 @@ namespace de.torrenix.ntmonitor
 				iCount++;
 				ended = command.CommandEnded;
 			}
-			tsTotal = (ended - started);
 			if(iCount > 0)
 			{
 				// The average in milliseconds is turned into ticks, at 10,000 ticks per

@@ -426,7 +426,6 @@ namespace de.torrenix.ntmonitor
 		private void doSearch()
 		{
 			SWNTMonitorRessources res = SWNTMonitorRessources.GetInstance();
-			SWNTMonitor monitor = SWNTMonitor.GetInstance();
 			try
 			{
 				udsAddress.Rows.Clear();
@@ -522,7 +521,6 @@ namespace de.torrenix.ntmonitor
 			int address = 0;
 			
 			SWNTMonitorRessources res = SWNTMonitorRessources.GetInstance();
-			SWNTMonitor monitor = SWNTMonitor.GetInstance();;
 			
 			usbStatus.Panels["StatusText"].Text = "";
 			try
@@ -678,7 +676,6 @@ namespace de.torrenix.ntmonitor
 								UltraGridRow row = ucbAddress.SelectedRow;
 								if ( row != null )
 								{
-									string currAddress = row.Cells["Address"].Text;
 									row.Cells["Address"].Value = addrNew;
 									Application.DoEvents();
 									updateInverterInfo();

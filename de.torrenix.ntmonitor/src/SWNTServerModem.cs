@@ -302,7 +302,6 @@ namespace de.torrenix.ntmonitor
 
 					SWNTDBAccess db = SWNTDBAccess.GetInstance();
 					DataSet initSet = db.SQLQuery(commandStr);
-					SWNTMonitor manager = SWNTMonitor.GetInstance();
 
 					int commandTimeOut = 5000;
 					usbMain.Panels["Progress"].ProgressBarInfo.Value = 0;

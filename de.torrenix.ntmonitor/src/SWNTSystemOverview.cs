@@ -312,7 +312,6 @@ namespace de.torrenix.ntmonitor
 
 		private void connectSystemsToWorker() {
 			Hashtable hashTable = getSystemsForInverters();
-			SWNTMonitor monitor = SWNTMonitor.GetInstance();
 
 			foreach (SWNTInverterSystem system in hashTable.Values) {
 				// Handlers are attached before Start so the first JobDone is not missed.
@@ -326,7 +325,6 @@ namespace de.torrenix.ntmonitor
 
 		private void disConnectSystemsFromWorker() {
 			Hashtable hashTable = getSystemsForInverters();
-			SWNTMonitor monitor = SWNTMonitor.GetInstance();
 
 			// Workers are stopped before the handlers are detached. The connection stays open
 			// because disconnect is false.

@@ -528,7 +528,7 @@ namespace de.torrenix.ntmonitor.database
 				//enter a monitor
 				lock(this) 
 				{
-					int i = DataAdapter.Fill(ds);
+					DataAdapter.Fill(ds);
 				}
 			}
 			catch (Exception ex)

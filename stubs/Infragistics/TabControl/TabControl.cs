@@ -188,7 +188,6 @@ namespace Infragistics.Win.UltraWinTabControl
 		public void EndInit()
 		{
 			// Tabs in the order of the Tabs collection, as the designer gives it.
-			TabPage sel = base.SelectedTab;
 			foreach (UltraTab t in m_Tabs)
 				if (t.TabPage != null && TabPages.Contains(t.TabPage))
 					TabPages.Remove(t.TabPage);

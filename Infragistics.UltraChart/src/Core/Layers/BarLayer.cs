@@ -299,7 +299,6 @@ namespace Infragistics.UltraChart.Core.Layers
 				PrimitiveCollection premierLabels = new PrimitiveCollection();
 				PrimitiveCollection primitives = new PrimitiveCollection();
 
-				object[] values = new object[cCount];
 				bool hasInterpolations = false;
 				for(int c = 0; c < cCount;c++)
 				{
@@ -871,7 +870,6 @@ namespace Infragistics.UltraChart.Core.Layers
 
 			SizeF labelSize = Platform.GetStringSizePixels(temp, chartTextAppearance.ChartTextFont);
 			int width = (int)labelSize.Width;
-			int height = (int)labelSize.Height;
 			LabelStyle style = new LabelStyle();
 			style.Font = chartTextAppearance.ChartTextFont;
 			style.FontColor = chartTextAppearance.FontColor;

@@ -156,8 +156,6 @@ namespace Infragistics.UltraChart.Core.Layers
 			double increment = 360.0 / columnCount;
 			double continuousVal = -90;
 
-			LabelStyle itemLabels = new LabelStyle();
-
 			double maxNumericVal = data.GetDataMax();
 			double minNumericVal = data.GetDataMin();
 			AxisAppearance yAxisApp = (AxisAppearance)component.GetChartAppearance(ChartAppearanceTypes.AxisY);
@@ -639,8 +637,6 @@ namespace Infragistics.UltraChart.Core.Layers
 			}
 
 			// if we need to draw any empty shtuff...
-			PrimitiveCollection emptpset = new PrimitiveCollection();
-
 			PointSet ptset = new PointSet((DataPoint[])nnpts.ToArray(typeof(DataPoint)), SymbolIcon.None, SymbolIconSize.Small);
 			PointSet epset = null;
 			PointSet femps = null;

@@ -160,7 +160,6 @@ namespace Infragistics.UltraChart.Core.Layers
 				xAxis.WindowMaximum = xAxis.Maximum = maxDate;
 
 			PrimitiveCollection bulkPrimitives = new PrimitiveCollection();
-			PrimitiveCollection previousPrimitives = new PrimitiveCollection();
 			
 			DateTime catSkew = (DateTime)xAxis.WindowMinimum;
 			// Starts as the Y axis minimum so the first plotted value is compared against the axis
