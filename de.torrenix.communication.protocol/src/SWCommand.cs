@@ -228,8 +228,7 @@ namespace de.torrenix.communication.protocol
 			{
 				// If only the start is stamped, MinValue minus the start gives a large negative
 				// span. If neither is stamped, the result is zero.
-				TimeSpan dTime = this.CommandEnded - this.CommandStarted;
-				return dTime;
+				return this.CommandEnded - this.CommandStarted;
 			}
 		}
 

@@ -95,8 +95,7 @@ namespace de.torrenix.communication.protocol
         {
             // The commands come back in the order they were added, and ModemInit sends them in
             // that order.
-            string[] answer = (string[]) m_alModemInit.ToArray( typeof( string ) );
-            return answer;
+            return (string[]) m_alModemInit.ToArray( typeof( string ) );
         }
         /// <summary>
         /// Gibt die Standardwerte eines SWModem's zurueck.
@@ -539,8 +538,7 @@ namespace de.torrenix.communication.protocol
 		{
 			get
 			{
-				bool OK = isModemConnected ();
-				return OK;
+				return isModemConnected ();
 			}
 		}
 

@@ -74,8 +74,7 @@ namespace de.torrenix.communication.protocol
 		public string GetModemReplies()
 		{ 
 			System.Text.ASCIIEncoding ae = new System.Text.ASCIIEncoding ();
-			string answer = ae.GetString ( (byte[]) m_ModemReply.ToArray ( typeof( byte ) ) );
-			return answer;
+			return ae.GetString ( (byte[]) m_ModemReply.ToArray ( typeof( byte ) ) );
 		}
 
 		/// <summary>

@@ -293,11 +293,7 @@ namespace de.torrenix.ntmonitor
 		/// <returns>True if contains</returns>
 		public bool Contains( string System ) 
 		{
-			bool contained = false;
-
-			contained = m_InverterSystems.ContainsKey(System);
-				
-			return contained;
+			return m_InverterSystems.ContainsKey(System);
 		}
 
 		/// <summary>
@@ -307,11 +303,7 @@ namespace de.torrenix.ntmonitor
 		{
 			get 
 			{
-				SWNTInverterSystem invSys = null;
-
-				invSys = (SWNTInverterSystem) m_InverterSystems[ System ];
-				
-				return invSys;
+				return (SWNTInverterSystem) m_InverterSystems[ System ];
 			}
 		}
 

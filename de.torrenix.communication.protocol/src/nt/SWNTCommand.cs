@@ -18,7 +18,6 @@ namespace de.torrenix.communication.protocol.nt
 			// The protocol value is compared as an int against the minimum version each command
 			// needs (10, 11 or 12). Unknown commands need 99, so they fail for every lower
 			// protocol value.
-			bool answer = false;
 			int prot = (int) protocol;
 			int testProt = 0;
 
@@ -112,8 +111,7 @@ namespace de.torrenix.communication.protocol.nt
 					testProt = 99;
 					break;
 			}
-			answer = prot >= testProt ? true : false;
-			return answer;
+			return prot >= testProt;
 		}
 
 		#region Konstanten
@@ -193,16 +191,13 @@ namespace de.torrenix.communication.protocol.nt
 			// Sum of all bytes except the last, modulo 256. Example: 200 + 100 = 300, giving a
 			// checksum of 44.
 			int arrLen = Bytes.Length -1; // last byte is CS itself
-			byte hlpSum = 0;
 			long sum = 0;
 			for ( int i=0; i < arrLen; i++ )
 			{
 				sum += Bytes[i];
 			}
 			
-			hlpSum = (byte) ( sum % 256 );
-
-			return hlpSum;
+			return (byte) ( sum % 256 );
 		}
 
 		/// <summary>

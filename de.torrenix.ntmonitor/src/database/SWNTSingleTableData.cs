@@ -114,8 +114,7 @@ namespace de.torrenix.ntmonitor.database
 				// thrown and the changes stay pending.
 				if(  ret != changes )
 				{
-					Exception exp = new Exception(  "not all Data could be updated for " + m_ds.Tables[m_MainTable].TableName  );
-					throw exp;
+					throw new Exception(  "not all Data could be updated for " + m_ds.Tables[m_MainTable].TableName  );
 				}
 				
 				m_ds.AcceptChanges();
