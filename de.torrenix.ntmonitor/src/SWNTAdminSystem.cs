@@ -3541,7 +3541,7 @@ namespace de.torrenix.ntmonitor
 								tir.byteAddress = i;
 								// Fallback type used when no case of the series switch below
 								// applies.
-								tir.idInverterType = 4;	// NT6000 750V10
+								tir.idInverterType = IT_NT6000_750V_10;	// NT6000 750V10
 								tir.strFWVersion = "";
 								tir.strSerNr = "";
 								tir.strName = "";
@@ -3585,12 +3585,12 @@ namespace de.torrenix.ntmonitor
 								{
 									case (int)SERIES.NT1800:
 									
-										tir.idInverterType = (int) 2;	// NT1800
+										tir.idInverterType = IT_NT1800;	// NT1800
 										break;
 
 									case (int)SERIES.NT850V:
 
-										tir.idInverterType = (int) 7;
+										tir.idInverterType = IT_NT6000_850V;
 
 										// NT-Series-Names
 										if( (prot == PROTOCOL.V12) && haveSnr )

@@ -539,7 +539,7 @@ namespace de.torrenix.ntmonitor
 
 					SWNTCommand cmd = null;
 
-					cmd = new SWNTCommand((SWCommand.COMMANDS) 0x9, (byte) address, 0xff, m_comm);
+					cmd = new SWNTCommand(SWCommand.COMMANDS.GET_FW_PROT_VER, (byte) address, 0xff, m_comm);
 					m_comm.Send(cmd,m_comm.DefaultTimeout);
 					m_comm.WaitOnEndSend();
 
@@ -578,7 +578,7 @@ namespace de.torrenix.ntmonitor
 					//////////////////////////////////////////////
 					// query inverter date and time
 					m_comm.ClearError();
-					cmd = new SWNTCommand((SWCommand.COMMANDS) 0x6,(byte)address,0xff,m_comm);
+					cmd = new SWNTCommand(SWCommand.COMMANDS.GET_DATETIME,(byte)address,0xff,m_comm);
                     
                     m_comm.Send(cmd,m_comm.DefaultTimeout);
 					m_comm.WaitOnEndSend();

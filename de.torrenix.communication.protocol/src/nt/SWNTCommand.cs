@@ -160,7 +160,7 @@ namespace de.torrenix.communication.protocol.nt
 			byte cmdnr = (byte) cmd;
 			// Command numbers above 0x11 (17, GET_DISPLAY_LANG) are the SET commands. They are
 			// send-only and are marked COMPLETE right away.
-			if ( cmdnr > 0x11 )
+			if ( cmdnr > (byte) SWCommand.COMMANDS.GET_DISPLAY_LANG )
 			{
 				IsReplyNeeded = false;
 			}
