@@ -136,11 +136,11 @@ namespace de.torrenix.SWNTDBUpdate
 
 			foreach(string file in Directory.GetFiles(appPath.DirectoryName,"*.SMU"))
 			{
-				string regex;
+				string fileConnStr;
 				// Each file is reached by putting its path in place of NTMonitor.MDB in the
 				// configured connection string.
-				regex = connStr.Replace("NTMonitor.MDB",file);
-				OleDbConnection conn = new OleDbConnection(regex);
+				fileConnStr = connStr.Replace("NTMonitor.MDB",file);
+				OleDbConnection conn = new OleDbConnection(fileConnStr);
 
 				double ver = NTMonitorDBVer(conn);
 				// Files whose version cannot be read are skipped, and when two files share a
@@ -419,8 +419,8 @@ namespace de.torrenix.SWNTDBUpdate
 			// builder needs to build the insert command.
 			string strCmd = "select * from tbcSerConf where 0=1";
 			OleDbDataAdapter da_dest = new OleDbDataAdapter(strCmd,m_destConn);
-			OleDbCommandBuilder bldSrd = new OleDbCommandBuilder(da_dest);
-			da_dest.InsertCommand = bldSrd.GetInsertCommand();
+			OleDbCommandBuilder bldDest = new OleDbCommandBuilder(da_dest);
+			da_dest.InsertCommand = bldDest.GetInsertCommand();
 
 			DataSet ds_src = new DataSet();
 			da_src.Fill(ds_src);
@@ -476,8 +476,8 @@ namespace de.torrenix.SWNTDBUpdate
 			OleDbDataAdapter da_src = new OleDbDataAdapter(sql,m_srcConn);
 			string strCmd = "select * from tbcLocation where 0=1";
 			OleDbDataAdapter da_dest = new OleDbDataAdapter(strCmd,m_destConn);
-			OleDbCommandBuilder bldSrd = new OleDbCommandBuilder(da_dest);
-			da_dest.InsertCommand = bldSrd.GetInsertCommand();
+			OleDbCommandBuilder bldDest = new OleDbCommandBuilder(da_dest);
+			da_dest.InsertCommand = bldDest.GetInsertCommand();
 
 			DataSet ds_src = new DataSet();
 			da_src.Fill(ds_src);
@@ -532,8 +532,8 @@ namespace de.torrenix.SWNTDBUpdate
 			OleDbDataAdapter da_src = new OleDbDataAdapter(sql,m_srcConn);
 			string strCmd = "select * from tbcSystem where 0=1";
 			OleDbDataAdapter da_dest = new OleDbDataAdapter(strCmd,m_destConn);
-			OleDbCommandBuilder bldSrd = new OleDbCommandBuilder(da_dest);
-			da_dest.InsertCommand = bldSrd.GetInsertCommand();
+			OleDbCommandBuilder bldDest = new OleDbCommandBuilder(da_dest);
+			da_dest.InsertCommand = bldDest.GetInsertCommand();
 
 			DataSet ds_src = new DataSet();
 			da_src.Fill(ds_src);
@@ -591,8 +591,8 @@ namespace de.torrenix.SWNTDBUpdate
 			OleDbDataAdapter da_src = new OleDbDataAdapter(sql,m_srcConn);
 
 			OleDbDataAdapter da_dest = new OleDbDataAdapter(strCmd,m_destConn);
-			OleDbCommandBuilder bldSrd = new OleDbCommandBuilder(da_dest);
-			da_dest.InsertCommand = bldSrd.GetInsertCommand();
+			OleDbCommandBuilder bldDest = new OleDbCommandBuilder(da_dest);
+			da_dest.InsertCommand = bldDest.GetInsertCommand();
 
 			DataSet ds_src = new DataSet();
 			da_src.Fill(ds_src);
@@ -661,8 +661,8 @@ namespace de.torrenix.SWNTDBUpdate
 			OleDbDataAdapter da_src = new OleDbDataAdapter(sql,m_srcConn);
 
 			OleDbDataAdapter da_dest = new OleDbDataAdapter(strCmd,m_destConn);
-			OleDbCommandBuilder bldSrd = new OleDbCommandBuilder(da_dest);
-			da_dest.InsertCommand = bldSrd.GetInsertCommand();
+			OleDbCommandBuilder bldDest = new OleDbCommandBuilder(da_dest);
+			da_dest.InsertCommand = bldDest.GetInsertCommand();
 
 			DataSet ds_src = new DataSet();
 			da_src.Fill(ds_src);
@@ -725,8 +725,8 @@ namespace de.torrenix.SWNTDBUpdate
 			OleDbDataAdapter da_src = new OleDbDataAdapter(sql,m_srcConn);
 
 			OleDbDataAdapter da_dest = new OleDbDataAdapter(strCmd,m_destConn);
-			OleDbCommandBuilder bldSrd = new OleDbCommandBuilder(da_dest);
-			da_dest.InsertCommand = bldSrd.GetInsertCommand();
+			OleDbCommandBuilder bldDest = new OleDbCommandBuilder(da_dest);
+			da_dest.InsertCommand = bldDest.GetInsertCommand();
 
 			DataSet ds_src = new DataSet();
 			da_src.Fill(ds_src);
@@ -775,8 +775,8 @@ namespace de.torrenix.SWNTDBUpdate
 			OleDbDataAdapter da_src = new OleDbDataAdapter(sql,m_srcConn);
 
 			OleDbDataAdapter da_dest = new OleDbDataAdapter(strCmd,m_destConn);
-			OleDbCommandBuilder bldSrd = new OleDbCommandBuilder(da_dest);
-			da_dest.InsertCommand = bldSrd.GetInsertCommand();
+			OleDbCommandBuilder bldDest = new OleDbCommandBuilder(da_dest);
+			da_dest.InsertCommand = bldDest.GetInsertCommand();
 
 			DataSet ds_src = new DataSet();
 			da_src.Fill(ds_src);
@@ -824,8 +824,8 @@ namespace de.torrenix.SWNTDBUpdate
 			OleDbDataAdapter da_src = new OleDbDataAdapter(sql,m_srcConn);
 
 			OleDbDataAdapter da_dest = new OleDbDataAdapter(strCmd,m_destConn);
-			OleDbCommandBuilder bldSrd = new OleDbCommandBuilder(da_dest);
-			da_dest.InsertCommand = bldSrd.GetInsertCommand();
+			OleDbCommandBuilder bldDest = new OleDbCommandBuilder(da_dest);
+			da_dest.InsertCommand = bldDest.GetInsertCommand();
 
 			DataSet ds_src = new DataSet();
 			da_src.Fill(ds_src);
@@ -879,8 +879,8 @@ namespace de.torrenix.SWNTDBUpdate
 			OleDbDataAdapter da_src = new OleDbDataAdapter(sql,m_srcConn);
 
 			OleDbDataAdapter da_dest = new OleDbDataAdapter(strCmd,m_destConn);
-			OleDbCommandBuilder bldSrd = new OleDbCommandBuilder(da_dest);
-			da_dest.InsertCommand = bldSrd.GetInsertCommand();
+			OleDbCommandBuilder bldDest = new OleDbCommandBuilder(da_dest);
+			da_dest.InsertCommand = bldDest.GetInsertCommand();
 
 			DataSet ds_src = new DataSet();
 			da_src.Fill(ds_src);
@@ -938,8 +938,8 @@ namespace de.torrenix.SWNTDBUpdate
 			OleDbDataAdapter da_src = new OleDbDataAdapter(sql,m_srcConn);
 
 			OleDbDataAdapter da_dest = new OleDbDataAdapter(strCmd,m_destConn);
-			OleDbCommandBuilder bldSrd = new OleDbCommandBuilder(da_dest);
-			da_dest.InsertCommand = bldSrd.GetInsertCommand();
+			OleDbCommandBuilder bldDest = new OleDbCommandBuilder(da_dest);
+			da_dest.InsertCommand = bldDest.GetInsertCommand();
 
 			DataSet ds_src = new DataSet();
 			da_src.Fill(ds_src);
@@ -990,8 +990,8 @@ namespace de.torrenix.SWNTDBUpdate
 			OleDbDataAdapter da_src = new OleDbDataAdapter(sql,m_srcConn);
 
 			OleDbDataAdapter da_dest = new OleDbDataAdapter(strCmd,m_destConn);
-			OleDbCommandBuilder bldSrd = new OleDbCommandBuilder(da_dest);
-			da_dest.InsertCommand = bldSrd.GetInsertCommand();
+			OleDbCommandBuilder bldDest = new OleDbCommandBuilder(da_dest);
+			da_dest.InsertCommand = bldDest.GetInsertCommand();
 
 			DataSet ds_src = new DataSet();
 			da_src.Fill(ds_src);
@@ -1044,8 +1044,8 @@ namespace de.torrenix.SWNTDBUpdate
 			OleDbDataAdapter da_src = new OleDbDataAdapter(sql,m_srcConn);
 
 			OleDbDataAdapter da_dest = new OleDbDataAdapter(strCmd,m_destConn);
-			OleDbCommandBuilder bldSrd = new OleDbCommandBuilder(da_dest);
-			da_dest.InsertCommand = bldSrd.GetInsertCommand();
+			OleDbCommandBuilder bldDest = new OleDbCommandBuilder(da_dest);
+			da_dest.InsertCommand = bldDest.GetInsertCommand();
 
 			DataSet ds_src = new DataSet();
 			da_src.Fill(ds_src);
@@ -1094,8 +1094,8 @@ namespace de.torrenix.SWNTDBUpdate
 			OleDbDataAdapter da_src = new OleDbDataAdapter(sql,m_srcConn);
 
 			OleDbDataAdapter da_dest = new OleDbDataAdapter(strCmd,m_destConn);
-			OleDbCommandBuilder bldSrd = new OleDbCommandBuilder(da_dest);
-			da_dest.InsertCommand = bldSrd.GetInsertCommand();
+			OleDbCommandBuilder bldDest = new OleDbCommandBuilder(da_dest);
+			da_dest.InsertCommand = bldDest.GetInsertCommand();
 
 			DataSet ds_src = new DataSet();
 			da_src.Fill(ds_src);

@@ -3317,11 +3317,11 @@ namespace de.torrenix.ntmonitor
 
 				do
 				{
-					byte command = 1;
+					byte blockNumber = 1;
 					SWNTCommand sr = new SWNTCommand(
 						SWNTCommand.COMMANDS.GET_OLV,
 						address,
-						command,
+						blockNumber,
 						m_comm);
 
 					// wait a little bit
@@ -3337,12 +3337,12 @@ namespace de.torrenix.ntmonitor
 					if( ok && (sr.GetStatus() == SWNTCommand.STATUS.COMPLETE) )
 					{
 						Byte[] rd = sr.GetReply();
-						string olv;
+						string seriesName;
 
 						// Only byte 11 of the OLV reply is decoded into the series. A reply
 						// shorter than 12 bytes throws, and the exception ends the scan in
 						// Search().
-						rc = SWNTHRData.GetInstance().DecodeWR(rd[11], out olv);
+						rc = SWNTHRData.GetInstance().DecodeWR(rd[11], out seriesName);
 
 						// success
 						break;

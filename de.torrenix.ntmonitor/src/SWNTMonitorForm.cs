@@ -382,7 +382,7 @@ namespace de.torrenix.ntmonitor
 						{
 							// A timestamp suffix such as ".yyyyMMddHHmmss" (14 digits) gives the
 							// old database a unique backup name on every update.
-							string sDummy = String.Format(".{0:yyyyMMddHHmmss}", DateTime.Now);
+							string sBackupSuffix = String.Format(".{0:yyyyMMddHHmmss}", DateTime.Now);
 							try
 							{
 								// Opening both files for writing throws while either one is still
@@ -398,7 +398,7 @@ namespace de.torrenix.ntmonitor
 								// name first, which frees its name for the imported copy. If the
 								// second move fails, the current file exists only under its backup
 								// name.
-								System.IO.File.Move(sDBCurrent, sDBCurrent + sDummy);
+								System.IO.File.Move(sDBCurrent, sDBCurrent + sBackupSuffix);
 								System.IO.File.Move(sDBWorkTemp, sDBCurrent);
 							}
 							catch(Exception ex)

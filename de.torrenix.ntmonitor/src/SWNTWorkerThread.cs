@@ -831,8 +831,8 @@ namespace de.torrenix.ntmonitor
 			{		
 				// update for inverter missing
 				strSQL = "SELECT * FROM tbwDayVal WHERE 0=1";
-				OleDbCommand arrayUpdCmd = m_AccessDB.GetInsertCommand(strSQL);
-				foreach(OleDbParameter Param in arrayUpdCmd.Parameters)
+				OleDbCommand insertCmd = m_AccessDB.GetInsertCommand(strSQL);
+				foreach(OleDbParameter Param in insertCmd.Parameters)
 				{
 					if(Param.SourceColumn == "idInverter")
 					{
@@ -847,7 +847,7 @@ namespace de.torrenix.ntmonitor
 						Param.Value = dayVal.Date;	
 					}
 				}
-				iRecordsAffected = m_AccessDB.Execute(arrayUpdCmd);
+				iRecordsAffected = m_AccessDB.Execute(insertCmd);
 				// Exactly one row must be written; anything else throws and resultToDB turns it
 				// into ERROR_WRITE_DB.
 				if(iRecordsAffected != 1)
@@ -897,7 +897,7 @@ namespace de.torrenix.ntmonitor
 			if(count == 0)
 			{		
 				strSQL = "SELECT * FROM tbwFifteenMin WHERE 0=1";
-				OleDbCommand arrayUpdCmd = m_AccessDB.GetInsertCommand(strSQL);
+				OleDbCommand insertCmd = m_AccessDB.GetInsertCommand(strSQL);
 				object T;
 				object S;
 				object UDC;
@@ -954,7 +954,7 @@ namespace de.torrenix.ntmonitor
 					{
 						IAC = minVal.IAC;
 					}
-				foreach(OleDbParameter Param in arrayUpdCmd.Parameters)
+				foreach(OleDbParameter Param in insertCmd.Parameters)
 				{
 					if(Param.SourceColumn == "idInverter")
 					{
@@ -993,7 +993,7 @@ namespace de.torrenix.ntmonitor
 						Param.Value = minVal.Power;	
 					}
 				}
-				iRecordsAffected = m_AccessDB.Execute(arrayUpdCmd);
+				iRecordsAffected = m_AccessDB.Execute(insertCmd);
 				if(iRecordsAffected != 1)
 				{
 					throw new SWNTException(SWNT_ERROR.ERROR_WRITE_DB, strSQL);
@@ -1029,8 +1029,8 @@ namespace de.torrenix.ntmonitor
 			{		
 				// update for inverter missing
 				strSQL = "SELECT * FROM tbwMonthVal WHERE 0=1";
-				OleDbCommand arrayUpdCmd = m_AccessDB.GetInsertCommand(strSQL);
-				foreach(OleDbParameter Param in arrayUpdCmd.Parameters)
+				OleDbCommand insertCmd = m_AccessDB.GetInsertCommand(strSQL);
+				foreach(OleDbParameter Param in insertCmd.Parameters)
 				{
 					if(Param.SourceColumn == "idInverter")
 					{
@@ -1045,7 +1045,7 @@ namespace de.torrenix.ntmonitor
 						Param.Value = monthVal.Power;	
 					}
 				}
-				iRecordsAffected = m_AccessDB.Execute(arrayUpdCmd);
+				iRecordsAffected = m_AccessDB.Execute(insertCmd);
 				if(iRecordsAffected != 1)
 				{
 					throw new SWNTException(SWNT_ERROR.ERROR_WRITE_DB, strSQL);
@@ -1095,8 +1095,8 @@ namespace de.torrenix.ntmonitor
 			{		
 				// update for inverter missing
 				strSQL = "SELECT * FROM tbwStatusData WHERE 0=1";
-				OleDbCommand arrayUpdCmd = m_AccessDB.GetInsertCommand(strSQL);
-				foreach(OleDbParameter Param in arrayUpdCmd.Parameters)
+				OleDbCommand insertCmd = m_AccessDB.GetInsertCommand(strSQL);
+				foreach(OleDbParameter Param in insertCmd.Parameters)
 				{
 					if(Param.SourceColumn == "idInverter")
 					{
@@ -1115,7 +1115,7 @@ namespace de.torrenix.ntmonitor
 						Param.Value = statusVal.Status;	
 					}
 				}
-				iRecordsAffected = m_AccessDB.Execute(arrayUpdCmd);
+				iRecordsAffected = m_AccessDB.Execute(insertCmd);
 				if(iRecordsAffected != 1)
 				{
 					throw new SWNTException(SWNT_ERROR.ERROR_WRITE_DB, strSQL);

@@ -488,8 +488,8 @@ namespace de.torrenix.ntmonitor.database
 			{
 				internalOpen();
 
-				OleDbDataAdapter daInsert = new OleDbDataAdapter(sqlSelect, this.Connection); 
-				OleDbCommandBuilder bld = new OleDbCommandBuilder(daInsert);
+				OleDbDataAdapter daUpdate = new OleDbDataAdapter(sqlSelect, this.Connection); 
+				OleDbCommandBuilder bld = new OleDbCommandBuilder(daUpdate);
 				
 				returnCmd = bld.GetUpdateCommand();
 			}

@@ -164,7 +164,7 @@ namespace Infragistics.UltraChart.Core.Layers
 			DateTime catSkew = (DateTime)xAxis.WindowMinimum;
 			// Starts as the Y axis minimum so the first plotted value is compared against the axis
 			// floor.
-			double wakey = (double)yAxis.Minimum;
+			double lastLevel = (double)yAxis.Minimum;
 			bool hasNull = false;
 
 			// iterate each non-null value casting and mapping
@@ -231,7 +231,7 @@ namespace Infragistics.UltraChart.Core.Layers
 				if (q)
 				{
 					// add a step to the current level
-					if (y != wakey && row > 0)
+					if (y != lastLevel && row > 0)
 					{
 						DataPoint action = new DataPoint(
 							(int) xAxis.Map(x),
@@ -273,7 +273,7 @@ namespace Infragistics.UltraChart.Core.Layers
 					}
 					// Tracks the last plotted level; rows excluded by the range check do not
 					// change it.
-					wakey = y;
+					lastLevel = y;
 				}
 			}
 
