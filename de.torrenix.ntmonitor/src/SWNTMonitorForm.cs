@@ -382,7 +382,7 @@ namespace de.torrenix.ntmonitor
 						{
 							// A timestamp suffix such as ".yyyyMMddHHmmss" (14 digits) gives the
 							// old database a unique backup name on every update.
-							string sDummy = String.Format(".{0:yyyyMMddHHmmss}", DateTime.Now);
+							string sBackupSuffix = String.Format(".{0:yyyyMMddHHmmss}", DateTime.Now);
 							try
 							{
 								// Opening both files for writing throws while either one is still
@@ -391,11 +391,6 @@ namespace de.torrenix.ntmonitor
 								FileStream fsDBCurrent = System.IO.File.OpenWrite(sDBCurrent);
 								FileStream fsDBWorkTemp = System.IO.File.OpenWrite(sDBWorkTemp);
 								
-								bool bCanWrite = fsDBCurrent.CanWrite;
-								if(bCanWrite)
-								{
-									bCanWrite = fsDBWorkTemp.CanWrite;
-								}
 								fsDBCurrent.Close();
 								fsDBWorkTemp.Close();
 
@@ -403,7 +398,7 @@ namespace de.torrenix.ntmonitor
 								// name first, which frees its name for the imported copy. If the
 								// second move fails, the current file exists only under its backup
 								// name.
-								System.IO.File.Move(sDBCurrent, sDBCurrent + sDummy);
+								System.IO.File.Move(sDBCurrent, sDBCurrent + sBackupSuffix);
 								System.IO.File.Move(sDBWorkTemp, sDBCurrent);
 							}
 							catch(Exception ex)
@@ -552,7 +547,6 @@ namespace de.torrenix.ntmonitor
 #region statistics
 		private void doJobStatistics(SWNTWorkerThread.SWNTJob job)
 		{
-			TimeSpan tsTotal = TimeSpan.Zero;
 			TimeSpan tsMin	 = TimeSpan.MaxValue;
 			TimeSpan tsMax   = TimeSpan.MinValue; 
 			TimeSpan tsAvg   = TimeSpan.MaxValue; 
@@ -583,14 +577,13 @@ namespace de.torrenix.ntmonitor
 				iCount++;
 				ended = command.CommandEnded;
 			}
-			tsTotal = (ended - started);
 			if(iCount > 0)
 			{
 				// The average in milliseconds is turned into ticks, at 10,000 ticks per
 				// millisecond. Example: 900 ms over 3 commands gives 300 ms, which is 3,000,000
 				// ticks. Convert.ToInt32 throws OverflowException for an average above
 				// Int32.MaxValue milliseconds.
-				tsAvg = new TimeSpan(System.Convert.ToInt32((((double)(tsSum.TotalMilliseconds))/iCount))*10000L);
+				tsAvg = new TimeSpan(System.Convert.ToInt32(tsSum.TotalMilliseconds/iCount)*10000L);
 			}
 		}
 #endregion

@@ -94,7 +94,7 @@ namespace de.torrenix.ntmonitor
 				ArrayList list = SWNTDBAccess.GetInstance().GetSerPortNames();
 				foreach ( string s in list )
 				{
-					if ( SWComm.IsPortAvailable(s) != (int)-1 )
+					if ( SWComm.IsPortAvailable(s) != -1 )
 						comboPorts.Items.Add(s);
 				}
 			}
@@ -426,7 +426,6 @@ namespace de.torrenix.ntmonitor
 		private void doSearch()
 		{
 			SWNTMonitorRessources res = SWNTMonitorRessources.GetInstance();
-			SWNTMonitor monitor = SWNTMonitor.GetInstance();
 			try
 			{
 				udsAddress.Rows.Clear();
@@ -522,7 +521,6 @@ namespace de.torrenix.ntmonitor
 			int address = 0;
 			
 			SWNTMonitorRessources res = SWNTMonitorRessources.GetInstance();
-			SWNTMonitor monitor = SWNTMonitor.GetInstance();;
 			
 			usbStatus.Panels["StatusText"].Text = "";
 			try
@@ -541,7 +539,7 @@ namespace de.torrenix.ntmonitor
 
 					SWNTCommand cmd = null;
 
-					cmd = new SWNTCommand((SWCommand.COMMANDS) 0x9, (byte) address, 0xff, m_comm);
+					cmd = new SWNTCommand(SWCommand.COMMANDS.GET_FW_PROT_VER, (byte) address, 0xff, m_comm);
 					m_comm.Send(cmd,m_comm.DefaultTimeout);
 					m_comm.WaitOnEndSend();
 
@@ -580,7 +578,7 @@ namespace de.torrenix.ntmonitor
 					//////////////////////////////////////////////
 					// query inverter date and time
 					m_comm.ClearError();
-					cmd = new SWNTCommand((SWCommand.COMMANDS) 0x6,(byte)address,0xff,m_comm);
+					cmd = new SWNTCommand(SWCommand.COMMANDS.GET_DATETIME,(byte)address,0xff,m_comm);
                     
                     m_comm.Send(cmd,m_comm.DefaultTimeout);
 					m_comm.WaitOnEndSend();
@@ -678,7 +676,6 @@ namespace de.torrenix.ntmonitor
 								UltraGridRow row = ucbAddress.SelectedRow;
 								if ( row != null )
 								{
-									string currAddress = row.Cells["Address"].Text;
 									row.Cells["Address"].Value = addrNew;
 									Application.DoEvents();
 									updateInverterInfo();

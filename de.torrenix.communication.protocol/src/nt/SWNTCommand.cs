@@ -18,7 +18,6 @@ namespace de.torrenix.communication.protocol.nt
 			// The protocol value is compared as an int against the minimum version each command
 			// needs (10, 11 or 12). Unknown commands need 99, so they fail for every lower
 			// protocol value.
-			bool answer = false;
 			int prot = (int) protocol;
 			int testProt = 0;
 
@@ -112,8 +111,7 @@ namespace de.torrenix.communication.protocol.nt
 					testProt = 99;
 					break;
 			}
-			answer = prot >= testProt ? true : false;
-			return answer;
+			return prot >= testProt;
 		}
 
 		#region Konstanten
@@ -162,7 +160,7 @@ namespace de.torrenix.communication.protocol.nt
 			byte cmdnr = (byte) cmd;
 			// Command numbers above 0x11 (17, GET_DISPLAY_LANG) are the SET commands. They are
 			// send-only and are marked COMPLETE right away.
-			if ( cmdnr > 0x11 )
+			if ( cmdnr > (byte) SWCommand.COMMANDS.GET_DISPLAY_LANG )
 			{
 				IsReplyNeeded = false;
 			}
@@ -193,16 +191,13 @@ namespace de.torrenix.communication.protocol.nt
 			// Sum of all bytes except the last, modulo 256. Example: 200 + 100 = 300, giving a
 			// checksum of 44.
 			int arrLen = Bytes.Length -1; // last byte is CS itself
-			byte hlpSum = 0;
 			long sum = 0;
 			for ( int i=0; i < arrLen; i++ )
 			{
 				sum += Bytes[i];
 			}
 			
-			hlpSum = (byte) ( sum % 256 );
-
-			return hlpSum;
+			return (byte) ( sum % 256 );
 		}
 
 		/// <summary>
@@ -256,7 +251,7 @@ namespace de.torrenix.communication.protocol.nt
 				}
 				if (  m_ReplyIdx < m_Reply.Length )
 				{
-					m_Reply[ m_ReplyIdx++ ] = ( byte ) Reply;
+					m_Reply[ m_ReplyIdx++ ] = Reply;
 					SetStatus( STATUS.UNCOMPLETE );
 				}
 				else
