@@ -380,7 +380,7 @@ namespace de.torrenix.ntmonitor
 				// set abort flags
 				m_AbortAllJobs = true;
 				// Both flags are set before waiting so the running job stops at its next check and
-				// fires no JobDone.
+				// fires no JobDone; a job that outlasts the wait reports ERROR_JOB_ABORTED.
 				m_AbortJob = true;
 				// wait until job aborted
 				m_InJobFlag.WaitOne(1000,false);
@@ -457,9 +457,13 @@ namespace de.torrenix.ntmonitor
 						}
 					}
 					// Flags are cleared even for an empty queue so the next dequeued job is not
-					// treated as aborted.
+					// treated as aborted. A job still running after the wait keeps m_AbortJob and
+					// stops at its next check; the next dequeue clears it.
 					m_AbortAllJobs = false;
-					m_AbortJob = false;
+					if(m_InJobFlag.WaitOne(0,false))
+					{
+						m_AbortJob = false;
+					}
 				}
 			}
 			catch(Exception ex)

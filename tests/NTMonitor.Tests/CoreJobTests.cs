@@ -634,6 +634,33 @@ namespace NTMonitor.Tests
 			Assert.Equal(0, count("SELECT COUNT(*) FROM tbwFifteenMin WHERE idInverter = " + CoreFixture.Inv850));
 		}
 
+		/// <summary>Abort all also stops a job that is still running when its one-second wait ends.</summary>
+		[Fact]
+		public void AbortAllStopsAJobThatOutlastsTheWait()
+		{
+			SWNTMonitor mon = m_Fx.Monitor;
+			SWNTInverterSystem sys = mon["Sim T"];
+			SWNTInverter inv = mon.Find(CoreFixture.Inv850);
+			Assert.True(openSystemPort(sys));
+			startWorker(sys);
+			using (JobWatch w = new JobWatch(sys))
+			{
+				SWComm comm = sys.SerialConnector;
+				SWNTCommand[] commands = new SWNTCommand[3];
+				for (int i = 0; i < commands.Length; i++)
+					commands[i] = new SWNTCommand(SWCommand.COMMANDS.GET_DATETIME, inv.Address, 1, comm);
+				// three seconds between the commands outlast the wait
+				sys.WorkerThread.Enqueue(new SWNTWorkerThread.SWNTJob(inv, commands, comm.DefaultTimeout, 3000));
+				DateTime end = DateTime.Now.AddSeconds(10);
+				while (w.Commands < 1 && DateTime.Now < end)
+					Thread.Sleep(20);
+				sys.WorkerThread.AbortAllJobs();
+				Thread.Sleep(4000);
+				Assert.Equal(1, w.Commands);
+			}
+			sys.WorkerThread.ClearError();
+		}
+
 		/// <summary>RXIdle grows while nothing comes in, a reply resets it, and an idle system is disconnected.</summary>
 		[Fact]
 		public void IdleSystemIsDisconnected()
