@@ -330,7 +330,7 @@ namespace de.torrenix.ntmonitor
 						string[] oldSel = new string[this.lastValue.Count];
 						this.lastValue.CopyTo(oldSel);
 
-						this.fireValueChanged(oldSel, value);
+						this.fireValueChanged(oldSel, this.CheckedEntries);
 					}
 				}
 			}

@@ -271,6 +271,14 @@ namespace NTMonitor.Tests
 			EnterAndLeave(grid);
 			Assert.Equal(power, grid.Rows[last].Cells["Caption"].Value);
 			Assert.Equal(new string[] { udc }, Settings.GetSelectedData());
+
+			// a saved name that matches no row is neither checked nor reported, and leaving raises nothing more
+			changes.Clear();
+			check.CheckedEntries = new string[] { power, "Kein Wert" };
+			a = (SWNTMultiCheckControl.ValueChangedEventArgs)Assert.Single(changes);
+			Assert.Equal(new string[] { power }, a.NewValue);
+			EnterAndLeave(grid);
+			Assert.Single(changes);
 		}
 
 		/// <summary>The day values as SWNTMonitorForm.initDataModel loads them (SQL of getCurrentDataSQL, DAY).</summary>
