@@ -1578,8 +1578,8 @@ namespace de.torrenix.ntmonitor
 		{
 			// Takes the most recently created system whose name starts with the base name, and
 			// continues its numeric suffix. E.g. base "Neues System " with last name "Neues System
-			// 00007" gives "Neues System 00008". With no match the result is the base name plus
-			// "00001". A suffix that is not a number throws in Convert.ToInt32.
+			// 00007" gives "Neues System 00008". With no match, or a suffix that is not a number,
+			// the result is the base name plus "00001".
 			string q = "select strName from tbcSystem where strName like '" + baseName + "%' ORDER by idSystem desc";
 			object o = de.torrenix.ntmonitor.database.SWNTDBAccess.GetInstance().ExecuteScalar(q);
 			string rc = baseName;
@@ -1594,10 +1594,10 @@ namespace de.torrenix.ntmonitor
 				{
 					string vs = s.Substring(baseName.Length).Trim();
 
-					if( vs.Length > 0 )
+					int last;
+					if( vs.Length > 0 && int.TryParse(vs, out last) )
 					{
-						num = Convert.ToInt32(vs);
-						num++;
+						num = last + 1;
 					}
 				}
 			}

@@ -320,6 +320,8 @@ namespace NTMonitor.Tests
 		public void NewSystemIsStoredWithLocationConnectionAndModem()
 		{
 			Expect(DialogResult.OK, "AdminSystemDialog.NewSystemAdded");
+			// the newest system with the prefix was renamed by its user
+			AddSystem(Res("AdminSystemDialog.NewSystemPrefix") + "Halle", "COM9", false);
 			int idNew = -1;
 			Assert.Equal(DialogResult.OK, AdminDialog(-1, delegate(SWNTAdminSystem dlg)
 			{
