@@ -351,9 +351,10 @@ namespace de.torrenix.ntmonitor
 			}
 			catch(System.Exception)
 			{
-				// Any exception ends the run silently with false; the finally block still releases
-				// the port.
+				// Any exception ends the run with false and an error message; the finally block
+				// still releases the port.
 				ret = false;
+				MessageBox.Show(this, res["Error.ERROR_INTERNAL"], res["ErrorMessage.Title"], MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 			finally
 			{

@@ -229,6 +229,8 @@ namespace NTMonitor.Tests
 			Assert.Single(boxes);
 			Assert.StartsWith(Res["ErrorMessage.Title"] + "|" + failed.Substring(0, failed.IndexOf("ERROR")), boxes[0]);
 			Assert.Contains("ERROR", boxes[0].Substring(boxes[0].IndexOf("XYZ")));
+			// with no modem type chosen the run fails, and says so
+			Assert.Equal(new string[] { Res["ErrorMessage.Title"] + "|" + Res["Error.ERROR_INTERNAL"] }, configure(-1));
 		}
 
 		/// <summary>showServerModemDialog: the dialog, the simulator's port and the modem type chosen, "configure" clicked</summary>
@@ -242,8 +244,13 @@ namespace NTMonitor.Tests
 				ComboBox port = Ctl<ComboBox>(dlg, "comboPort");
 				port.SelectedIndex = port.FindStringExact(m_Fx.SimM.Link);
 				ComboBox type = Ctl<ComboBox>(dlg, "comboModemType");
-				type.SelectedValue = idModemType;
-				Assert.Equal(idModemType, Convert.ToInt32(type.SelectedValue));
+				if (idModemType < 0)
+					type.SelectedIndex = -1;
+				else
+				{
+					type.SelectedValue = idModemType;
+					Assert.Equal(idModemType, Convert.ToInt32(type.SelectedValue));
+				}
 				Ctl<Button>(dlg, "ubConfigure").PerformClick();
 				dlg.Close();
 				return (string[])watch.Boxes.ToArray(typeof(string));
