@@ -378,9 +378,7 @@ namespace de.torrenix.ntmonitor
 
 		public SWNTHRParameterGradient(SWNTCommand command) : base (command) 
 		{
-			// This gradient result reports the same result type as the offset result, so a
-			// consumer cannot tell the two apart by ResultType.
-			ResultType = HR_RESULT_TYPE.INVERTER_PARAMETER_OFFSET;
+			ResultType = HR_RESULT_TYPE.INVERTER_PARAMETER_GRADIENT;
 		}
 	}
 }
